@@ -1,0 +1,39 @@
+using UnityEngine;
+using System.Collections;
+
+public class AfterExplosion : MonoBehaviour {
+
+    Color expColor;
+    bool isReady = false;
+    public bool isTNT;
+
+	void Start () {
+        expColor = transform.GetComponent<SpriteRenderer>().color;
+        StartCoroutine("GetIsReady");
+	}
+
+    IEnumerator GetIsReady()
+    {
+        // The mark stays fully visible for 20 seconds before fading begins.
+        yield return new WaitForSeconds(20);
+        isReady = true;
+    }
+	
+	
+	void Update () {
+        if(isReady)
+        {
+            // Alpha drops by deltaTime/10 per frame, so a starting alpha of 1 reaches 0 in about
+            // 10 seconds.
+            expColor = new Color(expColor.r, expColor.g, expColor.b, expColor.a - Time.deltaTime / 10);
+            transform.GetComponent<SpriteRenderer>().color = expColor;
+        }
+
+        if (transform.GetComponent<SpriteRenderer>().color.a <= 0)
+        {
+            // Reset to opaque white so a reused pooled mark starts visible.
+            transform.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);            
+            GameObjectPool.Unspawn(this.gameObject);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Only holds an item reference set in the Inspector.
+/// </summary>
+public class ForGetSetItems : MonoBehaviour {
+    public GameObject item;
+}
