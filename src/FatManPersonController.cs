@@ -7,7 +7,7 @@ public class FatManPersonController : BasePersonController {
 	/// <summary>
 	/// Gives the extra body part the same material as the base body.
 	/// </summary>
-	void generateTexture () {
+	protected override void generateTexture () {
 		base.generateTexture ();
 		personPartBottom.GetComponent<Renderer> ().material = texture;
 		personPartArms.GetComponent<Renderer> ().material = texture;

@@ -10,7 +10,7 @@ public class FatWomanPersonController : BasePersonController {
 	/// A woman with a cap always loses both side tails and keeps the centre tail on half of the
 	/// rolls; without a cap she gets one of the tail styles instead.
 	/// </summary>
-	void generateCap() {
+	protected override void generateCap() {
 		if (levelController.generateFatWoonamCap ()) {
 			personPartCap.GetComponent<Renderer> ().material.color = levelController.generateCapColor();
 			personPartTailLeft.GetComponent<Renderer> ().enabled = false;

@@ -9,16 +9,6 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 {
     
 	
-///Coins
-	private GameObject backgroundBuyNewWeapon;
-	//Money
-	public GameObject money;
-	
-	
-	public AudioClip buyingWeapon;
-	private GameObject newWeapon;
-	public GameObject minusMoney;
-///
 ///Покупка оружия
 	public void BuyingWeapon(){
 		// The price is parsed from the text of child 2 of the weapon panel, so that label must

@@ -511,4 +511,38 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 		
 		backgroundShare.SetActive (true);
 	}
+
+	void SetiTween(GameObject iTweenObject) {
+	}
+
+	void CloseiTween(GameObject iTweenObject) {
+	}
+
+	void CloseiTween2(GameObject iTweenObject) {
+	}
+
+	void SetWeaponsOnSkinsHero() {
+	}
+
+	void SetBuyingWeapon(int number) {
+	}
+
+	void SetChangeWeapon(int number) {
+	}
+
+	void SetChangeWeaponTrue(int number) {
+	}
+
+	bool IsPointerOverUIObject() {
+		return false;
+	}
+
+	void InstallWeapon(GameObject reqruit, string weaponKey, string matKey, string ownedPrefix) {
+	}
+
+	public void OpenDifficulty() {
+	}
+
+	public void OpenWeaponShop() {
+	}
 }

@@ -368,8 +368,8 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
     /// </summary>
     public void setNewItemsOnLevel(GameObject item, float pers70, float pers50, float pers30)
     {
-        // This assigns the component's own name property. The 70 percent branch below compares
-        // against it.
+        // Kept in the name field of this class, not the object's name; the 70 percent branch
+        // below compares against it.
         name = item.GetComponent<ForBox>().boxImage.name;
         // Random.Range with int bounds excludes the upper bound, so a is 0 to 99.
         int a = UnityEngine.Random.Range(0, 100);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -9,6 +10,246 @@ using AppodealAds.Unity.Common;
 
 public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 {
+    public Sprite active;
+    public Transform aim;
+    public RectTransform aimRect;
+    public GameObject aimTexture;
+    public float allHealth;
+    public GameObject allTasks;
+    public List<GameObject> allWeapons = new List<GameObject>();
+    public GameObject ammo;
+    public GameObject ammoNormButton;
+    public Animator animator;
+    public GameObject armor;
+    public ForLearning arrow;
+    private AsyncOperation AsOp;
+    public GameObject audioForLevel;
+    public bool autoAim;
+    public GameObject backgroundExit;
+    public GameObject backgroundExitDie;
+    public GameObject backgroundShowAds;
+    public GameObject backgroundShowEmergency;
+    public GameObject backgroundShowNewWeapon;
+    public List<AudioClip> baks = new List<AudioClip>();
+    public GameObject blood;
+    public GameObject bloodGreen;
+    public GameObject bloodOnPerson;
+    public GameObject bloodOnPersonGreen;
+    public GameObject bloodTrackBody;
+    public GameObject bloodTrackBody_green;
+    public GameObject brain;
+    public AudioClip buttonClick;
+    public GameObject buttonTake;
+    public GameObject buttonTakeItem;
+    public GameObject buttonTakeItemsFromCart;
+    public Camera cam;
+    public GameObject canvas;
+    public GameObject canvas1;
+    public GameObject cart;
+    public Vector3 cartPosirionInArmBig;
+    public Vector3 cartPosition;
+    public Vector3 cartPositionInArm;
+    public Vector3 cartRotation;
+    public GameObject change;
+    public AudioClip changeWeapon_sound;
+    public AudioClip coin;
+    public int countToZombie;
+    private int countWeapon;
+    public List<AudioClip> die = new List<AudioClip>();
+    public List<AudioClip> dieWoman = new List<AudioClip>();
+    public GameObject dropCart;
+    public List<GameObject> dropedBoxes = new List<GameObject>();
+    public GameObject eating;
+    public List<GameObject> emergencyGrenade = new List<GameObject>();
+    public List<GameObject> emergencyWeapon = new List<GameObject>();
+    private Vector2 endPositionLeftJoystick;
+    private Vector2 endPositionRightJoystick;
+    private bool fading;
+    public List<AudioClip> fireInTheHole = new List<AudioClip>();
+    public List<GameObject> fireOnPerson = new List<GameObject>();
+    public GameObject FirstBuying;
+    private int firstWeapon;
+    public GameObject flashlight;
+    public GameObject flashpoint;
+    public List<GameObject> floorBlood = new List<GameObject>();
+    public List<GameObject> floorBloodGreen = new List<GameObject>();
+    public GameObject forBloodTrack;
+    public GameObject forGetOutBoxes;
+    public GameObject forRainbow;
+    public GameObject forZombieAttack;
+    public GameObject forZombieMove;
+    public GameObject forZombiePlace;
+    public List<AudioClip> fromEnemyCart = new List<AudioClip>();
+    public bool genderMan;
+    public GameObject grenadeFire;
+    public GameObject grenadeFlash;
+    public GameObject grenadeStart;
+    public GameObject handGunCopy;
+    public List<AudioClip> happyItem = new List<AudioClip>();
+    public float health;
+    public GameObject health_big;
+    public GameObject health_little;
+    public GameObject healthCircle;
+    public GameObject healthLenght;
+    public AudioClip healthUse;
+    public GameObject healthZombie;
+    public GameObject heroHealth;
+    public Image heroHealthImage;
+    public List<AudioClip> hitsDown = new List<AudioClip>();
+    public List<AudioClip> hitsDownWoman = new List<AudioClip>();
+    public Sprite home;
+    public Sprite homeLight;
+    public Image imageSale;
+    public bool inTargetList;
+    private bool isAttackAsZombie;
+    private bool isAttackAsZombieByTime;
+    public bool isBloodStep;
+    public bool isBloodStepZombie;
+    public bool isBloodTrack;
+    public bool isBloodTrackBody;
+    public bool isBuying;
+    public bool isCart;
+    private bool isChange;
+    public bool isCloseFinger;
+    public bool isDie;
+    private bool isEatOneTime;
+    private bool isEmergency;
+    private bool isExit;
+    public bool isExploid;
+    public bool isFire;
+    private bool isFreeEmergency;
+    private bool isFreeMoney;
+    private bool isFromCart;
+    private bool isGrenadeFire;
+    private bool isGrenadeFlash;
+    private bool isHealthBig;
+    private bool isHealthLittle;
+    private bool isLaser;
+    private bool isMine;
+    private bool isNeedAmmo;
+    private bool isNeedAmmo2;
+    private bool isNormAmmo;
+    private bool isRestart;
+    private bool isVoice;
+    public bool isWater;
+    public bool isWeaponShoot;
+    public bool isZombie;
+    public GameObject item;
+    public GameObject itemForSale;
+    public GameObject itemNew;
+    public GameObject itemsCount;
+    public Sprite itemsCount_sprite;
+    public GameObject itemsCountBlack;
+    public Sprite itemsCountLight_sprite;
+    public GameObject itemsShop;
+    public Image joystick;
+    public Joystick joystick_left;
+    public Joystick joystick_right;
+    public LineRenderer laser;
+    public GameObject laserPoint;
+    public GameObject laserStart;
+    public LevelController levelController;
+    public List<GameObject> levelsTasks = new List<GameObject>();
+    private float loadingProgress;
+    public GameObject lose;
+    public GameObject mainAim;
+    public List<AudioClip> mainTheme = new List<AudioClip>();
+    public GameObject makeZombie;
+    public GameObject menuButton;
+    public GameObject mine;
+    public AudioClip minePlant;
+    public GameObject minusMoney;
+    public GameObject missionCompleteMoney;
+    private float mistake;
+    public GameObject money;
+    private int money_minus_temp;
+    private int money_plus_temp;
+    public int moneyForShop;
+    public Image moneyProgress;
+    public GameObject moneyStatus;
+    public List<AudioClip> needAmmo = new List<AudioClip>();
+    public AudioClip needAmmo2;
+    public GameObject newAutoAim;
+    public AudioClip newShop_music;
+    public AudioClip newWeapon_music;
+    public GameObject nextWeaponSprite;
+    public GameObject noCart;
+    public GameObject normAmmo;
+    public GameObject NormAmmo;
+    public Sprite notActive;
+    private bool OnCasses;
+    public GameObject persent;
+    public GameObject persentImage;
+    public List<GameObject> personParts = new List<GameObject>();
+    public AudioClip pickUp;
+    public AudioClip pickUpAmmo;
+    public Rigidbody playerRigidbody;
+    public GameObject plusAmmoAndHealth;
+    public GameObject pointLaser;
+    public GameObject prefGrenadeFire;
+    public GameObject prefGrenadeFlash;
+    public GameObject prefMine;
+    public GameObject prevWeaponSprite;
+    public GameObject rainbowEmpty;
+    public GameObject rainbowFull;
+    private bool regen;
+    public bool regenFromBrain;
+    public Image reloadImageRed;
+    private int roundLoad;
+    public GameObject saleImage;
+    public Text saleNew;
+    public Text saleOld;
+    private int scene;
+    public GameObject scroll;
+    public GameObject secondCart;
+    private int secondWeapon;
+    public List<GameObject> securitys = new List<GameObject>();
+    public GameObject securityTarget;
+    private RaycastHit shootHit;
+    private RaycastHit shootHitZombie;
+    private Ray shootRay;
+    private Ray shootRayZombie;
+    public GameObject shopingList;
+    public GameObject showItems;
+    public GameObject smoke;
+    public float speed;
+    public float speedFire;
+    public Vector3 startAimPosition;
+    public Vector2 startPositionLeftJoystick;
+    public Vector2 startPositionRightJoystick;
+    private bool startShoot;
+    public AudioClip takeCart;
+    public List<AudioClip> takingItem = new List<AudioClip>();
+    public GameObject target;
+    public GameObject task_button;
+    public GameObject tasks_boss;
+    public GameObject tasks_wild;
+    public AudioClip throwGrenade;
+    private float timeShooting;
+    public Material traccer;
+    public List<GameObject> weapons = new List<GameObject>();
+    public GameObject weaponSprite;
+    public GameObject wheel;
+    public GameObject wheel_green;
+    public GameObject win;
+    public GameObject womanWithBomb;
+    public Sprite zombAttack;
+    public Sprite zombHealth;
+    public List<AudioClip> zombieAttack = new List<AudioClip>();
+    public float zombieDamage;
+    public List<AudioClip> zombieEating = new List<AudioClip>();
+    public List<Material> zombieTrump = new List<Material>();
+    public List<Material> zombieTrump_FatMan = new List<Material>();
+    public List<Material> zombieTrump_FatMan_Freddy = new List<Material>();
+    public List<Material> zombieTrump_FatWoman = new List<Material>();
+    public List<Material> zombieTrump_FatWoman_Cat = new List<Material>();
+    public List<Material> zombieTrumpRambo = new List<Material>();
+    public List<AudioClip> zombieVoice = new List<AudioClip>();
+    public Sprite zombMove;
+    public Sprite zombPlace;
+    // The image name of the box being restocked (setNewItemsOnLevel, SetupItem); a field of its
+    // own, so that the Player object keeps its name.
+    private string name;
 
 
     public void OpenCloseTasks()
@@ -114,5 +355,45 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
         newHeathLenght.transform.parent = canvas1.transform;
         newHeathLenght.GetComponent<HealthBarBoss>().boss = security.gameObject;
         newHeathLenght.GetComponent<RectTransform>().localRotation = Quaternion.Euler(45, 316, 357);
+    }
+
+    public void onRewardedVideoLoaded()
+    {
+    }
+
+    public void onRewardedVideoFailedToLoad()
+    {
+    }
+
+    public void onRewardedVideoShown()
+    {
+    }
+
+    public void onRewardedVideoClosed()
+    {
+    }
+
+    public void onRewardedVideoFinished(int amount, string name)
+    {
+    }
+
+    public void RestartFromVideo()
+    {
+    }
+
+    public void ExitToMainMenu()
+    {
+    }
+
+    public void MoneyFromVideo()
+    {
+    }
+
+    public void SaveBulletCount()
+    {
+    }
+
+    public void WillBeZombieOpen()
+    {
     }
 }

@@ -8,7 +8,7 @@ public class WomanPersonController : BasePersonController
 	public GameObject personPartHead3;
 	public GameObject personPartHead4;
 	
-	void Start(){
+	protected override void Start(){
 		// Names shorter than four characters make Substring throw. Objects named with a "Wild" or
 		// "Secu" prefix keep their scene-set head and texture.
 		if(transform.name.Substring(0,4) != "Wild" && transform.name.Substring(0,4) != "Secu"){
