@@ -20,5 +20,13 @@ public static class Scenes
 
     static void Build(int index)
     {
+        if (index == 1 || index == 2)
+        {
+            Menu.Build(index);
+        }
+        else if (index >= 3)
+        {
+            Level.Build(index);
+        }
     }
 }
