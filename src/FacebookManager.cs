@@ -119,8 +119,8 @@ public class FacebookManager : MonoBehaviour {
 			// before this share.
 			string berettaShare = PlayerPrefs.GetString ("TwoBerettas_2");
 			Analytics.CustomEvent ("TwoBerettas_2", new Dictionary<string, object> { { "TwoBerettas_2", berettaShare } });
-			// int.Parse throws if "TwoBerettas_2" is missing or not numeric, which leaves the
-			// increment and the save undone.
+			// "TwoBerettas_2" is a count kept as a string; the menu's first-run defaults start it at
+			// "0".
 			PlayerPrefs.SetString ("TwoBerettas_2", (int.Parse(PlayerPrefs.GetString ("TwoBerettas_2"))+1).ToString());
 			PlayerPrefs.Save ();
 		}

@@ -137,8 +137,7 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 		parameters.Add ("ads", ads);
 		Analytics.CustomEvent ("Ads", parameters);
 
-		// "Ads" is kept as a string and parsed as an int; it must already hold a number, since an
-		// empty or non-numeric value makes int.Parse throw after the event has been sent.
+		// "Ads" is kept as a string and parsed as an int; the first-run defaults start it at "0".
 		PlayerPrefs.SetString ("Ads", (int.Parse(PlayerPrefs.GetString ("Ads")) + 1).ToString());
 		PlayerPrefs.Save ();
 	}
@@ -316,11 +315,11 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 				heroes_2[0].transform.GetChild (heroes_2[0].transform.childCount - 3).GetChild(5).gameObject.SetActive (false);
 				// Heroes come in pairs: even index is the base look and the odd index after it is
 				// the skin. Stepping forward moves to the next pair's base (i + 2 from even, i + 1
-				// from odd) and wraps to 0 after the last entry. This assumes six heroes.
+				// from odd) and wraps to 0 from the last pair. This assumes six heroes.
 				if (i == 0 || i == 2 || i == 4) {
 					heroes_1 [i].SetActive (false);
 					heroes_2 [i].SetActive (false);
-					if (i == heroes_1.Count - 1) {
+					if (i == heroes_1.Count - 2) {
 						heroes_1 [0].SetActive (true);
 						PlayerPrefs.Save ();
 

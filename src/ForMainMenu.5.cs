@@ -346,6 +346,9 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
 				PlayerPrefs.SetInt("Mine", 2);
 				PlayerPrefs.SetString("Handgun", "yes");
 				PlayerPrefs.SetInt("ammo_Ico_2_1_uzi", 1000);
+				// Counters that AnalyticsAdds and FacebookManager.OnShare parse and raise.
+				PlayerPrefs.SetString("Ads", "0");
+				PlayerPrefs.SetString("TwoBerettas_2", "0");
 				PlayerPrefs.Save();
 			}
 			// The money label is written in both cases, so it is correct before the single yielded

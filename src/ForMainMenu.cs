@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using AppodealAds.Unity.Common;
 
 public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
@@ -263,8 +264,10 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 		if (heroes_1 [0].activeSelf) {
 			PlayerPrefs.SetString("Name_1",name.text);
 			heroes_1[0].transform.GetChild(heroes_1[0].transform.childCount-1).GetComponent<Text>().text = name.text;
-			// The name label is child 4 of the second-to-last child. Both language strings are
-			// overwritten so the Translater does not bring back a default name.
+			heroes_1[0].transform.GetChild(heroes_1[0].transform.childCount-1).GetComponent<Translater>().eng = name.text;
+			heroes_1[0].transform.GetChild(heroes_1[0].transform.childCount-1).GetComponent<Translater>().rus = name.text;
+			// The name label is child 4 of the second-to-last child. On both labels both language
+			// strings are overwritten so the Translater does not bring back a default name.
 			heroes_2[0].transform.GetChild(heroes_2[0].transform.childCount-2).GetChild(4).GetComponent<Text>().text = name.text;
 			heroes_2[0].transform.GetChild(heroes_2[0].transform.childCount-2).GetChild(4).GetComponent<Translater>().eng = name.text;
 			heroes_2[0].transform.GetChild(heroes_2[0].transform.childCount-2).GetChild(4).GetComponent<Translater>().rus = name.text;
@@ -272,6 +275,8 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 		else if (heroes_1 [1].activeSelf) {
 			PlayerPrefs.SetString("Name_2",name.text);
 			heroes_1[1].transform.GetChild(heroes_1[1].transform.childCount-1).GetComponent<Text>().text = name.text;
+			heroes_1[1].transform.GetChild(heroes_1[1].transform.childCount-1).GetComponent<Translater>().eng = name.text;
+			heroes_1[1].transform.GetChild(heroes_1[1].transform.childCount-1).GetComponent<Translater>().rus = name.text;
 			heroes_2[1].transform.GetChild(heroes_2[1].transform.childCount-2).GetChild(4).GetComponent<Text>().text = name.text;
 			heroes_2[1].transform.GetChild(heroes_2[1].transform.childCount-2).GetChild(4).GetComponent<Translater>().eng = name.text;
 			heroes_2[1].transform.GetChild(heroes_2[1].transform.childCount-2).GetChild(4).GetComponent<Translater>().rus = name.text;
@@ -279,6 +284,8 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 		else if (heroes_1 [2].activeSelf) {
 			PlayerPrefs.SetString("Name_3",name.text);
 			heroes_1[2].transform.GetChild(heroes_1[2].transform.childCount-1).GetComponent<Text>().text = name.text;
+			heroes_1[2].transform.GetChild(heroes_1[2].transform.childCount-1).GetComponent<Translater>().eng = name.text;
+			heroes_1[2].transform.GetChild(heroes_1[2].transform.childCount-1).GetComponent<Translater>().rus = name.text;
 			heroes_2[2].transform.GetChild(heroes_2[2].transform.childCount-2).GetChild(4).GetComponent<Text>().text = name.text;
 			heroes_2[2].transform.GetChild(heroes_2[2].transform.childCount-2).GetChild(4).GetComponent<Translater>().eng = name.text;
 			heroes_2[2].transform.GetChild(heroes_2[2].transform.childCount-2).GetChild(4).GetComponent<Translater>().rus = name.text;
@@ -512,37 +519,167 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 		backgroundShare.SetActive (true);
 	}
 
+	/// <summary>
+	/// Opens a panel: its shown child (child 0 when active, else child 1) slides in from a random
+	/// side to the screen centre while SetAlphaMore fades the backdrop up.
+	/// </summary>
 	void SetiTween(GameObject iTweenObject) {
+		RectTransform panel = ShownPanel(iTweenObject).GetComponent<RectTransform>();
+		int side = UnityEngine.Random.Range(0, 4);
+		Vector3 start = side == 0 ? new Vector3(0, Screen.currentResolution.height, 0) : side == 1 ? new Vector3(0, -Screen.currentResolution.height, 0)
+			: side == 2 ? new Vector3(Screen.currentResolution.width, 0, 0) : new Vector3(-Screen.currentResolution.width, 0, 0);
+		panel.localPosition = start;
+		panel.anchoredPosition = start;
+		iTween.MoveTo(panel.gameObject, side < 2 ? iTween.Hash("y", Screen.height / 2f, "time", 0.5f) : iTween.Hash("x", Screen.width / 2f, "time", 0.5f));
+		iTweenObject.SetActive(true);
+		StartCoroutine("SetAlphaMore", iTweenObject);
 	}
 
+	/// <summary>
+	/// Closes a panel: its shown child slides out to a random side, then SetNoActive fades the
+	/// backdrop and deactivates it.
+	/// </summary>
 	void CloseiTween(GameObject iTweenObject) {
+		SlideOut(iTweenObject);
+		StartCoroutine("SetNoActive", iTweenObject);
 	}
 
+	/// <summary>
+	/// Closes a panel as CloseiTween does, but its fade stops only SetAlphaMore2, so the fade-in of
+	/// a panel that the same handler has just opened with SetiTween goes on.
+	/// </summary>
 	void CloseiTween2(GameObject iTweenObject) {
+		SlideOut(iTweenObject);
+		StartCoroutine("SetNoActive2", iTweenObject);
 	}
 
+	Transform ShownPanel(GameObject iTweenObject) {
+		return iTweenObject.transform.GetChild(iTweenObject.transform.GetChild(0).gameObject.activeSelf ? 0 : 1);
+	}
+
+	void SlideOut(GameObject iTweenObject) {
+		GameObject panel = ShownPanel(iTweenObject).gameObject;
+		switch (UnityEngine.Random.Range(0, 4)) {
+		case 0:
+			iTween.MoveTo(panel, iTween.Hash("x", -Screen.width / 2f, "time", 0.5f));
+			break;
+		case 1:
+			iTween.MoveTo(panel, iTween.Hash("x", Screen.width * 1.5f, "time", 0.5f));
+			break;
+		case 2:
+			iTween.MoveTo(panel, iTween.Hash("y", Screen.height * 1.5f, "time", 0.5f));
+			break;
+		default:
+			iTween.MoveTo(panel, iTween.Hash("y", -Screen.height / 2f, "time", 0.5f));
+			break;
+		}
+	}
+
+	IEnumerator SetNoActive(GameObject iTweenObject) {
+		StopCoroutine("SetAlphaMore");
+		return FadeOut(iTweenObject);
+	}
+
+	IEnumerator SetNoActive2(GameObject iTweenObject) {
+		StopCoroutine("SetAlphaMore2");
+		return FadeOut(iTweenObject);
+	}
+
+	/// <summary>
+	/// The backdrop's alpha falls by 1.5 per second; at 0 the panel is deactivated, its shown child
+	/// back at full scale for the next opening.
+	/// </summary>
+	IEnumerator FadeOut(GameObject iTweenObject) {
+		ShownPanel(iTweenObject).localScale = new Vector3(1, 1, 1);
+		Image backdrop = iTweenObject.GetComponent<Image>();
+		while (backdrop.color.a > 0) {
+			backdrop.color = new Color(backdrop.color.r, backdrop.color.g, backdrop.color.b, backdrop.color.a - Time.deltaTime * 1.5f);
+			yield return null;
+		}
+		iTweenObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Every weapon holder on the hero models (children in allWeapons order) shows only the weapon
+	/// taken in first, saved in PP firstWeapon under its plain or locked sprite name.
+	/// </summary>
 	void SetWeaponsOnSkinsHero() {
+		for (int h = 0; h < weaponsHero_1.Count; h++) {
+			for (int i = 0; i < weaponsHero_1[h].transform.childCount; i++) {
+				weaponsHero_1[h].transform.GetChild(i).gameObject.SetActive(PlayerPrefs.GetString("firstWeapon") == allWeapons[i].name || PlayerPrefs.GetString("firstWeapon") == allWeaponsBad[i].name);
+			}
+		}
 	}
 
+	/// <summary>
+	/// Puts the weapon just bought (its index in allWeapons) into a slot as the Change*Weapons
+	/// helpers do: the second slot when the purchase was recorded as secondBuyingWeapon, else the
+	/// first.
+	/// </summary>
 	void SetBuyingWeapon(int number) {
+		bool second = PlayerPrefs.GetString("secondBuyingWeapon") == allWeapons[number].name;
+		GameObject weapon = second ? weaponTwo : weaponOne;
+		weapon.GetComponent<Image>().sprite = allWeapons[number];
+		weapon.transform.GetChild(1).GetComponent<Image>().sprite = allBullets[number];
+		weapon.transform.GetChild(0).GetComponentInChildren<Text>().text = PlayerPrefs.GetInt(allBullets[number].name).ToString();
+		PlayerPrefs.SetString(second ? "secondWeapon" : "firstWeapon", allWeapons[number].name);
+		PlayerPrefs.SetString(second ? "secondWeaponBullets" : "firstWeaponBullets", allBullets[number].name);
+		PlayerPrefs.Save();
+		bool gold = allWeapons[number].name == "Gold_Ak-47_1";
+		weapon.transform.parent.GetChild(1).gameObject.SetActive(gold);
+		weapon.transform.parent.GetChild(0).gameObject.SetActive(!gold);
 	}
 
+	// An entry of the weapon-change list can be picked only while its button is interactable.
 	void SetChangeWeapon(int number) {
+		weaponsChange[number].GetComponent<Button>().interactable = false;
 	}
 
 	void SetChangeWeaponTrue(int number) {
+		weaponsChange[number].GetComponent<Button>().interactable = true;
 	}
 
 	bool IsPointerOverUIObject() {
-		return false;
+		return EventSystem.current.IsPointerOverGameObject();
 	}
 
+	/// <summary>
+	/// Shows on a recruit card's model (content child 9) the weapon saved under weaponKey and the
+	/// skin under matKey, matched by name as SetSecuritys does, and marks with child 1 each weapon
+	/// choice of the card (content child 2, child 4) that is owned under ownedPrefix + its name.
+	/// </summary>
 	void InstallWeapon(GameObject reqruit, string weaponKey, string matKey, string ownedPrefix) {
+		Transform content = reqruit.transform.GetChild(0).GetChild(0);
+		SelectWeaponSecurity model = content.GetChild(9).GetComponent<SelectWeaponSecurity>();
+		for (int i = 0; i < model.weapons.Count; i++) {
+			model.weapons[i].SetActive(model.weapons[i].name == PlayerPrefs.GetString(weaponKey));
+		}
+		for (int i = 0; i < model.skin.Count; i++) {
+			if (PlayerPrefs.GetString(matKey) == model.skin[i].mainTexture.name) {
+				model.bodyParts[0].GetComponent<SkinnedMeshRenderer>().material = model.skinHead[i];
+				for (int k = 1; k < model.bodyParts.Count; k++) {
+					model.bodyParts[k].SetActive(true);
+					model.bodyParts[k].GetComponent<SkinnedMeshRenderer>().material = model.skin[i];
+				}
+				break;
+			}
+		}
+		Transform choices = content.GetChild(2).GetChild(4);
+		for (int i = 0; i < choices.childCount; i++) {
+			choices.GetChild(i).GetChild(1).gameObject.SetActive(PlayerPrefs.GetString(ownedPrefix + choices.GetChild(i).name) == "yes");
+		}
 	}
 
+	// The first start opens the difficulty panel on the difficulty saved so far.
 	public void OpenDifficulty() {
+		SetDifficulty();
+		SetiTween(backgroundDifficulty);
 	}
 
+	// Opens the weapon shop on its weapons tab; OpenSelectSecurity switches to the guards' tab after.
 	public void OpenWeaponShop() {
+		backgroundWeaponShop.transform.GetChild(0).GetChild(0).GetChild(0).gameObject.SetActive(true);
+		backgroundWeaponShop.transform.GetChild(0).GetChild(0).GetChild(3).gameObject.SetActive(false);
+		SetiTween(backgroundWeaponShop);
 	}
 }

@@ -230,7 +230,8 @@ public class ForSaleItems : MonoBehaviour
 				}
 				persent.fillAmount = 1f - (timer / timeToSale);
 			}
-			else if(timer <= 0 && !menu.isBuying)
+			// A row that SetItems has just detached for the rebuild no longer sells.
+			else if(timer <= 0 && !menu.isBuying && transform.parent != null)
 			{
 				menu.isBuying = true;
 				// Shrinking the container by one row and moving later rows up by 320 must happen

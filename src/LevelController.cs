@@ -1005,6 +1005,37 @@ public class LevelController : MonoBehaviour {
                 pointsCassList[Random.Range(0, pointsCassList.Count)].SetActive(true);
             }
         }
+
+        NewPersons(man, countMan, manWeapons, NotFatPersons, countBots + 1);
+        NewPersons(woman, countWoman, womanWeapons, NotFatPersons, countBots + 1);
+        NewPersons(fatMan, countFatMan, fatManWeapons, FatPersons, 1);
+        NewPersons(fatWoman, countFatWoman, fatWomanWeapons, FatPersons, 1);
+    }
+
+    /// <summary>
+    /// The shoppers the level starts with, at random target points. Each holds a weapon drawn from
+    /// its kind's list and takes the first free avoidance slot, numbered from firstPriority, which
+    /// Die and StartNewBot read back.
+    /// </summary>
+    void NewPersons(GameObject prefab, int count, List<int> weaponIndices, List<bool> slots, int firstPriority)
+    {
+        for (int i = 0; i < count; ++i)
+        {
+            Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
+            GameObject Newperson = (GameObject)Instantiate(prefab, point.position, point.rotation);
+            int weapon = weaponIndices[Random.Range(0, weaponIndices.Count)];
+            Newperson.transform.GetChild(weapon).gameObject.SetActive(true);
+            Newperson.GetComponent<BasePersonController>().weapons[weapon].SetActive(true);
+            for (int j = 0; j < slots.Count; j++)
+            {
+                if (slots[j] == false)
+                {
+                    Newperson.GetComponent<UnityEngine.AI.NavMeshAgent>().avoidancePriority = j + firstPriority;
+                    slots[j] = true;
+                    break;
+                }
+            }
+        }
     }
 
     /// <summary>

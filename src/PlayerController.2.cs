@@ -76,7 +76,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                     else
                     {
                         transform.GetChild(i).GetComponent<Shooting>().allAmmo = 0;
-                        transform.GetChild(i).GetComponent<Shooting>().ammoInWeapon = PlayerPrefs.GetInt("firstWeaponBulletsCount");
+                        transform.GetChild(i).GetComponent<Shooting>().curAmmo = PlayerPrefs.GetInt("firstWeaponBulletsCount");
                     }
                 }
                 else

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using Facebook;
 using Facebook.Unity;
 using AppodealAds.Unity.Api;
@@ -251,6 +252,64 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
     // own, so that the Player object keeps its name.
     private string name;
 
+    void Start()
+    {
+        levelController = GameObject.Find("LEVEL_CONTROLLER").GetComponent<LevelController>();
+        scene = SceneManager.GetActiveScene().buildIndex;
+        // The menu saves a weapon by its icon's name; an unowned "_black" icon matches no child
+        // and leaves the slot empty (0).
+        for (int i = 1; i < allWeapons.Count; i++)
+        {
+            if (transform.GetChild(i).GetComponent<Shooting>().weaponSprite.name == PlayerPrefs.GetString("firstWeapon")) firstWeapon = i;
+            if (transform.GetChild(i).GetComponent<Shooting>().weaponSprite.name == PlayerPrefs.GetString("secondWeapon")) secondWeapon = i;
+        }
+        SetWeapons();
+
+        allHealth *= PlayerPrefs.GetFloat("HeroHelath");
+        health = allHealth;
+        heroHealth.GetComponent<Image>().fillAmount = health / allHealth;
+        speed = PlayerPrefs.GetFloat("MooveSpeed") * PlayerPrefs.GetFloat("HeroSpeed");
+
+        money.transform.GetChild(0).GetComponent<Text>().text = PlayerPrefs.GetInt("Money").ToString();
+        GameObject[] counters = { health_little, health_big, mine, grenadeFire, grenadeFlash };
+        string[] keys = { "Health_little", "Health_big", "Mine", "GrenadeFire", "GrenadeFlash" };
+        for (int i = 0; i < counters.Length; i++)
+        {
+            counters[i].transform.GetChild(0).GetComponent<Text>().text = "x" + PlayerPrefs.GetInt(keys[i]).ToString();
+            counters[i].SetActive(PlayerPrefs.GetInt(keys[i]) > 0);
+        }
+        isHealthLittle = isHealthBig = isMine = isGrenadeFire = isGrenadeFlash = true;
+        regen = isNeedAmmo = isNeedAmmo2 = isVoice = true;
+        Appodeal.setRewardedVideoCallbacks(this);
+
+        // securitys holds the guard prefabs Security_1..5; the guards taken in the menu come in
+        // with the player, armed and dressed as hired, and take the prefabs' places.
+        for (int i = securitys.Count - 1; i >= 0; i--)
+        {
+            if (PlayerPrefs.GetString("Security_" + (i + 1).ToString()) != "yes")
+            {
+                securitys.RemoveAt(i);
+                continue;
+            }
+            GameObject guard = Instantiate(securitys[i], transform.position, transform.rotation);
+            BasePersonController guardController = guard.GetComponent<BasePersonController>();
+            for (int k = 0; k < guardController.weapons.Count; k++)
+            {
+                if (guardController.weapons[k].name == PlayerPrefs.GetString((i + 1).ToString() + "security"))
+                {
+                    guard.transform.GetChild(k).gameObject.SetActive(true);
+                    guardController.weapons[k].SetActive(true);
+                }
+            }
+            for (int k = 0; k < guardController.personParts.Count; k++)
+            {
+                guardController.personParts[k].GetComponent<Renderer>().material.mainTexture = Resources.Load(PlayerPrefs.GetString((i + 1).ToString() + "securityMat"), typeof(Texture2D)) as Texture2D;
+            }
+            guardController.mrPresident = gameObject;
+            SetHealthBar(guard);
+            securitys[i] = guard;
+        }
+    }
 
     public void OpenCloseTasks()
     {

@@ -39,6 +39,9 @@ namespace UnityEngine
             Random.InitState(1);
         }
 
+        // The live scene objects, for the host to look at what the game made.
+        public static IReadOnlyList<GameObject> Objects => objects;
+
         public static void SetScenes(params string[] names) => scenes = names;
         public static void StartScene(int index) => activeScene = index;
 

@@ -15,5 +15,8 @@ namespace UnityEngine.EventSystems
         }
 
         public GameObject currentSelectedGameObject { get; set; }
+
+        // No pointer raycasts here: the pointer counts as over UI while the host has a pressed UI object selected.
+        public bool IsPointerOverGameObject() => currentSelectedGameObject != null;
     }
 }

@@ -14,6 +14,7 @@ public class LoaderTests
     [Fact]
     public void LoaderOpensMainMenuAndMusicPlaysOnFollowingSound()
     {
+        PlayerPrefs.SetString("FirstGame", "no");
         PlayerPrefs.SetFloat("Sound", 0.3f);
         Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2, 100));
         EngineHost.Frames(3);
