@@ -15,6 +15,7 @@ public static class Level
     {
         LevelPlayer.Build(scene);
         LevelWorld.Build(scene);
+        LevelPlayer.BuildTutorial(scene);
     }
 
     /// <summary>

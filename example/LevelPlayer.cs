@@ -8,9 +8,10 @@ using static Level;
 /// <summary>
 /// A level's player side: "Player" with his weapons (holders with Shooting as children 0..12, in
 /// the order allWeapons and SetWeapons use, the guns in the hand), the camera, the two sticks, the
-/// HUD canvas "Canvas" and the world-space canvas for health bars, and the player's prefabs.
+/// HUD canvas "Canvas" and the world-space canvas for health bars, and the player's prefabs; the
+/// places he uses (exit, cash machine, emergency shop, healing station...) in LevelPlayerZones.cs.
 /// </summary>
-public static class LevelPlayer
+public static partial class LevelPlayer
 {
     /// <summary>Gun name, the menu's slot icon for it (what PP firstWeapon/secondWeapon hold), its ammo icon, rounds per magazine.</summary>
     public static readonly (string gun, string icon, string ammo, int magazine)[] Weapons =
@@ -85,7 +86,7 @@ public static class LevelPlayer
         pc.forBloodTrack = Obj("ForBloodTrack", player.transform);
         pc.forGetOutBoxes = Obj("ForGetOutBoxes", player.transform);
         for (int i = 0; i < 9; i++) pc.dropedBoxes.Add(Obj("DropPoint", pc.forGetOutBoxes.transform));
-        pc.newAutoAim = Obj("AutoAim", player.transform, typeof(MeshCollider));
+        pc.newAutoAim = Obj("ForAutoAim", player.transform, typeof(MeshCollider));
         pc.newAutoAim.GetComponent<MeshCollider>().isTrigger = true;
         pc.newAutoAim.AddComponent<AutoAim>();
         pc.laser = pc.allWeapons[0].GetComponent<LineRenderer>();
@@ -115,17 +116,22 @@ public static class LevelPlayer
         pc.bloodGreen = Prefab("BloodGreen", typeof(DestrouBlood));
         pc.bloodOnPerson = Prefab("BloodOnPerson", typeof(DestrouBlood));
         pc.bloodOnPersonGreen = Prefab("BloodOnPersonGreen", typeof(DestrouBlood));
-        pc.floorBlood.Add(Prefab("FloorBlood", typeof(SpriteRenderer)));
-        pc.floorBloodGreen.Add(Prefab("FloorBloodGreen", typeof(SpriteRenderer)));
-        pc.bloodTrackBody = Prefab("BloodTrackBody");
-        pc.bloodTrackBody_green = Prefab("BloodTrackBodyGreen");
-        pc.wheel = Prefab("Wheel");
-        pc.wheel_green = Prefab("WheelGreen");
+        pc.floorBlood.Add(Puddle("FloorBlood", new Color(0.5f, 0f, 0f, 1f), pc.audioForLevel));
+        pc.floorBloodGreen.Add(Puddle("FloorBloodGreen", Color.white, pc.audioForLevel));
+        pc.bloodTrackBody = Prefab("BloodTrackBody", typeof(TrailRenderer));
+        pc.bloodTrackBody_green = Prefab("BloodTrackBodyGreen", typeof(TrailRenderer));
+        pc.wheel = Prefab("Wheel", typeof(TrailRenderer));
+        pc.wheel_green = Prefab("WheelGreen", typeof(TrailRenderer));
         pc.fireOnPerson.Add(Prefab("FireOnPerson", typeof(ParticleSystem)));
         pc.smoke = Prefab("Smoke", typeof(ParticleSystem));
         pc.laserPoint = Prefab("LaserPoint");
+        // The blast's trigger sphere is its reach; physics (the host) tells it what is inside.
         GameObject explosion = Prefab("Explosion", typeof(Explosion), typeof(SphereCollider));
         explosion.GetComponent<Explosion>().damage = 40;
+        explosion.GetComponent<Explosion>().power = 10f;
+        explosion.GetComponent<SphereCollider>().isTrigger = true;
+        explosion.GetComponent<SphereCollider>().radius = 3f;
+        explosion.layer = 2;
         GameObject afterExplosion = Prefab("AfterExplosion", typeof(SpriteRenderer));
         GameObject timeLabel = Prefab("GrenadeTime", typeof(RectTransform), typeof(Text));
         pc.prefGrenadeFire = Prefab("GrenadeFire", typeof(Rigidbody));
@@ -135,7 +141,7 @@ public static class LevelPlayer
         grenade.grenadeTimeTexture = timeLabel;
         pc.prefGrenadeFlash = Prefab("GrenadeFlash", typeof(Rigidbody));
         ForFlashGrenade flash = Art(pc.prefGrenadeFlash.AddComponent<ForFlashGrenade>());
-        flash.explosion = explosion;
+        flash.explosion = Prefab("FlashExplosion", typeof(ParticleSystem));
         flash.afterExplosion = afterExplosion;
         flash.grenadeTimeTexture = timeLabel;
         flash.audioForLevel = pc.audioForLevel;
@@ -144,6 +150,9 @@ public static class LevelPlayer
         mineScript.explosion = explosion;
         mineScript.afterExplosion = afterExplosion;
         for (int n = 1; n <= 5; n++) pc.securitys.Add(LevelWorld.PersonPrefab("Security_" + n, typeof(BasePersonController), Person.Man));
+        BuildZones(pc);
+        // ItemTake draws one of three pick-up sounds.
+        for (int i = 0; i < 3; i++) pc.takingItem.Add(new AudioClip { name = "taking_item_" + i });
         Art(pc);
     }
 
@@ -262,9 +271,12 @@ public static class LevelPlayer
         pc.tasks_wild = UI("TasksWild", c);
         pc.FirstBuying = UI("FirstBuying", c);
         pc.win = UI("Win", c);
-        pc.persent = UI("Persent", c, typeof(Text));
-        pc.persentImage = UI("PersentImage", c, typeof(Image));
-        pc.saleImage = UI("SaleImage", c, typeof(Image));
+        // The loading screen ExitToMainMenu shows.
+        GameObject loading = UI("Loading", c, typeof(Image));
+        pc.persent = UI("Persent", loading.transform, typeof(Text));
+        pc.persentImage = UI("PersentImage", loading.transform, typeof(Image));
+        pc.saleImage = UI("SaleImage", loading.transform, typeof(Image));
+        loading.SetActive(false);
 
         // Windows: each animated one (SetiTween/CloseiTween) has its two layouts as children 0 and 1.
         pc.backgroundExit = Window("BackgroundExit", c);
@@ -279,8 +291,10 @@ public static class LevelPlayer
         pc.backgroundShowNewWeapon = Window("BackgroundShowNewWeapon", c);
         At(pc.backgroundShowNewWeapon, "0/0/6");
         pc.backgroundShowEmergency = Window("BackgroundShowEmergency", c);
-        // Layout 0 (the *_2 offers, with the carried weapons' ammo) or layout 1: buttons 1 and 2, then
-        // the offers, each with its labels ("xN" amounts) and its cap overlay (child 3).
+        // Layout 0 (the *_2 offers, with the carried weapons' ammo) or layout 1: the video button 1
+        // and the buy button 2, then the offers. A kit or grenade offer: 0 its unit price, 1 icon,
+        // 2 badge, 3 cap overlay, 4 the "xN" amount; an ammo offer: 0-2 icons, 3 price, 4 rounds
+        // per pack, 5 the "xN" amount.
         List<GameObject>[][] offers = { new[] { pc.emergencyHealth_2, pc.emergencyGrenade_2, pc.emergencyWeapon_2 }, new[] { pc.emergencyHealth, pc.emergencyGrenade, pc.emergencyWeapon } };
         for (int layout = 0; layout < 2; layout++)
         {
@@ -292,8 +306,9 @@ public static class LevelPlayer
                 for (int i = 0; i < (kind == 1 ? 3 : 2); i++)
                 {
                     GameObject offer = UI("Offer_" + kind + "_" + i, panel.transform);
-                    for (int k = 0; k < 6; k++) At(offer, k.ToString(), typeof(Text), typeof(Image)).GetComponent<Text>().text = k < 3 ? "" : "x1";
-                    offer.transform.GetChild(3).gameObject.SetActive(false);
+                    string[] labels = kind == 2 ? new[] { "", "", "", "100", "10", "x20" } : new[] { (50 + 25 * i + 30 * kind).ToString(), "", "", "", "x1" };
+                    for (int k = 0; k < labels.Length; k++) At(offer, k.ToString(), typeof(Text), typeof(Image)).GetComponent<Text>().text = labels[k];
+                    if (kind < 2) offer.transform.GetChild(3).gameObject.SetActive(false);
                     offer.SetActive(i == 0);
                     offers[layout][kind].Add(offer);
                 }

@@ -9,7 +9,7 @@ using static Level;
 /// zombie and shopper prefabs, goods and their shelves, carts, cash desks, target points, spawn
 /// points, corpses and balloon carts — and "MainTurret" in scenes 4 and up.
 /// </summary>
-public static class LevelWorld
+public static partial class LevelWorld
 {
     /// <summary>Goods: the LevelController field suffix (Refr → Refr, countRefr, spawnRefr, sellRefr), box image, mass, price, count on the shelves.</summary>
     public static readonly (string kind, string image, int mass, float sell, int count)[] Goods =
@@ -21,8 +21,11 @@ public static class LevelWorld
         ("Ipad", "tablet_m", 1, 350f, 1), ("Mixer", "mixer_m", 1, 80f, 1),
     };
 
-    /// <summary>The weapons a shopper or guard can hold (children 0..2 and weapons[0..2]).</summary>
-    public static readonly string[] PersonWeapons = { "Hand", "Revolver", "Rifle" };
+    /// <summary>
+    /// The weapons a person can hold (children 0..6 and weapons[0..6]): shoppers draw from the
+    /// first three, raiders hold 3 or 4, the boss scene - 1 and the bomber scene - 2.
+    /// </summary>
+    public static readonly string[] PersonWeapons = { "Hand", "Revolver", "Rifle", "Thompson", "Autogun", "Machinegun", "Launcher" };
 
     public static LevelController Controller;
     public static GameObject StartSpawnPoint;
@@ -55,6 +58,7 @@ public static class LevelWorld
         Holes.Add(Point("ZombieHole", 10f, 0f));
         lc.spawnZombies.AddRange(Holes);
         for (int i = 0; i < 3; i++) lc.waypoints.Add(Point("Waypoint", -6f + 6f * i, -4f));
+        lc.waypoints.ForEach(w => w.tag = "TargetPoint");
 
         // Zombies: one of each kind at the start point, one from a hole, one on a target point.
         lc.zombieMan = Zombie("ZombieMan", z => z.isMan = true);
@@ -126,6 +130,9 @@ public static class LevelWorld
         for (int i = 0; i < 4; i++) lc.deadManPoints.Add(Point("DeadManPoint", -10f + 6f * i, -2f));
 
         if (scene != 3) Turret();
+        People(lc);
+        Staff();
+        Effects(lc);
     }
 
     static GameObject Point(string name, float x, float z, params Type[] components)
@@ -153,13 +160,14 @@ public static class LevelWorld
         }
         zombie.bloodWithoutLegs = Obj("BloodWithoutLegs", prefab.transform);
         zombie.bloodWithoutLegs.SetActive(false);
+        Obj("Invisible", prefab.transform, typeof(SkinnedMeshRenderer), typeof(ZombieInvisible));
         zombie.speed_walk = 1f; zombie.speed_walk_arm = 0.8f; zombie.speed_walk_jump = 1.5f; zombie.speed_walk_down = 0.5f;
         zombie.audioForLevel = pc.audioForLevel;
         zombie.bloodOnFloarGreen = pc.bloodGreen;
         zombie.blood = pc.blood;
         zombie.bloodOnPerson = pc.bloodOnPerson;
-        zombie.bloodStep = Prefab("ZombieBloodStep", typeof(SpriteRenderer));
-        zombie.bloodStepGreen = Prefab("ZombieBloodStepGreen", typeof(SpriteRenderer));
+        zombie.bloodStep = Prefab("ZombieBloodStep", typeof(SpriteRenderer), typeof(ForBloodStep));
+        zombie.bloodStepGreen = Prefab("ZombieBloodStepGreen", typeof(SpriteRenderer), typeof(ForBloodStep));
         zombie.floorBloodGreen.AddRange(pc.floorBloodGreen);
         zombie.fireOnPerson.AddRange(pc.fireOnPerson);
         zombie.smoke = pc.smoke;
@@ -185,7 +193,16 @@ public static class LevelWorld
         bpc.person = person;
         foreach (string weapon in PersonWeapons)
         {
-            Obj("FlashPoint" + weapon, prefab.transform, typeof(Shooting), typeof(AudioSource)).SetActive(false);
+            GameObject holder = Obj("FlashPoint" + weapon, prefab.transform, typeof(AudioSource));
+            Shooting shooting = holder.AddComponent<Shooting>();
+            shooting.weapon_number = bpc.weapons.Count;
+            shooting.animNameProc = "isShoot";
+            shooting.animNameStart = "Shoot";
+            shooting.ammoInWeapon = shooting.curAmmo = 10;
+            shooting.allAmmo = 50;
+            shooting.damage = 5f;
+            shooting.fireRate = 0.5f;
+            holder.SetActive(false);
             GameObject gun = Obj(weapon, hand.transform, typeof(MeshRenderer));
             Obj("Flash", gun.transform);
             gun.SetActive(false);
@@ -235,6 +252,12 @@ public static class LevelWorld
         bpc.forWheel3 = Obj("Wheel3", prefab.transform);
         bpc.forWheel4 = Obj("Wheel4", prefab.transform);
         bpc.forBloodTrack = Obj("ForBloodTrack", prefab.transform);
+        bpc.antiZombie = Obj("AntiZombie", prefab.transform);
+        bpc.antiZombie.transform.localPosition = new Vector3(0f, 0f, -3f);
+        bpc.forEatingBrain = Obj("Brain", prefab.transform, typeof(BoxCollider)).GetComponent<BoxCollider>();
+        bpc.forEatingBrain.tag = "ForBrain";
+        bpc.forEatingBrain.gameObject.layer = 2;
+        bpc.forEatingBrain.enabled = false;
 
         bpc.revolver = Pickup("AmmoRevolver", "ammoRevolver");
         bpc.riffle = Pickup("AmmoRiffle", "ammoRiffle");
@@ -243,16 +266,16 @@ public static class LevelWorld
         bpc.floorBlood.AddRange(pc.floorBlood);
         bpc.floorBloodGreen.AddRange(pc.floorBloodGreen);
         bpc.fireOnPerson.AddRange(pc.fireOnPerson);
-        bpc.bloodStep = Prefab("PersonBloodStep", typeof(SpriteRenderer));
-        bpc.bloodStepGreen = Prefab("PersonBloodStepGreen", typeof(SpriteRenderer));
+        bpc.bloodStep = Prefab("PersonBloodStep", typeof(SpriteRenderer), typeof(ForBloodStep));
+        bpc.bloodStepGreen = Prefab("PersonBloodStepGreen", typeof(SpriteRenderer), typeof(ForBloodStep));
         bpc.wheel = pc.wheel;
         bpc.wheel_green = pc.wheel_green;
         bpc.bloodTrackBody = pc.bloodTrackBody;
         bpc.bloodTrackBody_green = pc.bloodTrackBody_green;
         bpc.smoke = pc.smoke;
-        bpc.coin = Prefab("Coin", typeof(SpriteRenderer));
+        bpc.coin = Prefab("Coin", typeof(SpriteRenderer), typeof(ForCoin));
         bpc.headParts = bpc.headPartsGreen = bpc.bigParts = bpc.bigPartsGreen = Prefab("Parts");
-        Art(bpc);
+        Art(bpc, 3);
         return prefab;
     }
 
@@ -268,7 +291,7 @@ public static class LevelWorld
     /// <summary>A cart: ForCart/ForCartMass, the box detector with its drop points, the wheels, the item slots by size, (the balloon) and the aura last.</summary>
     static GameObject Cart(string name, int mass, bool balloon)
     {
-        GameObject cart = Prefab(name, typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource), typeof(ForCart));
+        GameObject cart = Prefab(name, typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource), typeof(ForCart), typeof(ForDetect));
         cart.tag = "Cart";
         ForCartMass load = Art(cart.AddComponent<ForCartMass>());
         load.startMass = load.maxMass = mass;

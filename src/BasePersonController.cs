@@ -787,8 +787,8 @@ public class BasePersonController : MonoBehaviour
         timeFromStart -= Time.deltaTime;
 
         // A raider that is chasing a living player or person pulls every other raider still on a
-        // waypoint onto the same target. For the player, only raiders within 10 units of the
-        // target join.
+        // waypoint onto the same target. For the player, only raiders that are themselves within
+        // 10 units of the target join.
         if (transform.name.Substring(0, 4) == "Wild" & life > 0 & target != null)
         {
             if (target.tag == "Player")
@@ -798,7 +798,7 @@ public class BasePersonController : MonoBehaviour
                     for (int i = 0; i < levelController.wildPersonsOnLevel.Count; i++)
                     {
                         var script = levelController.wildPersonsOnLevel[i].GetComponent<BasePersonController>();
-                        if (script.target && script.target.tag == "TargetPoint" & Vector3.Distance(transform.position, target.transform.position) <= 10f)
+                        if (script.target && script.target.tag == "TargetPoint" & Vector3.Distance(script.transform.position, target.transform.position) <= 10f)
                         {
                             script.target = target;
                             if (script.navMeshAgent.destination != target.transform.position)
@@ -3307,7 +3307,7 @@ public class BasePersonController : MonoBehaviour
         {
             if (weapons[i].activeSelf)
             {
-                if (transform.GetChild(i).GetComponent<Shooting>().allAmmo > transform.GetChild(i).GetComponent<Shooting>().ammoInWeapon)
+                if (transform.GetChild(i).GetComponent<Shooting>().allAmmo >= transform.GetChild(i).GetComponent<Shooting>().ammoInWeapon)
                 {
                     transform.GetChild(i).GetComponent<Shooting>().curAmmo = transform.GetChild(i).GetComponent<Shooting>().ammoInWeapon;
                     transform.GetChild(i).GetComponent<Shooting>().allAmmo -= transform.GetChild(i).GetComponent<Shooting>().ammoInWeapon;

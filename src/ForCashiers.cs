@@ -20,6 +20,7 @@ public class ForCashiers : MonoBehaviour
 
     void Start()
     {
+        StartCoroutine("StartAnimation");
         int rand = Random.Range(0, textures.Count);
         for (int i = 0; i < transform.childCount; i++)
         {

@@ -88,13 +88,14 @@ public class ForSaleItems : MonoBehaviour
     public void InstMusic(AudioClip music)
     {
         GameObject newAudio = GameObjectPool.Spawn(audioForLevel,transform.position,transform.rotation);
-        // The sound is placed at the menu camera, so this needs menu to be set, which happens only
-        // in scene 2.
-        newAudio.transform.position = menu.transform.position;
+        // The sound is placed at the menu camera in scene 2 and at the player in a level; the
+        // one that is set also puts it back in the pool.
+        MonoBehaviour owner = menu ? (MonoBehaviour)menu : player;
+        newAudio.transform.position = owner.transform.position;
         newAudio.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("Volume");
         newAudio.GetComponent<AudioSource>().clip = music;
         newAudio.GetComponent<AudioSource>().Play();
-        menu.StartCoroutine("DestroyMusic",newAudio);
+        owner.StartCoroutine("DestroyMusic",newAudio);
     }
 
 	public void PlusSale()

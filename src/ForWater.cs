@@ -241,7 +241,7 @@ public class ForWater : MonoBehaviour
 		obj.GetComponent<BasePersonController>().personPartBody.GetComponent<CapsuleCollider>().enabled = true;
 		obj.GetComponent<Animator>().SetBool("GetUpFromBack", false);
 		obj.GetComponent<Animator>().cullingMode = AnimatorCullingMode.CullCompletely;
-		obj.GetComponent<Animator>().SetBool("IsWalk", true);
+		obj.GetComponent<Animator>().SetBool("isWalk", true);
 		for (int j = 0; j < obj.GetComponent<BasePersonController>().weapons.Count; j++)
 		{
 			if (obj.GetComponent<BasePersonController>().weapons[j].activeSelf)

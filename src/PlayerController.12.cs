@@ -121,6 +121,9 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 			brain = null;
 			eating.SetActive (false);
 		}
+		else if (other.tag == "Casses") {
+			OnCasses = false;
+		}
 	}
 
 	/// <summary>

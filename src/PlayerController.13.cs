@@ -100,11 +100,6 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             // one, so the label must always hold an integer.
                             itemsCount.transform.GetChild(0).GetComponent<Text>().text = (int.Parse(itemsCount.transform.GetChild(0).GetComponent<Text>().text) + 1).ToString();
                             AddItems(PlayerPrefs.GetInt("CountItems").ToString());
-                            // The purchase records above and AddItems use the current CountItems
-                            // as their slot index, so the counter is advanced only after every
-                            // record for this slot is written.
-                            PlayerPrefs.SetInt("CountItems", PlayerPrefs.GetInt("CountItems") + 1);
-                            PlayerPrefs.Save();
 
                             // Only saleOff values of exactly 30, 50 or 70 get a Timer key.
                             // Random.Range with int bounds excludes the upper bound, so the 30
@@ -121,6 +116,10 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             {
                                 PlayerPrefs.SetFloat("Timer" + PlayerPrefs.GetInt("CountItems").ToString(), UnityEngine.Random.Range(60, 150));
                             }
+                            // The purchase records above, AddItems and the Timer use the current
+                            // CountItems as their slot index, so the counter is advanced only
+                            // after every record for this slot is written.
+                            PlayerPrefs.SetInt("CountItems", PlayerPrefs.GetInt("CountItems") + 1);
                             PlayerPrefs.Save();
 
 
@@ -366,7 +365,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
     /// <summary>
     /// Rolls which discount the replacement item gets and starts the matching delayed restock.
     /// </summary>
-    public void setNewItemsOnLevel(GameObject item, float pers70, float pers50, float pers30)
+    public void setNewItemsOnLevel(GameObject item, float pers30, float pers50, float pers70)
     {
         // Kept in the name field of this class, not the object's name; the 70 percent branch
         // below compares against it.

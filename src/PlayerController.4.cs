@@ -167,8 +167,9 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 		regen = false;
 		yield return new WaitForSeconds(1);
 		// Adds 0.5% of maximum health per call, e.g. 1 point when allHealth is 200; regen is false
-		// during the one-second wait so the caller does not start overlapping runs.
-		health += allHealth / 200;
+		// during the one-second wait so the caller does not start overlapping runs. A hero who died
+		// during the wait gets nothing.
+		if (!isDie) health += allHealth / 200;
 		heroHealth.GetComponent<Image>().fillAmount = health / allHealth;
 		regen = true;
 	}

@@ -340,6 +340,10 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 				// Without a cart, the take button is hidden for any box touched.
 				buttonTakeItem.SetActive(false);
 			}
+		} else if(other.tag == "Casses"){
+			// Standing at a cash desk: what is taken out of the cart there is bought
+			// (GetOutBoxes) until OnTriggerExit.
+			OnCasses = true;
 		}
 	}
 	/// <summary>

@@ -416,6 +416,29 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
         newHeathLenght.GetComponent<RectTransform>().localRotation = Quaternion.Euler(45, 316, 357);
     }
 
+    // The rewarded videos of a level: the lose screen's bonus, the emergency panel's free kit and
+    // the ads panel's money. The finished callback sets the flag of what was asked, and Update
+    // acts on it (isRestart, isFreeEmergency, isFreeMoney).
+    public void ShowVideoRestart()
+    {
+        InstMusic(buttonClick);
+        Appodeal.show(Appodeal.REWARDED_VIDEO);
+    }
+
+    public void ShowVideoEmergency()
+    {
+        InstMusic(buttonClick);
+        isEmergency = true;
+        Appodeal.show(Appodeal.REWARDED_VIDEO);
+    }
+
+    public void ShowVideoMoney()
+    {
+        InstMusic(buttonClick);
+        isEmergency = false;
+        Appodeal.show(Appodeal.REWARDED_VIDEO);
+    }
+
     public void onRewardedVideoLoaded()
     {
     }
@@ -434,25 +457,99 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 
     public void onRewardedVideoFinished(int amount, string name)
     {
+        // Only the lose screen offers a video once the hero is dead.
+        if (isDie)
+        {
+            isRestart = true;
+        }
+        else if (isEmergency)
+        {
+            isFreeEmergency = true;
+        }
+        else
+        {
+            isFreeMoney = true;
+        }
     }
 
     public void RestartFromVideo()
     {
+        PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + money_plus_temp);
+        PlayerPrefs.Save();
+        money.transform.GetChild(0).GetComponent<Text>().text = PlayerPrefs.GetInt("Money").ToString();
+        minusMoney.GetComponentInChildren<Text>().color = Color.green;
+        minusMoney.GetComponentInChildren<Text>().text = "+" + money_plus_temp.ToString();
+        SaveBulletCount();
+        ExitToMainMenu();
     }
 
+    // The Yes answers of the exit panels; a death exit pays the penalty DieCharacter showed.
+    public void YesExitGame()
+    {
+        InstMusic(buttonClick);
+        SaveBulletCount();
+        isExit = true;
+    }
+
+    public void YesExitGameDie()
+    {
+        InstMusic(buttonClick);
+        PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - money_minus_temp);
+        PlayerPrefs.Save();
+        money.transform.GetChild(0).GetComponent<Text>().text = PlayerPrefs.GetInt("Money").ToString();
+        SaveBulletCount();
+        isExit = true;
+    }
+
+    // Back to the menu: the load waits at 0.9 until Update allows its activation, and the
+    // loading screen (the parent of the percentage label) counts meanwhile. The level's purchases
+    // are settled, so the money the till took is no longer owed back on a death.
     public void ExitToMainMenu()
     {
+        Time.timeScale = 1;
+        PlayerPrefs.SetInt("SallingMoney", 0);
+        PlayerPrefs.Save();
+        persent.transform.parent.gameObject.SetActive(true);
+        AsOp = SceneManager.LoadSceneAsync(2);
+        AsOp.allowSceneActivation = false;
     }
 
     public void MoneyFromVideo()
     {
+        PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + PlayerPrefs.GetInt("AdsMoney"));
+        PlayerPrefs.Save();
+        money.transform.GetChild(0).GetComponent<Text>().text = PlayerPrefs.GetInt("Money").ToString();
+        minusMoney.GetComponentInChildren<Text>().color = Color.green;
+        minusMoney.GetComponentInChildren<Text>().text = "+" + PlayerPrefs.GetInt("AdsMoney").ToString();
+        InstMusic(coin);
+        CloseiTween(backgroundShowAds.gameObject);
     }
 
+    // Both carried weapons' rounds (loaded and reserve) go back to what SetWeapons reads and to the
+    // ammo key of the weapon's ammo icon, which the menu shows and sells.
     public void SaveBulletCount()
     {
+        int[] chosen = { firstWeapon, secondWeapon };
+        string[] keys = { "firstWeaponBulletsCount", "secondWeaponBulletsCount" };
+        for (int k = 0; k < chosen.Length; k++)
+        {
+            int i = chosen[k] == 0 ? -1 : weapons.IndexOf(allWeapons[chosen[k]]);
+            if (i < 0)
+            {
+                continue;
+            }
+            Shooting shooting = transform.GetChild(i).GetComponent<Shooting>();
+            PlayerPrefs.SetInt(keys[k], shooting.curAmmo + shooting.allAmmo);
+            PlayerPrefs.SetInt(shooting.ammo.name, shooting.curAmmo + shooting.allAmmo);
+        }
+        PlayerPrefs.Save();
     }
 
+    // Infected past the point of return: the turning offer opens and the game waits, as in
+    // SetZombie; IamZombie and IamNoZombie answer it.
     public void WillBeZombieOpen()
     {
+        makeZombie.SetActive(true);
+        Time.timeScale = 0;
     }
 }

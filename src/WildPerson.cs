@@ -1033,9 +1033,9 @@ public class WildPerson : MonoBehaviour
     }
 
     /// <summary>
-    /// After the delay, the active weapon's magazine is filled from the reserve. When exactly one
-    /// magazine's worth remains (allAmmo equals ammoInWeapon), neither branch runs, so nothing is
-    /// loaded. When the reserve is 0, nothing is loaded either. isReload is cleared in every case.
+    /// After the delay, the active weapon's magazine is filled from the reserve, or with what is
+    /// left of it when that is less than a magazine. When the reserve is 0, nothing is loaded.
+    /// isReload is cleared in every case.
     /// </summary>
     IEnumerator Reload(float reloadTime)
     {
@@ -1045,7 +1045,7 @@ public class WildPerson : MonoBehaviour
         {
             if (weapons[i].activeSelf)
             {
-                if (transform.GetChild(i).GetComponent<Shooting>().allAmmo > transform.GetChild(i).GetComponent<Shooting>().ammoInWeapon)
+                if (transform.GetChild(i).GetComponent<Shooting>().allAmmo >= transform.GetChild(i).GetComponent<Shooting>().ammoInWeapon)
                 {
                     transform.GetChild(i).GetComponent<Shooting>().curAmmo = transform.GetChild(i).GetComponent<Shooting>().ammoInWeapon;
                     transform.GetChild(i).GetComponent<Shooting>().allAmmo -= transform.GetChild(i).GetComponent<Shooting>().ammoInWeapon;
