@@ -231,7 +231,8 @@ public class ForSaleItems : MonoBehaviour
 				}
 				persent.fillAmount = 1f - (timer / timeToSale);
 			}
-			// A row that SetItems has just detached for the rebuild no longer sells.
+			// A row that SetItems has just detached for the rebuild still updates this frame; it
+			// must not sell, or it would keep isBuying set and stop every later sale.
 			else if(timer <= 0 && !menu.isBuying && transform.parent != null)
 			{
 				menu.isBuying = true;

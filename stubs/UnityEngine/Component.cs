@@ -107,12 +107,15 @@ namespace UnityEngine
             m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, arity[m] == 0 ? null : new[] { arg }, null);
 
         // Calls the message if the component has it; a message method that returns IEnumerator runs as a coroutine.
+        // Like Unity, an exception thrown by the message is logged and the host goes on.
         internal static void Send(Component c, string name, object arg)
         {
             MethodInfo m = c is MonoBehaviour ? Find(c.GetType(), name) : null;
             if (m == null) return;
-            object r = Invoke(c, m, arg);
-            if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
+            object r;
+            try { r = Invoke(c, m, arg); }
+            catch (Exception e) { Debug.Log(e); return; }
+            if (r is IEnumerator e2 && c is MonoBehaviour mb) mb.StartCoroutine(e2);
         }
     }
 }

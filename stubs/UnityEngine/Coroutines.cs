@@ -58,10 +58,11 @@ namespace UnityEngine
                 }
                 done = true;
             }
-            catch
+            catch (System.Exception e)
             {
+                // Like Unity: the exception is logged and the coroutine stops.
                 done = true;
-                throw;
+                Debug.Log(e);
             }
         }
     }
