@@ -161,6 +161,8 @@ public static partial class LevelPlayer
         GameObject canvas = pc.canvas = UI("Canvas", null);
         Transform c = canvas.transform;
         pc.canvas1 = UI("CanvasBars", null);
+        // FPSDisplay writes into the Canvas's first child.
+        UI("FPS", c, typeof(Text)).AddComponent<FPSDisplay>();
         pc.aimTexture = UI("Aim", c, typeof(Image));
         pc.aimRect = pc.aimTexture.GetComponent<RectTransform>();
         UI("Flash", c, typeof(Image)).SetActive(false);

@@ -604,4 +604,30 @@ public class LevelPlayerTests
         Assert.True(shopper.animator.GetBool("isWalk") && !shopper.animator.GetBool("IsWalk") && !shopper.animator.GetBool("isSlip"));
         Assert.True(shopper.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled);
     }
+
+    // M17 in the level: in the first game the rules popup pauses the game until it is pressed away, and the arrow leads from the cart to the box to the desk.
+    [Fact]
+    public void FirstGameRulesPauseTheGameAndTheArrowLeadsFromCartToBoxToDesk()
+    {
+        PlayerController player = Open(3, ("FirstGame", ""));
+        ForRules rules = player.GetComponent<ForRules>();
+        ForLearning arrow = player.arrow;
+        Assert.True(rules.rules[0].activeSelf);
+        Assert.True(arrow.isCart);
+        EngineHost.Frames(20);
+        Assert.Equal(0f, Time.timeScale);
+        EngineHost.Press(rules.rules[0], () => rules.GetRule(rules.rules[0]));
+        Assert.Equal(1f, Time.timeScale);
+
+        Touch(player, "OnTriggerEnter", arrow.cart.transform);
+        EngineHost.Press(player.buttonTake, player.CartTake);
+        Assert.True(!arrow.isCart && arrow.isBox);
+        EngineHost.Frames(20);
+        Assert.True(rules.rules[1].activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        EngineHost.Press(rules.rules[1], () => rules.GetRule(rules.rules[1]));
+
+        Load(player, arrow.box.GetComponent<ForBox>());
+        Assert.True(!arrow.isBox && arrow.isCass);
+    }
 }

@@ -529,7 +529,7 @@ public class LevelWorldTests
     }
 
     [Fact]
-    public void SignsBadgesLabelsRacksCorpsesAndCashiersRunByThemselves()
+    public void SignsBadgesLabelsRacksCorpsesCashiersAndTheFpsCounterRunByThemselves()
     {
         PlayerController player = Open(3);
         FroOnOffLights lamps = Level.All<FroOnOffLights>().Single();
@@ -546,6 +546,8 @@ public class LevelWorldTests
             signWasOff |= !sign.enabled;
         }
         Assert.True(lit.Count > 1 && signBackOn);
+        // The FPS counter shows the frames of the last second.
+        Assert.Equal("30", Level.All<FPSDisplay>().Single().GetComponent<Text>().text);
         // The sale badge spins once a camera has seen it.
         Assert.Equal(Quaternion.identity, badge.rotation);
         badge.SendMessage("OnBecameVisible");
