@@ -19,18 +19,13 @@ public static class Level
     }
 
     /// <summary>
-    /// What the menu leaves in PlayerPrefs when it starts a shop: the first-run options it saved,
-    /// the chosen hero's values and what SelectShop/StartShop write. Tests set their own choices
-    /// (weapons, money, kits, guards) after this.
+    /// What the menu leaves in PlayerPrefs, beyond its first-run defaults, when a player past the
+    /// first game starts a shop: the difficulty and hero values chosen and what SelectShop/StartShop
+    /// write.
     /// </summary>
-    public static void MenuPrefs(int scene)
+    static void MenuPrefs(int scene)
     {
         PlayerPrefs.SetString("FirstGame", "no");
-        PlayerPrefs.SetString("AutoAim", "yes");
-        PlayerPrefs.SetString("Blood", "red");
-        PlayerPrefs.SetFloat("Volume", 1f);
-        PlayerPrefs.SetFloat("WeaponStore", 1f);
-        PlayerPrefs.SetFloat("GrenadeDamage", 1f);
         PlayerPrefs.SetString("Difficulty_str", "norm");
         PlayerPrefs.SetFloat("Difficulty", 1f);
         PlayerPrefs.SetFloat("HeroHelath", 1f);
@@ -42,9 +37,19 @@ public static class Level
         PlayerPrefs.SetFloat("MooveSpeed", PlayerPrefs.GetString("Speed") == "yes" ? 6f : 5f);
     }
 
-    /// <summary>Loads a level as the menu does (LoadSceneAsync) and runs until it is active and its objects have started.</summary>
-    public static PlayerController Open(int scene)
+    /// <summary>
+    /// Loads a level as the menu does (LoadSceneAsync), with the menu's keys (MenuPrefs) and then the
+    /// given choices, and runs until it is active and its objects have started.
+    /// </summary>
+    public static PlayerController Open(int scene, params (string key, object value)[] choices)
     {
+        MenuPrefs(scene);
+        foreach (var (key, value) in choices)
+        {
+            if (value is string s) PlayerPrefs.SetString(key, s);
+            else if (value is float f) PlayerPrefs.SetFloat(key, f);
+            else PlayerPrefs.SetInt(key, (int)value);
+        }
         SceneManager.LoadSceneAsync(scene);
         EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == scene, 100);
         EngineHost.Frame();

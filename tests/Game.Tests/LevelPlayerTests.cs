@@ -16,13 +16,7 @@ public class LevelPlayerTests
         EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2, 100);
     }
 
-    static PlayerController Open(int scene, params (string key, object value)[] prefs)
-    {
-        Level.MenuPrefs(scene);
-        foreach (var (key, value) in prefs)
-            if (value is string s) PlayerPrefs.SetString(key, s); else PlayerPrefs.SetInt(key, (int)value);
-        return Level.Open(scene);
-    }
+    static PlayerController Open(int scene, params (string key, object value)[] choices) => Level.Open(scene, choices);
 
     static Shooting Gun(PlayerController player, int index) => player.transform.GetChild(index).GetComponent<Shooting>();
     static string Label(GameObject counter) => counter.transform.GetChild(0).GetComponent<Text>().text;

@@ -17,15 +17,7 @@ public class LevelStartTests
         EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2, 100);
     }
 
-    // The menu's keys for the shop, then the test's own choices, then the scene loaded as the menu loads it.
-    static PlayerController Open(int scene, params (string key, object value)[] prefs)
-    {
-        Level.MenuPrefs(scene);
-        PlayerPrefs.SetInt("CountShops", 1);
-        foreach (var (key, value) in prefs)
-            if (value is string s) PlayerPrefs.SetString(key, s); else PlayerPrefs.SetInt(key, (int)value);
-        return Level.Open(scene);
-    }
+    static PlayerController Open(int scene, params (string key, object value)[] choices) => Level.Open(scene, choices.Prepend(("CountShops", (object)1)).ToArray());
 
     static Shooting Weapon(PlayerController player, int index) => player.transform.GetChild(index).GetComponent<Shooting>();
     static string Label(GameObject counter) => counter.transform.GetChild(0).GetComponent<Text>().text;

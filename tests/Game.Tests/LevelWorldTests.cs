@@ -16,13 +16,7 @@ public class LevelWorldTests
         EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2, 100);
     }
 
-    static PlayerController Open(int scene, params (string key, object value)[] prefs)
-    {
-        Level.MenuPrefs(scene);
-        foreach (var (key, value) in prefs)
-            if (value is string s) PlayerPrefs.SetString(key, s); else if (value is float f) PlayerPrefs.SetFloat(key, f); else PlayerPrefs.SetInt(key, (int)value);
-        return Level.Open(scene);
-    }
+    static PlayerController Open(int scene, params (string key, object value)[] choices) => Level.Open(scene, choices);
 
     // Physics' trigger messages: `other`'s collider touches `trigger`'s.
     static void Touch(Component trigger, string message, Component other) => Touch(trigger, message, other.gameObject);
