@@ -7,23 +7,13 @@ namespace AppodealAds.Unity.Api
     {
         public const int REWARDED_VIDEO = 128;
 
-        // Host side: set videoLoaded to offer a video; rewardAmount/rewardName are what the listener gets.
+        // Host side: set videoLoaded to offer a video. The registered listener is kept.
         public static bool videoLoaded;
-        public static int rewardAmount = 1;
-        public static string rewardName = "coins";
-        // Records: what initialize got (adTypes 0 = not initialized), the registered listener, videos shown.
-        public static string appKey;
-        public static int adTypes;
         public static IRewardedVideoAdListener listener;
-        public static int shownCount;
 
         public static void disableLocationPermissionCheck() { }
 
-        public static void initialize(string appKey, int adTypes)
-        {
-            Appodeal.appKey = appKey;
-            Appodeal.adTypes = adTypes;
-        }
+        public static void initialize(string appKey, int adTypes) { }
 
         public static void setRewardedVideoCallbacks(IRewardedVideoAdListener listener) => Appodeal.listener = listener;
 
@@ -33,9 +23,8 @@ namespace AppodealAds.Unity.Api
         {
             if (!isLoaded(adType)) return false;
             videoLoaded = false;
-            shownCount++;
             listener?.onRewardedVideoShown();
-            listener?.onRewardedVideoFinished(rewardAmount, rewardName);
+            listener?.onRewardedVideoFinished(1, "coins");
             listener?.onRewardedVideoClosed();
             return true;
         }
@@ -43,12 +32,7 @@ namespace AppodealAds.Unity.Api
         public static void Reset()
         {
             videoLoaded = false;
-            rewardAmount = 1;
-            rewardName = "coins";
-            appKey = null;
-            adTypes = 0;
             listener = null;
-            shownCount = 0;
         }
     }
 }

@@ -44,7 +44,6 @@ namespace Facebook.Unity
         // Host side: the result of the next login / share call (consumed by it); null means cancelled.
         public static FBResult NextLoginResult;
         public static FBResult NextShareResult;
-        public static int ActivateAppCount;
 
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
@@ -55,7 +54,7 @@ namespace Facebook.Unity
             onInitComplete?.Invoke();
         }
 
-        public static void ActivateApp() => ActivateAppCount++;
+        public static void ActivateApp() { }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
@@ -80,7 +79,6 @@ namespace Facebook.Unity
         {
             NextLoginResult = null;
             NextShareResult = null;
-            ActivateAppCount = 0;
             IsInitialized = false;
             AccessToken.CurrentAccessToken = null;
         }

@@ -10,9 +10,8 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool isPlaying { get; private set; }
         // The clip of the last Play(), for the host and tests to read.
-        public AudioClip playedClip { get; private set; }
 
-        public void Play() { isPlaying = true; playedClip = clip; }
+        public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
     }
 

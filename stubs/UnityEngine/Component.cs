@@ -38,7 +38,6 @@ namespace UnityEngine
                 if (gameObject != null && gameObject.activeInHierarchy && awakeDone) EngineHost.Sync(this);
             }
         }
-        public bool activeAndEnabled => enabledField && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

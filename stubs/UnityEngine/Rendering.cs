@@ -46,8 +46,6 @@ namespace UnityEngine
     public sealed class LineRenderer : Renderer
     {
         Vector3[] positions = new Vector3[0];
-        public int positionCount => positions.Length;
-        public Vector3 GetPosition(int index) => positions[index];
         public void SetPosition(int index, Vector3 position)
         {
             if (index >= positions.Length) System.Array.Resize(ref positions, index + 1);
@@ -112,7 +110,6 @@ namespace UnityEngine
     {
         public float intensity { get; set; } = 1f;
         public float range { get; set; } = 10f;
-        public Color color { get; set; } = Color.white;
     }
 
     public sealed class ParticleSystem : Component
