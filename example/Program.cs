@@ -15,7 +15,8 @@ public static class Program
         // menu
         EngineHost.Frames(30);
         Console.WriteLine("Menu money: " + Menu.Get("MoneyStatus").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
-        // level
+        // level: from the first-run screen to the map, then shop 1 started
+        EngineHost.Press(Menu.Get("Intro"), Menu.Main.GetMainMap);
         Menu.PlayShop(1);
         EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "Shop_1", 200);
         EngineHost.Frames(150);
