@@ -278,6 +278,8 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
             counters[i].transform.GetChild(0).GetComponent<Text>().text = "x" + PlayerPrefs.GetInt(keys[i]).ToString();
             counters[i].SetActive(PlayerPrefs.GetInt(keys[i]) > 0);
         }
+        // What the tills take in this level, paid back on a death (DieCharacter).
+        PlayerPrefs.SetInt("SallingMoney", 0);
         isHealthLittle = isHealthBig = isMine = isGrenadeFire = isGrenadeFlash = true;
         regen = isNeedAmmo = isNeedAmmo2 = isVoice = true;
         Appodeal.setRewardedVideoCallbacks(this);
@@ -502,13 +504,10 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
     }
 
     // Back to the menu: the load waits at 0.9 until Update allows its activation, and the
-    // loading screen (the parent of the percentage label) counts meanwhile. The level's purchases
-    // are settled, so the money the till took is no longer owed back on a death.
+    // loading screen (the parent of the percentage label) counts meanwhile.
     public void ExitToMainMenu()
     {
         Time.timeScale = 1;
-        PlayerPrefs.SetInt("SallingMoney", 0);
-        PlayerPrefs.Save();
         persent.transform.parent.gameObject.SetActive(true);
         AsOp = SceneManager.LoadSceneAsync(2);
         AsOp.allowSceneActivation = false;

@@ -510,8 +510,8 @@ public class LevelPlayerTests
         Touch(exit, "OnTriggerEnter", player);
         EngineHost.Press(player.backgroundExit, player.YesExitGame);
         Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2, 30));
-        Assert.Equal((40, 40, 1, 1000 - price, 0), (PlayerPrefs.GetInt("firstWeaponBulletsCount"), PlayerPrefs.GetInt("ammo_Uzi"),
-            PlayerPrefs.GetInt("CountItems"), PlayerPrefs.GetInt("Money"), PlayerPrefs.GetInt("SallingMoney")));
+        Assert.Equal((40, 40, 1, 1000 - price), (PlayerPrefs.GetInt("firstWeaponBulletsCount"), PlayerPrefs.GetInt("ammo_Uzi"),
+            PlayerPrefs.GetInt("CountItems"), PlayerPrefs.GetInt("Money")));
         Assert.Equal("tv_m", PlayerPrefs.GetString("Name0"));
     }
 
