@@ -133,6 +133,11 @@ public static partial class LevelPlayer
         explosion.GetComponent<SphereCollider>().radius = 3f;
         explosion.layer = 2;
         GameObject afterExplosion = Prefab("AfterExplosion", typeof(SpriteRenderer));
+        // The Launcher's rocket: the grenades' blast where it hits, and a scorch mark.
+        RocketFly rocket = Prefab("Rocket", typeof(Rigidbody), typeof(CapsuleCollider)).AddComponent<RocketFly>();
+        rocket.explosion = explosion;
+        rocket.afterExplosion = afterExplosion;
+        player.transform.Find("FlashPointLauncher").GetComponent<Shooting>().rocket = rocket.gameObject;
         GameObject timeLabel = Prefab("GrenadeTime", typeof(RectTransform), typeof(Text));
         pc.prefGrenadeFire = Prefab("GrenadeFire", typeof(Rigidbody));
         ForGrenade grenade = pc.prefGrenadeFire.AddComponent<ForGrenade>();
@@ -342,8 +347,7 @@ public static partial class LevelPlayer
         GameObject stickBase = UI(name, canvas, typeof(Image));
         stickBase.transform.position = position;
         Joystick stick = UI("Stick", stickBase.transform, typeof(Image)).AddComponent<Joystick>();
-        stick.isMove = stick.isLeft = left;
-        stick.isRight = !left;
+        stick.isMove = left;
         stick.isRotate = true;
         return stick;
     }

@@ -31,7 +31,7 @@ public static partial class LevelPlayer
 
         // The first game's guide: the arrow (pointing at Shop_1's tutorial cart, box and desk, see
         // BuildTutorial) and the rules popups on the player; both act only while FirstGame is not "no".
-        pc.arrow = Art(Obj("Arrow", null).AddComponent<ForLearning>());
+        pc.arrow = Art(Obj("Arrow", pc.transform).AddComponent<ForLearning>());
         pc.arrow.isCart = false;
         pc.arrow.toCart = Prefab("ToCart", typeof(RectTransform), typeof(Image));
         pc.arrow.forArrowGreen = Prefab("ForArrowGreen", typeof(RectTransform), typeof(Image));

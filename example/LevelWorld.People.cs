@@ -10,9 +10,6 @@ using static Level;
 /// </summary>
 public static partial class LevelWorld
 {
-    /// <summary>A launcher's rocket (RocketFly); no script of the level holds one, so the level keeps it here.</summary>
-    public static GameObject Rocket;
-
     static void People(LevelController lc)
     {
         PlayerController pc = LevelPlayer.Player;
@@ -93,10 +90,6 @@ public static partial class LevelWorld
         tank.fire.Clear();
         tank.fire.Add(fire);
         tank.afterExplosion = scorch;
-
-        Rocket = Prefab("Rocket", typeof(Rigidbody), typeof(CapsuleCollider), typeof(RocketFly));
-        Rocket.GetComponent<RocketFly>().explosion = pc.prefGrenadeFire.GetComponent<ForGrenade>().explosion;
-        Rocket.GetComponent<RocketFly>().afterExplosion = scorch;
 
         // People's blood steps fade in ten seconds; their cart-wheel and body blood tracks.
         GameObject wheel = Prefab("WheelTrack", typeof(TrailRenderer), typeof(ForBloodTrack));

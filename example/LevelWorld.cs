@@ -186,8 +186,10 @@ public static partial class LevelWorld
     {
         PlayerController pc = LevelPlayer.Player;
         GameObject prefab = Prefab(name, typeof(NavMeshAgent), typeof(Animator), typeof(Rigidbody), typeof(BoxCollider), typeof(SphereCollider), typeof(AudioSource));
+        // Both root colliders are triggers (what the person touches and notices); rays meet the tagged body.
         prefab.GetComponent<SphereCollider>().isTrigger = true;
         prefab.GetComponent<SphereCollider>().radius = 4f;
+        prefab.GetComponent<BoxCollider>().isTrigger = true;
         GameObject hand = Obj("Bip001", null);
         var bpc = (BasePersonController)prefab.AddComponent(controller);
         bpc.person = person;
@@ -202,6 +204,7 @@ public static partial class LevelWorld
             shooting.allAmmo = 50;
             shooting.damage = 5f;
             shooting.fireRate = 0.5f;
+            if (weapon == "Launcher") shooting.rocket = pc.transform.Find("FlashPointLauncher").GetComponent<Shooting>().rocket;
             holder.SetActive(false);
             GameObject gun = Obj(weapon, hand.transform, typeof(MeshRenderer));
             Obj("Flash", gun.transform);

@@ -57,7 +57,8 @@ public class Explosion : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        Component body = (Component)Owner<PlayerController>(other.transform) ?? (Component)Owner<BasePersonController>(other.transform) ??
+        // A prop's own Health first: a tank in a pushed cart takes the blast, not its pusher.
+        Component body = (Component)other.GetComponent<Health>() ?? (Component)Owner<PlayerController>(other.transform) ?? (Component)Owner<BasePersonController>(other.transform) ??
             (Component)Owner<WildPerson>(other.transform) ?? (Component)Owner<Zombie>(other.transform) ?? Owner<Health>(other.transform);
         if (body == null || touched.Contains(body)) return;
         touched.Add(body);

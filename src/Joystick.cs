@@ -4,8 +4,9 @@ using UnityEngine;
 /// An on-screen stick: the knob (this object) sits on its base (the parent). A touch that begins
 /// within radius of the base takes the stick: while it is held the knob follows it, at most radius
 /// away, JoystickInput is the knob's offset over radius and isAction is on; on release the knob
-/// goes back and the input is zero. isMove, isRotate, isLeft and isRight say what the stick is
-/// for (Sample moves and turns the player by them).
+/// goes back and the input is zero. isMove and isRotate say what the stick is for; isLeft or
+/// isRight, by the half of the screen its base is on, is on only while it is held (Sample moves
+/// and turns the player by them).
 /// </summary>
 public class Joystick : MonoBehaviour
 {
@@ -65,5 +66,7 @@ public class Joystick : MonoBehaviour
             JoystickInput = Vector2.zero;
             tempTrans.anchoredPosition = tempStart;
         }
+        isLeft = held && parent.transform.position.x < Screen.width / 2f;
+        isRight = held && !isLeft;
     }
 }

@@ -342,8 +342,9 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 			}
 		} else if(other.tag == "Casses"){
 			// Standing at a cash desk: what is taken out of the cart there is bought
-			// (GetOutBoxes) until OnTriggerExit.
+			// (GetOutBoxes) until OnTriggerExit. In the first game the desk's rule shows.
 			OnCasses = true;
+			GetComponent<ForRules>().OnCass();
 		}
 	}
 	/// <summary>

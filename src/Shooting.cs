@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// A weapon held by the player or by an armed shopper: a holder child of its owner (child i for
 /// weapons[i]). While the owner's isWeaponShoot is on it fires one round every fireRate seconds
-/// along the aim (the player's mainAim, a shopper's target) and hurts what the ray meets; an empty
+/// along the aim (the player's mainAim, a shopper's target) and hurts what the ray meets (a holder
+/// with a rocket prefab, the Launcher, spawns the rocket facing the aim instead); an empty
 /// magazine is refilled from allAmmo after reloadTime, by the player's "Reload" here or by the
 /// shopper's own Reload.
 /// </summary>
@@ -29,6 +30,7 @@ public class Shooting : MonoBehaviour
     public float fireRate = 0.2f;
     public float reloadTime = 1.5f;
     public float range = 50f;
+    public GameObject rocket;
 
     private PlayerController player;
     private BasePersonController bot;
@@ -97,6 +99,11 @@ public class Shooting : MonoBehaviour
             (wild.target ? wild.target.transform.position : transform.position + wild.transform.forward);
         Vector3 direction = aimAt - transform.position;
         direction.y = 0f;
+        if (rocket)
+        {
+            GameObjectPool.Spawn(rocket, transform.position, Quaternion.LookRotation(direction)).GetComponent<RocketFly>().whoShoot = transform.parent.gameObject;
+            return;
+        }
         RaycastHit hit;
         if (direction == Vector3.zero || !Physics.Raycast(new Ray(transform.position, direction), out hit, range)) return;
 

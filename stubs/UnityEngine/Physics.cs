@@ -22,8 +22,8 @@ namespace UnityEngine
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity);
 
-        // Nearest hit among enabled colliders on active scene objects (layer 2, Ignore Raycast, skipped), each a sphere
-        // around its transform; a sphere that holds the ray's origin is not hit.
+        // Nearest hit among enabled colliders on active scene objects (layer 2, Ignore Raycast, and triggers skipped:
+        // "queries hit triggers" is off), each a sphere around its transform; a sphere that holds the ray's origin is not hit.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
@@ -33,7 +33,7 @@ namespace UnityEngine
                 if (go.layer == 2 || !go.activeInHierarchy) continue;
                 foreach (Collider c in go.GetComponents<Collider>())
                 {
-                    if (!c.enabled) continue;
+                    if (!c.enabled || c.isTrigger) continue;
                     Vector3 s = c.transform.lossyScale;
                     float r = c is SphereCollider sc ? sc.radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))) : 0.5f;
                     Vector3 oc = ray.origin - c.transform.position;

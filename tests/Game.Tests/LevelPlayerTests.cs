@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -101,14 +103,17 @@ public class LevelPlayerTests
         Assert.Equal("Uzi", player.weaponSprite.GetComponent<Image>().sprite.name);
         Assert.Equal((30, 20), (uzi.curAmmo, uzi.allAmmo));
 
+        // A bystander a metre beside him, within reach of his own detection trigger, is not hit.
         BasePersonController shopper = Shopper();
+        BasePersonController bystander = Level.All<BasePersonController>().Find(p => p.name == "Woman(Clone)");
+        bystander.transform.position = shopper.transform.position + Vector3.Cross(Vector3.up, (shopper.transform.position - player.transform.position).normalized);
         Touch(player.newAutoAim.GetComponent<AutoAim>(), "OnTriggerEnter", shopper.body.transform);
         player.StartShoot();
         EngineHost.Frames(45);
         player.EndShoot();
         // Four hits of 25 bring him down; a round fired at him once he is down is not counted.
         Assert.InRange(uzi.curAmmo, 20, 25);
-        Assert.Equal(0f, shopper.life);
+        Assert.Equal((0f, bystander.allLife), (shopper.life, bystander.life));
         Assert.True(player.animator.GetBool("isShoot"));
 
         int rounds = uzi.curAmmo + uzi.allAmmo;
@@ -279,6 +284,7 @@ public class LevelPlayerTests
         Load(player, tv);
         BuyFirst(player);
 
+        Assert.False(player.GetComponent<ForRules>().rules[2].activeSelf);
         Assert.Equal((1000 - price, price), (PlayerPrefs.GetInt("Money"), PlayerPrefs.GetInt("SallingMoney")));
         Assert.Equal((1000 - price).ToString(), Label(player.money));
         Assert.Equal(("tv_m", 500, (int)tv.saleOff, 1), (PlayerPrefs.GetString("Name0"), PlayerPrefs.GetInt("Sell0"), PlayerPrefs.GetInt("SaleOff0"), PlayerPrefs.GetInt("CountItems")));
@@ -471,11 +477,15 @@ public class LevelPlayerTests
         Assert.True(player.animator.GetBool("isZombie"));
         Assert.False(player.money.activeSelf || player.task_button.activeSelf || player.grenadeFire.activeSelf);
         Assert.True(EngineHost.RunUntil(() => player.GetComponent<Sample>().enabled, 120));
+
+        // Next to a shopper, his bite lands; that shopper, once fallen, is eaten.
+        BasePersonController victim = Shopper();
+        victim.transform.position = player.transform.position + player.transform.forward * 0.8f;
         player.StartShoot();
         Assert.True(player.animator.GetBool("attackAsZombie"));
+        EngineHost.Frame();
         player.EndShoot();
-
-        BasePersonController victim = Shopper();
+        Assert.Equal(victim.allLife - player.zombieDamage, victim.life);
         victim.life = 0f;
         EngineHost.Frame();
         player.transform.position = victim.transform.position;
@@ -599,10 +609,13 @@ public class LevelPlayerTests
         Assert.True(shopper.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled);
     }
 
-    // M17 in the level: in the first game the rules popup pauses the game until it is pressed away, and the arrow leads from the cart to the box to the desk.
+    // M17 in the level: in the first game the rules popups pause the game until they are pressed away, the arrow leads
+    // from the cart to the box to the desk, and the desk's rule shows once there.
     [Fact]
     public void FirstGameRulesPauseTheGameAndTheArrowLeadsFromCartToBoxToDesk()
     {
+        TextWriter console = Console.Out, log = new StringWriter();
+        Console.SetOut(log);
         PlayerController player = Open(3, ("FirstGame", ""));
         ForRules rules = player.GetComponent<ForRules>();
         ForLearning arrow = player.arrow;
@@ -623,5 +636,21 @@ public class LevelPlayerTests
 
         Load(player, arrow.box.GetComponent<ForBox>());
         Assert.True(!arrow.isBox && arrow.isCass);
+        EngineHost.Frame();
+        Console.SetOut(console);
+        Assert.DoesNotContain("Exception", log.ToString());
+        // The desk is off the middle of the screen: the arrow at the edge turns from it towards the player.
+        Vector3 toPlayer = player.cam.WorldToScreenPoint(player.transform.position) - player.cam.WorldToScreenPoint(arrow.cass.transform.position);
+        Assert.Equal(Mathf.Atan2(toPlayer.y, toPlayer.x) * Mathf.Rad2Deg + 90f, GameObject.Find("ForArrowGreen(Clone)").transform.eulerAngles.z, 1);
+
+        // At the desk rule 3 shows once and pauses; its button brings rule 4.
+        Touch(player, "OnTriggerEnter", arrow.cass.transform);
+        Assert.True(rules.rules[2].activeSelf);
+        EngineHost.Frames(20);
+        Assert.Equal(0f, Time.timeScale);
+        EngineHost.Press(rules.rules[2], () => rules.GetRule(rules.rules[2]));
+        Assert.True(rules.rules[3].activeSelf && !rules.rules[2].activeSelf);
+        Touch(player, "OnTriggerEnter", arrow.cass.transform);
+        Assert.False(rules.rules[2].activeSelf);
     }
 }

@@ -157,6 +157,8 @@ public class LevelStartTests
         // Sample turns the stick's direction by 45 degrees: down-left on the screen is straight back (-z).
         Vector3 moved = player.transform.position - start;
         Assert.True(moved.z < -1f && Mathf.Abs(moved.x) < 0.01f);
+        // With the right stick idle he turns to face the way he walks.
+        Assert.Equal(180f, player.transform.eulerAngles.y, 1);
         Assert.True(player.animator.GetBool("isWalk"));
         Input.touches = new[] { new Touch { fingerId = 0, phase = TouchPhase.Ended, position = stickBase } };
         EngineHost.Frame();

@@ -447,17 +447,50 @@ public class LevelWorldTests
     }
 
     [Fact]
-    public void GasTankBlowsUpItsFireLightDimsAndTheScorchMarkFadesAndARocketBlowsUpWhereItHits()
+    public void ALauncherRocketBlowsUpWhereItHitsAndATankInThePlayersCartTakesABlastBlowsUpAndLeavesAFadingFireAndScorch()
     {
-        Open(3);
+        PlayerController player = Open(3, ("firstWeapon", "weapons_Ico_5_2_bazooka"), ("firstWeaponBulletsCount", 3), ("GrenadeFire", 1));
+        // The Launcher fires a rocket at the shopper ahead; it blows up where it hits him and the blast fells him.
+        player.NextWeapon();
+        Shooting launcher = player.transform.Find("FlashPointLauncher").GetComponent<Shooting>();
+        BasePersonController shopper = Shoppers().Find(s => s.name == "Man(Clone)");
+        shopper.transform.position = player.transform.position + player.transform.forward * 5f;
+        Touch(player.newAutoAim.GetComponent<AutoAim>(), "OnTriggerEnter", shopper.body);
+        player.StartShoot();
+        EngineHost.Frames(3);
+        player.EndShoot();
+        RocketFly rocket = Level.All<RocketFly>().Single();
+        Assert.Equal((player.gameObject, 0), (rocket.whoShoot, launcher.curAmmo));
+        Assert.Equal(shopper.life, shopper.allLife);
+        Vector3 toShopper = shopper.transform.position - rocket.transform.position;
+        Assert.True(Vector3.Angle(rocket.transform.forward, new Vector3(toShopper.x, 0f, toShopper.z)) < 5f);
+        rocket.SendMessage("OnCollisionEnter", new Collision(shopper.body.GetComponent<Collider>(), new ContactPoint(shopper.body.transform.position, -rocket.transform.forward)));
+        Assert.False(rocket.gameObject.activeSelf);
+        Explosion blast = Level.All<Explosion>().Single();
+        Assert.True(Vector3.Distance(shopper.body.transform.position, blast.transform.position) < 0.2f);
+        Touch(blast, "OnTriggerEnter", shopper.body);
+        Assert.True(shopper.life < shopper.allLife && shopper.isOnBack);
+        EngineHost.Frames(40);
+
+        // The player pushes the balloon cart and a grenade goes off beside it: the tank takes its blast, not him.
         Health tank = Level.All<Health>().Single();
         GameObject cart = tank.transform.parent.gameObject;
+        Touch(player, "OnTriggerEnter", cart.transform);
+        EngineHost.Press(player.buttonTake, player.CartTake);
+        EngineHost.Press(player.grenadeFire, player.UseGrenadeFire);
+        Assert.True(EngineHost.RunUntil(() => Level.All<Explosion>().Count == 1, 120));
+        Explosion grenade = Level.All<Explosion>().Single();
+        float health = player.health;
+        Touch(grenade, "OnTriggerEnter", tank);
+        Assert.Equal((-10, health), (tank.health, player.health));
+        // His own contact hurts him and knocks the cart out of his hands.
+        Touch(grenade, "OnTriggerEnter", player.personParts[0]);
+        Assert.True(player.health < health && !player.isCart);
         Vector3 at = tank.transform.position;
-        tank.health = 0;
         EngineHost.Frame();
 
         Assert.True(tank == null && cart == null);
-        Assert.Equal(at, Level.All<Explosion>().Single().transform.position);
+        Assert.Contains(Level.All<Explosion>(), e => e.transform.position == at);
         Light fire = Level.All<ForFireLight>().Single().GetComponent<Light>();
         SpriteRenderer scorch = Level.All<AfterExplosion>().Single().GetComponent<SpriteRenderer>();
         Assert.Equal(new Vector3(at.x, 0.1f, at.z), scorch.transform.position);
@@ -468,17 +501,6 @@ public class LevelWorldTests
         Assert.True(EngineHost.RunUntil(() => scorch.color.a < 1f, 200));
         Assert.True(EngineHost.RunUntil(() => !scorch.gameObject.activeSelf, 400));
         Assert.Equal(1f, scorch.color.a);
-
-        // A rocket that hits a shopper blows up at the point of contact and goes back to the pool.
-        BasePersonController shopper = Shoppers()[0];
-        GameObject rocket = GameObjectPool.Spawn(LevelWorld.Rocket, shopper.transform.position + new Vector3(0f, 0.5f, 2f), Quaternion.identity);
-        EngineHost.Frame();
-        rocket.SendMessage("OnCollisionEnter", new Collision(shopper.body.GetComponent<Collider>(), new ContactPoint(shopper.body.transform.position, Vector3.back)));
-        Assert.False(rocket.activeSelf);
-        Explosion blast = Level.All<Explosion>().Single();
-        Assert.True(Vector3.Distance(shopper.body.transform.position, blast.transform.position) < 0.2f);
-        Touch(blast, "OnTriggerEnter", shopper.body);
-        Assert.True(shopper.life < shopper.allLife && shopper.isOnBack);
     }
 
     [Fact]

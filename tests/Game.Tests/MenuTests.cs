@@ -264,6 +264,18 @@ public class MenuTests
         Assert.Equal(6300, PlayerPrefs.GetInt("Money"));
         Assert.Equal(200, PlayerPrefs.GetInt("CurArmor"));
         Assert.Equal("Durability: 100%", TextOf(armor, 6, 1).text);
+
+        // After a restart the armour is still owned: its check shows (off, as left), its price is hidden, and it switches on.
+        SceneManager.LoadSceneAsync(2);
+        EngineHost.RunUntil(() => Menu.Main != m, 100);
+        EngineHost.Frame();
+        m = Menu.Main;
+        check = m.items[0].transform.GetChild(4).gameObject;
+        Assert.True(check.activeSelf && !check.transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(m.items[0].GetComponent<Image>().enabled || m.items[0].transform.GetChild(0).gameObject.activeSelf);
+        Assert.Equal(6300, PlayerPrefs.GetInt("Money"));
+        Click(check, () => m.CheckUncheck(check));
+        Assert.Equal("yes", PlayerPrefs.GetString("Armor_light"));
     }
 
     [Fact] // M7
@@ -303,6 +315,10 @@ public class MenuTests
         PlayerPrefs.SetInt("health_1", 2);
         PlayerPrefs.SetString("1security", "Rifle");
         PlayerPrefs.SetString("1secRifle", "yes");
+        // Guards 2 and 3 were hired and taken along before this start; guard 4 was hired and left home.
+        foreach (int n in new[] { 2, 3, 4 }) PlayerPrefs.SetString("BackgroundBuyRecruit_" + n, "yes");
+        PlayerPrefs.SetString("Security_2", "yes");
+        PlayerPrefs.SetString("Security_3", "yes");
         PlayerPrefs.SetInt("AllSecurity", 2);
         Open();
         GameObject card = Get("BackgroundBuyRecruit_1");
@@ -324,16 +340,15 @@ public class MenuTests
         SelectWeaponSecurity guard = m.securitys[0].transform.GetChild(5).GetComponent<SelectWeaponSecurity>();
         Assert.True(guard.weapons[2].activeSelf && !guard.weapons[0].activeSelf);
 
-        // Two guards are taken along already: ticking this one fills the third place, no fourth.
-        GameObject check1 = m.securitys[0].transform.GetChild(4).gameObject, check3 = m.securitys[2].transform.GetChild(4).gameObject;
-        Click(check1, () => m.CheckUncheckSecurity(check1));
-        Click(check3, () => m.CheckUncheckSecurity(check3));
-        Assert.Equal("yes", PlayerPrefs.GetString("Security_1"));
-        Assert.Equal("", PlayerPrefs.GetString("Security_3"));
+        // The two guards taken along show ticked: ticking this one fills the third place, no fourth; unticking one frees a place.
+        GameObject Check(int guard) => m.securitys[guard - 1].transform.GetChild(4).gameObject;
+        Assert.True(Check(2).transform.GetChild(0).gameObject.activeSelf && Check(3).transform.GetChild(0).gameObject.activeSelf);
+        Click(Check(1), () => m.CheckUncheckSecurity(Check(1)));
+        Click(Check(4), () => m.CheckUncheckSecurity(Check(4)));
+        Assert.Equal(("yes", ""), (PlayerPrefs.GetString("Security_1"), PlayerPrefs.GetString("Security_4")));
         Assert.Equal("3/3", m.allSecurity.GetComponent<Text>().text);
-        Click(check1, () => m.CheckUncheckSecurity(check1));
-        Assert.Equal("", PlayerPrefs.GetString("Security_1"));
-        Assert.Equal("2/3", m.allSecurity.GetComponent<Text>().text);
+        Click(Check(2), () => m.CheckUncheckSecurity(Check(2)));
+        Assert.Equal(("", "2/3"), (PlayerPrefs.GetString("Security_2"), m.allSecurity.GetComponent<Text>().text));
     }
 
     [Fact] // M8
