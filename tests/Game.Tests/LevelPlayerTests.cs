@@ -18,7 +18,7 @@ public class LevelPlayerTests
         EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2, 100);
     }
 
-    static PlayerController Open(int scene, params (string key, object value)[] choices) => Level.Open(scene, choices);
+    static PlayerController Open(int scene, params (string key, object value)[] choices) => LevelFromMenu.Open(scene, choices);
 
     static Shooting Gun(PlayerController player, int index) => player.transform.GetChild(index).GetComponent<Shooting>();
     static string Label(GameObject counter) => counter.transform.GetChild(0).GetComponent<Text>().text;

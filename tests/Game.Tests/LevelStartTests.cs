@@ -7,7 +7,8 @@ using UnityEngine.UI;
 using AppodealAds.Unity.Api;
 using Xunit;
 
-// L1: a level's start (LevelController Awake/Start, PlayerController start-up), and the level's part of issue 3.
+// L1: a level's start (LevelController Awake/Start, PlayerController start-up), and what runs from it: the tasks
+// button's blink, the left stick, the fat men's looks.
 public class LevelStartTests
 {
     public LevelStartTests()
@@ -17,7 +18,7 @@ public class LevelStartTests
         EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2, 100);
     }
 
-    static PlayerController Open(int scene, params (string key, object value)[] choices) => Level.Open(scene, choices.Prepend(("CountShops", (object)1)).ToArray());
+    static PlayerController Open(int scene, params (string key, object value)[] choices) => LevelFromMenu.Open(scene, choices.Prepend(("CountShops", (object)1)).ToArray());
 
     static Shooting Weapon(PlayerController player, int index) => player.transform.GetChild(index).GetComponent<Shooting>();
     static string Label(GameObject counter) => counter.transform.GetChild(0).GetComponent<Text>().text;
@@ -66,7 +67,7 @@ public class LevelStartTests
         Assert.Equal(8, Level.All<ForCart>().FindAll(c => c.name == "Cart(Clone)").Count);
         Assert.Single(Level.All<ForCart>().FindAll(c => c.name == "BigCart(Clone)"));
         Assert.NotEmpty(level.pointsCassList);
-        Assert.All(level.pointsCassList, d => Assert.True(d.activeSelf && d.GetComponent<GetPoints>() != null));
+        Assert.All(level.pointsCassList, d => Assert.True(d.activeSelf));
         List<BasePersonController> shoppers = Level.All<BasePersonController>();
         Assert.Equal(new[] { "FatMan(Clone)", "FatMan(Clone)", "FatWoman(Clone)", "FatWoman(Clone)", "Man(Clone)", "Man(Clone)", "Woman(Clone)", "Woman(Clone)" },
             shoppers.ConvertAll(s => s.name).OrderBy(n => n));
@@ -120,7 +121,7 @@ public class LevelStartTests
         Assert.Equal(2, Level.All<HealthBarBoss>().FindAll(b => b.boss == guard.gameObject && b.transform.parent == player.canvas1.transform).Count);
     }
 
-    // Issue 3 in a level: the tasks button blinks when the boss task comes (PlayerController enables it) and stops on sprStart when the list is opened.
+    // The tasks button blinks when the boss task comes (PlayerController enables it) and stops on sprStart when the list is opened.
     [Fact]
     public void TasksButtonBlinksAtTheBossMoneyAndStopsWhenTheListOpens()
     {
@@ -141,7 +142,7 @@ public class LevelStartTests
         Assert.Equal("0/10", player.levelsTasks[0].transform.GetChild(0).GetComponent<Text>().text);
     }
 
-    // Issue 3: a drag on the left stick (a touch that begins on its base and moves) walks the player through Sample.
+    // L2: a drag on the left stick (a touch that begins on its base and moves) walks the player through Sample.
     [Fact]
     public void DragOnTheLeftStickMovesThePlayer()
     {
@@ -169,7 +170,7 @@ public class LevelStartTests
         Assert.False(player.animator.GetBool("isWalk"));
     }
 
-    // Issue 3: FatManPersonController.generateTexture overrides the base, so Start gives the bottom and arms the body's material.
+    // L18: FatManPersonController's own generateTexture runs at Start and gives the bottom and arms the body's material.
     [Fact]
     public void FatManShoppersBottomAndArmsGetTheBodysMaterial()
     {

@@ -16,7 +16,7 @@ public class LevelWorldTests
         EngineHost.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 2, 100);
     }
 
-    static PlayerController Open(int scene, params (string key, object value)[] choices) => Level.Open(scene, choices);
+    static PlayerController Open(int scene, params (string key, object value)[] choices) => LevelFromMenu.Open(scene, choices);
 
     // Physics' trigger messages: `other`'s collider touches `trigger`'s.
     static void Touch(Component trigger, string message, Component other) => Touch(trigger, message, other.gameObject);
@@ -408,7 +408,7 @@ public class LevelWorldTests
         Assert.Single(Level.All<BasePersonController>(), p => p.name == "BombWoman(Clone)");
     }
 
-    // BasePersonController.cs:801: a raider on the player calls only the raiders that are near the player themselves.
+    // A raider on the player calls only the raiders that are near the player themselves.
     [Fact]
     public void RaiderOnThePlayerCallsOnlyTheRaidersNearHim()
     {

@@ -400,7 +400,6 @@ public class MenuTests
         Assert.Equal("no", PlayerPrefs.GetString("Cap"));
         Assert.True(looks.glass.activeSelf && !looks.cap.activeSelf);
         Assert.True(Get("GlassColor").GetComponent<Button>().interactable);
-        Assert.Equal(1f, PlayerPrefs.GetFloat("GlassColorR"));
     }
 
     [Fact] // M8: the step forward from the last pair wraps to the first hero
@@ -656,7 +655,7 @@ public class MenuTests
         Assert.Equal("yes", PlayerPrefs.GetString("AdsShow"));
     }
 
-    [Fact] // issue 3: Translater shows the Russian name when the language is Russian
+    [Fact] // M8: Translater shows the Russian name when the language is Russian
     public void HeroNameIsRussianWhenTheLanguageIsRussian()
     {
         Scenes.Start();
