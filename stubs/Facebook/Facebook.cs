@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK for Unity 7.x: Init succeeds at once; login and share call back at once with a cancelled result unless the host set the next one.
+// Stand-in for the Facebook SDK for Unity 7.x: Init succeeds at once; login and share call back at once with a cancelled result unless a test's own call set the next one.
 using System;
 using System.Collections.Generic;
 

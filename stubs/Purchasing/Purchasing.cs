@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (billing): the products a listener configures and a store that answers each purchase at once — failed (unpaid) unless the host has set the next answer to paid.
+// Stand-in for Unity IAP (billing): the products a listener configures and a store that answers each purchase at once — failed (unpaid) unless a test's own call has set the next answer to paid.
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
@@ -61,7 +61,7 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        // Host side: the store's answer to the next purchase, used up by it; false (the default) means the payment fails.
+        // Set only by a test's own call: the store's answer to the next purchase, used up by it; false (the default) means the payment fails.
         public static bool NextPurchasePaid;
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)

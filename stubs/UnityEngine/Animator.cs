@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animator: a store of parameters and of the last state played; nothing animates.
+// Stand-in for the Unity engine's Animator: a store of parameters; nothing animates.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,8 +8,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public AnimatorCullingMode cullingMode { get; set; }
-        // The state last asked for by Play, for the host and tests to read.
-        public string playedState { get; private set; }
         // Bools and triggers share one store: a trigger reads as true until it is reset.
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
         Dictionary<string, int> ints = new Dictionary<string, int>();
@@ -19,6 +17,6 @@ namespace UnityEngine
         public void SetInteger(string name, int value) { ints[name] = value; }
         public void SetTrigger(string name) { bools[name] = true; }
         public void ResetTrigger(string name) { bools[name] = false; }
-        public void Play(string stateName) { playedState = stateName; }
+        public void Play(string stateName) { }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public bool isPlaying { get; private set; }
-        // The clip of the last Play(), for the host and tests to read.
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }

@@ -7,7 +7,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static double t;
-        public static float time => (float)t;
         public static float deltaTime { get; internal set; } = EngineHost.Step;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get; internal set; }

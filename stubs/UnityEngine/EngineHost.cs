@@ -35,7 +35,6 @@ namespace UnityEngine
             Application.systemLanguage = SystemLanguage.English;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.openedURLs.Clear(); Application.quitCalled = false;
-            Analytics.Analytics.events.Clear();
             Random.InitState(1);
         }
 

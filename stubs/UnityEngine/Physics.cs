@@ -94,6 +94,5 @@ namespace UnityEngine
         public Collider collider { get; }
         public ContactPoint[] contacts { get; }
         public Transform transform => collider.transform;
-        public GameObject gameObject => collider.gameObject;
     }
 }

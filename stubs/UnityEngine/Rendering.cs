@@ -78,7 +78,6 @@ namespace UnityEngine
         // A colour never set reads as the blank placeholder's white.
         public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : Color.white;
         public void SetColor(string name, Color value) { colors[name] = value; }
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
         public void SetFloat(string name, float value) { floats[name] = value; }
     }
 
