@@ -461,7 +461,7 @@ public class LevelWorldTests
         player.EndShoot();
         RocketFly rocket = Level.All<RocketFly>().Single();
         Assert.Equal((player.gameObject, 0), (rocket.whoShoot, launcher.curAmmo));
-        Assert.Equal(shopper.life, shopper.allLife);
+        Assert.Equal(shopper.allLife, shopper.life);
         Vector3 toShopper = shopper.transform.position - rocket.transform.position;
         Assert.True(Vector3.Angle(rocket.transform.forward, new Vector3(toShopper.x, 0f, toShopper.z)) < 5f);
         rocket.SendMessage("OnCollisionEnter", new Collision(shopper.body.GetComponent<Collider>(), new ContactPoint(shopper.body.transform.position, -rocket.transform.forward)));
