@@ -40,7 +40,7 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
 				money_button.GetComponent<changeSprite> ().enabled = true;
 			}
 
-			// Owned one-off gear shows its check, and selected guards their tick.
+			// Owned one-off gear shows its check, and selected guards their tick and count.
 			for (int i_7 = 0; i_7 < items.Count; i_7++) {
 				if (PlayerPrefs.GetString (items [i_7].name + "buy") == "yes") {
 					SetBuyingItems (i_7);
@@ -50,6 +50,7 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
 				Transform check = securitys [i_8].transform.GetChild (4);
 				check.GetChild (0).gameObject.SetActive (PlayerPrefs.GetString (check.name) == "yes");
 			}
+			allSecurity.GetComponent<Text> ().text = PlayerPrefs.GetInt ("AllSecurity") + "/3";
 
 			// The value 3 in AllSecurity selects this branch; otherwise guards are marked
 			// individually from their BackgroundBuyRecruit_N flags.

@@ -343,6 +343,7 @@ public class MenuTests
         // The two guards taken along show ticked: ticking this one fills the third place, no fourth; unticking one frees a place.
         GameObject Check(int guard) => m.securitys[guard - 1].transform.GetChild(4).gameObject;
         Assert.True(Check(2).transform.GetChild(0).gameObject.activeSelf && Check(3).transform.GetChild(0).gameObject.activeSelf);
+        Assert.Equal("2/3", m.allSecurity.GetComponent<Text>().text);
         Click(Check(1), () => m.CheckUncheckSecurity(Check(1)));
         Click(Check(4), () => m.CheckUncheckSecurity(Check(4)));
         Assert.Equal(("yes", ""), (PlayerPrefs.GetString("Security_1"), PlayerPrefs.GetString("Security_4")));
