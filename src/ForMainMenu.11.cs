@@ -51,6 +51,13 @@ public partial class ForMainMenu : MonoBehaviour, AppodealAds.Unity.Common.IRewa
                     PlayerPrefs.Save();
                     SetItemsFromDescription(item, item.transform.GetChild(6).GetComponent<Text>().text);
                 }
+                else if (item.name == "GrenadeSmoke")
+                {
+                    item.transform.GetChild(6).GetComponent<Text>().text = (PlayerPrefs.GetInt("GrenadeSmoke") + 1).ToString() + "/" + item.transform.GetComponent<ForLimit>().limit;
+                    PlayerPrefs.SetInt("GrenadeSmoke", PlayerPrefs.GetInt("GrenadeSmoke") + 1);
+                    PlayerPrefs.Save();
+                    SetItemsFromDescription(item, item.transform.GetChild(6).GetComponent<Text>().text);
+                }
                 else if (item.name == "GrenadeFire")
                 {
                     item.transform.GetChild(6).GetComponent<Text>().text = (PlayerPrefs.GetInt("GrenadeFire") + 1).ToString() + "/" + item.transform.GetComponent<ForLimit>().limit;
@@ -82,6 +89,8 @@ public partial class ForMainMenu : MonoBehaviour, AppodealAds.Unity.Common.IRewa
                 }
                 else if (item.name == "Speed")
                 {
+                    PlayerPrefs.SetFloat("AllBoots", 100f);
+                    PlayerPrefs.SetFloat("CurBoots", 100f);
                     PlayerPrefs.SetString(item.name, "yes");
                     PlayerPrefs.SetString(item.name + "buy", "yes");
                     item.transform.GetChild(4).gameObject.SetActive(false);

@@ -276,6 +276,12 @@ public class MenuTests
         Assert.Equal(6300, PlayerPrefs.GetInt("Money"));
         Click(check, () => m.CheckUncheck(check));
         Assert.Equal("yes", PlayerPrefs.GetString("Armor_light"));
+
+        // Boots bought from their description are full, as from the shop button.
+        GameObject boots = m.itemsDiscription[6];
+        Click(m.items[1], () => m.OpenItemsDiscription(6));
+        Click(boots.transform.GetChild(4).gameObject, () => m.BuyItemsFromDescription(boots));
+        Assert.Equal((100f, 100f), (PlayerPrefs.GetFloat("AllBoots"), PlayerPrefs.GetFloat("CurBoots")));
     }
 
     [Fact] // M7
@@ -520,6 +526,7 @@ public class MenuTests
         Assert.Equal("180", row.cell.text);
         Assert.Equal("40", row.difference.text);
         Assert.Equal(60f, PlayerPrefs.GetFloat("TimeOffset0"));
+
     }
 
     [Fact] // M12
