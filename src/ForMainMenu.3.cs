@@ -563,11 +563,10 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 				
 					} else {
 						if (Application.systemLanguage.ToString () != "Russian") {
-							// Integer division runs first: price / 200 is truncated before
-							// multiplying by the missing durability. Example: price 350, CurArmor
-							// 120 gives 350 / 200 = 1, then 1 * 80 = 80, not 140. A price below
-							// 200 always shows a repair cost of 0.
-							itemsDiscription [i + 5].transform.GetChild (6).GetChild (0).GetChild (0).GetComponent<Text> ().text = "Repair " + (int.Parse(itemsDiscription [i + 5].transform.GetChild (2).GetComponent<Text> ().text) / 200 * (200 - PlayerPrefs.GetInt ("CurArmor"))).ToString () + "$";
+							// The price is multiplied by the missing durability before the
+							// division by 200. Example: price 350, CurArmor 120 gives
+							// 350 * 80 / 200 = 140.
+							itemsDiscription [i + 5].transform.GetChild (6).GetChild (0).GetChild (0).GetComponent<Text> ().text = "Repair " + (int.Parse(itemsDiscription [i + 5].transform.GetChild (2).GetComponent<Text> ().text) * (200 - PlayerPrefs.GetInt ("CurArmor")) / 200).ToString () + "$";
 							// CurArmor is on a 0..200 scale, so halving it gives a percent; 150
 							// shows "Durability: 75%", and odd values round down (151 also shows
 							// 75%).
@@ -577,7 +576,7 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 							// fill of 0.75.
 							itemsDiscription [i + 5].transform.GetChild (8).GetComponent<Image> ().fillAmount = (float)PlayerPrefs.GetInt ("CurArmor") / 200;
 						} else if (Application.systemLanguage.ToString () == "Russian") {
-							itemsDiscription [i + 5].transform.GetChild (6).GetChild (0).GetChild (0).GetComponent<Text> ().text = "Починка " + (int.Parse(itemsDiscription [i + 5].transform.GetChild (2).GetComponent<Text> ().text) / 200 * (200 - PlayerPrefs.GetInt ("CurArmor"))).ToString () + "$";
+							itemsDiscription [i + 5].transform.GetChild (6).GetChild (0).GetChild (0).GetComponent<Text> ().text = "Починка " + (int.Parse(itemsDiscription [i + 5].transform.GetChild (2).GetComponent<Text> ().text) * (200 - PlayerPrefs.GetInt ("CurArmor")) / 200).ToString () + "$";
 							itemsDiscription [i + 5].transform.GetChild (6).GetChild (1).GetComponent<Text> ().text = "Прочность: " + (PlayerPrefs.GetInt ("CurArmor") / 2).ToString () + "%";
 							itemsDiscription [i + 5].transform.GetChild (8).GetComponent<Image> ().fillAmount = (float)PlayerPrefs.GetInt ("CurArmor") / 200;
 

@@ -18,10 +18,10 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
         }
         else
         {
-            // Integer division runs before the multiply, so the cost steps by whole units of
-            // price/200. For example, a price of 1000 with CurArmor 150 gives 1000 / 200 = 5, then
-            // 5 * (200 - 150) = 250.
-            numberOfMoney = int.Parse(itemsDiscription[5].transform.GetChild(2).GetComponent<Text>().text) / 200 * (200 - PlayerPrefs.GetInt("CurArmor"));
+            // The multiply runs before the division, so the cost is the missing share of the
+            // price. For example, a price of 1000 with CurArmor 150 gives 1000 * (200 - 150) / 200
+            // = 250.
+            numberOfMoney = int.Parse(itemsDiscription[5].transform.GetChild(2).GetComponent<Text>().text) * (200 - PlayerPrefs.GetInt("CurArmor")) / 200;
         }
         if (PlayerPrefs.GetInt("Money") >= numberOfMoney)
         {

@@ -277,6 +277,13 @@ public class MenuTests
         Click(check, () => m.CheckUncheck(check));
         Assert.Equal("yes", PlayerPrefs.GetString("Armor_light"));
 
+        // A price that is not a multiple of 200 is charged in proportion: 350 with 80 of 200 missing costs 140.
+        armor = m.itemsDiscription[5];
+        TextOf(armor, 2).text = "350";
+        PlayerPrefs.SetInt("CurArmor", 120);
+        Click(m.items[0], () => m.OpenItemsDiscription(5));
+        Assert.Equal("Repair 140$", TextOf(armor, 6, 0, 0).text);
+
         // Boots bought from their description are full, as from the shop button.
         GameObject boots = m.itemsDiscription[6];
         Click(m.items[1], () => m.OpenItemsDiscription(6));
