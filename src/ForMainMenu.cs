@@ -227,9 +227,10 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 	/// </summary>
 	IEnumerator SetMainItem(GameObject item){
 		yield return new WaitForSeconds(0.1f);
-		// Reset before the scan so a stale minimum from an earlier call cannot hide a child with
-		// more time left.
+		// Reset before the scan so a stale minimum or item from an earlier call cannot hide a
+		// child with more time left.
 		lenghTimer = 9999f;
+		mainItem = null;
 		for(int i = 0;i<scroll.transform.childCount;i++){
 			// Children with an empty date were never put on sale, and DateTime.Parse would throw
 			// on the empty text.
@@ -324,10 +325,11 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 		}
 		PlayerPrefs.Save ();
 		mission.GetComponent<ForSellMainItem>().enabled = true;
+		// Reset as in SetMainItem, so a minimum left by an earlier scan cannot hide every child.
+		lenghTimer = 9999f;
 		for(int i = 0;i<scroll.transform.childCount;i++){
 			// Unlike SetMainItem, this scan skips no item and relies on every date having just
-			// been filled above, so Parse always gets a value. lenghTimer is not reset here, so it
-			// keeps whatever minimum the last scan left.
+			// been filled above, so Parse always gets a value.
 			if((scroll.transform.GetChild(i).GetComponent<ForSaleItems>().timeToSale-(float)(System.DateTime.Now-System.DateTime.Parse(scroll.transform.GetChild(i).GetComponent<ForSaleItems>().dateOfBuy.text)).TotalSeconds -PlayerPrefs.GetFloat("TimeOffset"+ scroll.transform.GetChild(i).GetComponent<ForSaleItems>().childCount.ToString()) < lenghTimer)){
 				lenghTimer = (scroll.transform.GetChild(i).GetComponent<ForSaleItems>().timeToSale-(float)(System.DateTime.Now-System.DateTime.Parse(scroll.transform.GetChild(i).GetComponent<ForSaleItems>().dateOfBuy.text)).TotalSeconds -PlayerPrefs.GetFloat("TimeOffset"+ scroll.transform.GetChild(i).GetComponent<ForSaleItems>().childCount.ToString()));
 				mainItem = scroll.transform.GetChild(i).gameObject;

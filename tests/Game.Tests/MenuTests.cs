@@ -534,6 +534,17 @@ public class MenuTests
         Assert.Equal("40", row.difference.text);
         Assert.Equal(60f, PlayerPrefs.GetFloat("TimeOffset0"));
 
+        // Back later with a new row: the first row's price raised again waits past the new one, and selling all points the panel at once at the new row.
+        SaleRow(1, 570, null);
+        PlayerPrefs.SetInt("CountItems", 2);
+        SceneManager.LoadSceneAsync(2);
+        EngineHost.RunUntil(() => Menu.Main != m, 100);
+        EngineHost.Frames(5);
+        m = Menu.Main;
+        row = m.scroll.transform.GetChild(0).GetComponent<ForSaleItems>();
+        Click(row.plus, row.PlusSale);
+        Click("SellAll", m.SellingAll);
+        Assert.Equal(m.scroll.transform.GetChild(1).gameObject, Get("Mission").GetComponent<ForSellMainItem>().item);
     }
 
     [Fact] // M12
