@@ -335,6 +335,9 @@ public class ForSaleItems : MonoBehaviour
 				for(int i = destroyNumber + 1;i < transform.parent.childCount;i++)
 				{
 					transform.parent.GetChild(i).GetComponent<RectTransform>().localPosition = new Vector3(transform.parent.GetChild(i).GetComponent<RectTransform>().localPosition.x,transform.parent.GetChild(i).GetComponent<RectTransform>().localPosition.y + 320f,transform.parent.GetChild(i).GetComponent<RectTransform>().localPosition.z);
+					// The later rows move up one place, as their saved entries do below; this list is
+					// not rebuilt, so their index is kept in step here.
+					transform.parent.GetChild(i).GetComponent<ForSaleItems>().childCount = i - 1;
 
 
 				}
