@@ -25,6 +25,7 @@ public class ChangeAdsSprite : MonoBehaviour {
 			this.enabled = false;
 			PlayerPrefs.SetString("AdsShow", "yes");
 			PlayerPrefs.Save();
+			return;
 		}
 
 		// Alternates spr1 and spr2 every 0.5 seconds.
