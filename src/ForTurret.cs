@@ -121,7 +121,7 @@ public class ForTurret : MonoBehaviour
 		}
 		else
 		{
-			this.laser.SetPosition(1, this.shootRay.direction * 10000f);
+			this.laser.SetPosition(1, this.shootRay.origin + this.shootRay.direction * 10000f);
 		}
 		if (this.target == null)
 		{
@@ -202,12 +202,12 @@ public class ForTurret : MonoBehaviour
 					if (this.timeBetweenBullets <= 0f && this.isFlash == true)
 					{
 						PlayerController player = this.target.GetComponent<PlayerController>();
-						if (PlayerPrefs.GetString("Blood") == "red" && this.shootHit.transform.name == "Player")
+						if (PlayerPrefs.GetString("Blood") == "red" && this.shootHit.transform != null && this.shootHit.transform.name == "Player")
 						{
 							this.bloodPart = GameObjectPool.Spawn(this.blood, this.shootHit.point, base.transform.rotation);
 							base.StartCoroutine("Deactivate", this.bloodPart);
 						}
-						else if (PlayerPrefs.GetString("Blood") == "green" && this.shootHit.transform.name == "Player")
+						else if (PlayerPrefs.GetString("Blood") == "green" && this.shootHit.transform != null && this.shootHit.transform.name == "Player")
 						{
 							this.bloodPart = GameObjectPool.Spawn(this.bloodGreen, this.shootHit.point, base.transform.rotation);
 							base.StartCoroutine("Deactivate", this.bloodPart);
@@ -224,24 +224,24 @@ public class ForTurret : MonoBehaviour
 						this.rndY = UnityEngine.Random.Range(-0.1f, 0.1f);
 						this.rndZ = UnityEngine.Random.Range(-0.1f, 0.1f);
 						// Forward plus up to ±0.1 on each axis. For example, (0,0,1) with offsets
-						// (0.05,-0.02,0.1) ends at (25,-10,550) after scaling by 500.
+						// (0.05,-0.02,0.1) ends (25,-10,550) past the muzzle after scaling by 500.
 						Vector3 end = new Vector3(this.traccer.transform.forward.x + this.rangeBullets * this.rndX, this.traccer.transform.forward.y + this.rangeBullets * this.rndY, this.traccer.transform.forward.z + this.rangeBullets * this.rndZ);
 						this.traccer.SetPosition(0, this.traccer.transform.GetChild(0).transform.position);
-						this.traccer.SetPosition(1, end * 500f);
+						this.traccer.SetPosition(1, this.traccer.transform.GetChild(0).transform.position + end * 500f);
 						this.traccer.transform.GetChild(1).gameObject.SetActive(true);
 						this.isFlash = false;
 						base.StartCoroutine("StopShoot");
 					}
 				}
-				else if (this.target.CompareTag("Untagged") && this.timeBetweenBullets <= 0f)
+				else if (this.target.CompareTag("Untagged") && this.timeBetweenBullets <= 0f && this.isFlash == true)
 				{
 					BasePersonController person = this.target.GetComponent<BasePersonController>();
-					if (PlayerPrefs.GetString("Blood") == "red" && this.shootHit.transform.CompareTag("Enemy"))
+					if (PlayerPrefs.GetString("Blood") == "red" && this.shootHit.transform != null && this.shootHit.transform.CompareTag("Enemy"))
 					{
 						this.bloodPart = GameObjectPool.Spawn(this.blood, this.shootHit.point, base.transform.rotation);
 						base.StartCoroutine("Deactivate", this.bloodPart);
 					}
-					else if (PlayerPrefs.GetString("Blood") == "green" && this.shootHit.transform.CompareTag("Enemy"))
+					else if (PlayerPrefs.GetString("Blood") == "green" && this.shootHit.transform != null && this.shootHit.transform.CompareTag("Enemy"))
 					{
 						this.bloodPart = GameObjectPool.Spawn(this.bloodGreen, this.shootHit.point, base.transform.rotation);
 						base.StartCoroutine("Deactivate", this.bloodPart);
@@ -256,8 +256,9 @@ public class ForTurret : MonoBehaviour
 					this.rndZ = UnityEngine.Random.Range(-0.1f, 0.1f);
 					Vector3 spread = new Vector3(this.traccer.transform.forward.x + this.rangeBullets * this.rndX, this.traccer.transform.forward.y + this.rangeBullets * this.rndY, this.traccer.transform.forward.z + this.rangeBullets * this.rndZ);
 					this.traccer.SetPosition(0, this.traccer.transform.GetChild(0).transform.position);
-					this.traccer.SetPosition(1, spread * 500f);
+					this.traccer.SetPosition(1, this.traccer.transform.GetChild(0).transform.position + spread * 500f);
 					this.traccer.transform.GetChild(1).gameObject.SetActive(true);
+					this.isFlash = false;
 					base.StartCoroutine("StopShoot");
 				}
 			}

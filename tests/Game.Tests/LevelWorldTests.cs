@@ -266,8 +266,21 @@ public class LevelWorldTests
         Touch(range, "OnTriggerStay", shopper.body);
         Assert.Same(shopper.gameObject, turret.target);
         Assert.True(EngineHost.RunUntil(() => shopper.life < shopper.allLife, 90));
+        // One shot, then none until the tracer is cleared.
+        EngineHost.Frame();
+        Assert.Equal(shopper.allLife - turret.damage, shopper.life);
         Assert.True(EngineHost.RunUntil(() => shopper.isDie(), 90));
         Assert.Null(turret.target);
+
+        // One who shoots behind the turret is shot down too, while its laser swings round past him and meets nothing.
+        BasePersonController other = Shoppers()[1];
+        other.transform.position = new Vector3(0f, 0f, 30f);
+        player.transform.position = other.transform.position + new Vector3(0f, 0f, 2f);
+        other.setTarget(player.gameObject);
+        other.isEnemyAttack = true;
+        EngineHost.Frame();
+        Touch(range, "OnTriggerStay", other.body);
+        Assert.True(EngineHost.RunUntil(() => other.isDie(), 90));
     }
 
     [Fact]
