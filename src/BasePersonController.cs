@@ -3189,6 +3189,7 @@ public class BasePersonController : MonoBehaviour
             if (obj.GetComponent<BasePersonController>().weapons[i].activeSelf)
             {
                 obj.transform.GetChild(i).gameObject.SetActive(true);
+                obj.GetComponent<BasePersonController>().weapons[i].transform.GetChild(0).gameObject.SetActive(true);
             }
         }
         obj.GetComponent<BasePersonController>().personPartBody.GetComponent<CapsuleCollider>().enabled = true;

@@ -247,6 +247,7 @@ public class ForWater : MonoBehaviour
 			if (obj.GetComponent<BasePersonController>().weapons[j].activeSelf)
 			{
 				obj.transform.GetChild(j).gameObject.SetActive(true);
+				obj.GetComponent<BasePersonController>().weapons[j].transform.GetChild(0).gameObject.SetActive(true);
 			}
 		}
 		yield break;

@@ -607,6 +607,8 @@ public class LevelPlayerTests
         Assert.Equal(0, player.forBloodTrack.transform.childCount);
         Assert.True(shopper.animator.GetBool("isWalk") && !shopper.animator.GetBool("IsWalk") && !shopper.animator.GetBool("isSlip"));
         Assert.True(shopper.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled);
+        // His gun is whole again in his hand.
+        Assert.True(shopper.weapons.Find(w => w.activeSelf).transform.GetChild(0).gameObject.activeSelf);
     }
 
     // M17 in the level: in the first game the rules popups pause the game until they are pressed away, the arrow leads
