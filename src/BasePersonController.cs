@@ -609,12 +609,12 @@ public class BasePersonController : MonoBehaviour
                 // the player they already chase.
                 if (other.CompareTag("Enemy") & timeFromStart <= 0 & target.gameObject.name != "StartSpawnPoint")
                 {
-                    if (other.transform.parent.gameObject.name.Substring(0, 4) != "Wild" & other.transform.parent.GetComponent<BasePersonController>().life > 0 & target.tag != "Enemy" & target.tag != "Player")
+                    if (other.transform.parent.gameObject.name.Substring(0, 4) != "Wild" & other.transform.parent.GetComponent<BasePersonController>().life > 0 & target.tag != "Untagged" & target.tag != "Player")
                     {
                         target = other.transform.parent.gameObject;
                     }
                 }
-                else if (other.CompareTag("Player") & other.name != "Player" & timeFromStart <= 0 & target.gameObject.name != "StartSpawnPoint" & target.tag != "Enemy")
+                else if (other.CompareTag("Player") & other.name != "Player" & timeFromStart <= 0 & target.gameObject.name != "StartSpawnPoint" & target.tag != "Untagged")
                 {
                     target = other.transform.parent.parent.gameObject;
                 }
