@@ -362,15 +362,15 @@ public class Zombie : MonoBehaviour {
     {
         if (isMan)
         {
-            InstMusic(mans[UnityEngine.Random.Range(0, (mans.Count - 1))]);
+            InstMusic(mans[UnityEngine.Random.Range(0, mans.Count)]);
         }
         else if (isWoman || isFatWoman)
         {
-            InstMusic(womans[UnityEngine.Random.Range(0, (womans.Count - 1))]);
+            InstMusic(womans[UnityEngine.Random.Range(0, womans.Count)]);
         }
         else if (isFatMan)
         {
-            InstMusic(fatMans[UnityEngine.Random.Range(0, (fatMans.Count - 1))]);
+            InstMusic(fatMans[UnityEngine.Random.Range(0, fatMans.Count)]);
         }
         yield return new WaitForSeconds(UnityEngine.Random.Range(5,15));
         isVoice = true;
@@ -380,15 +380,15 @@ public class Zombie : MonoBehaviour {
     {
         if (isMan)
         {
-            InstMusic(attackMan[UnityEngine.Random.Range(0, (attackMan.Count - 1))]);
+            InstMusic(attackMan[UnityEngine.Random.Range(0, attackMan.Count)]);
         }
         else if (isWoman || isFatWoman)
         {
-            InstMusic(attackWoman[UnityEngine.Random.Range(0, (attackWoman.Count - 1))]);
+            InstMusic(attackWoman[UnityEngine.Random.Range(0, attackWoman.Count)]);
         }
         else if (isFatMan)
         {
-            InstMusic(attackFatMan[UnityEngine.Random.Range(0, (attackFatMan.Count - 1))]);
+            InstMusic(attackFatMan[UnityEngine.Random.Range(0, attackFatMan.Count)]);
         }
         // Each bite also raises the player's counter of bites toward turning. OnTriggerEnter stops
         // picking a player once that counter passes 10.
@@ -402,15 +402,15 @@ public class Zombie : MonoBehaviour {
     {
         if (isMan)
         {
-            InstMusic(attackMan[UnityEngine.Random.Range(0, (attackMan.Count - 1))]);
+            InstMusic(attackMan[UnityEngine.Random.Range(0, attackMan.Count)]);
         }
         else if (isWoman || isFatWoman)
         {
-            InstMusic(attackWoman[UnityEngine.Random.Range(0, (attackWoman.Count - 1))]);
+            InstMusic(attackWoman[UnityEngine.Random.Range(0, attackWoman.Count)]);
         }
         else if (isFatMan)
         {
-            InstMusic(attackFatMan[UnityEngine.Random.Range(0, (attackFatMan.Count - 1))]);
+            InstMusic(attackFatMan[UnityEngine.Random.Range(0, attackFatMan.Count)]);
         }
         // Turning does no damage here. It only flags the bot, which is then skipped by other
         // zombies' checks.
@@ -423,15 +423,15 @@ public class Zombie : MonoBehaviour {
     {
         if (isMan)
         {
-            InstMusic(attackMan[UnityEngine.Random.Range(0, (attackMan.Count - 1))]);
+            InstMusic(attackMan[UnityEngine.Random.Range(0, attackMan.Count)]);
         }
         else if (isWoman || isFatWoman)
         {
-            InstMusic(attackWoman[UnityEngine.Random.Range(0, (attackWoman.Count - 1))]);
+            InstMusic(attackWoman[UnityEngine.Random.Range(0, attackWoman.Count)]);
         }
         else if (isFatMan)
         {
-            InstMusic(attackFatMan[UnityEngine.Random.Range(0, (attackFatMan.Count - 1))]);
+            InstMusic(attackFatMan[UnityEngine.Random.Range(0, attackFatMan.Count)]);
         }
         botHealth.life -= damage;
         yield return new WaitForSeconds(1.0f);
@@ -440,7 +440,7 @@ public class Zombie : MonoBehaviour {
 
     IEnumerator Eating()
     {
-        InstMusic(eating[UnityEngine.Random.Range(0, (eating.Count - 1))]);
+        InstMusic(eating[UnityEngine.Random.Range(0, eating.Count)]);
         yield return new WaitForSeconds(1.0f);
         isEating = true;
     }
