@@ -201,7 +201,7 @@ public class LevelController : MonoBehaviour {
             // Marks the zombie as transforming. NewZombie and NewZombieOnLevel do not set this and
             // call SetWalkAnimations instead.
             zombieX.isTransformToZombie = true;
-            int rand = Random.Range(0, zombiesMan.Count - 1);
+            int rand = Random.Range(0, zombiesMan.Count);
 
             zombieX.tempZombiesDisHead = new Material(zombiesMan[rand]);
             zombieX.tempZombiesDisHead.SetFloat("_Progress", 0);
@@ -251,7 +251,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.isTransformToZombie = true;
-            int rand = Random.Range(0, zombiesWoman.Count - 1);
+            int rand = Random.Range(0, zombiesWoman.Count);
 
             // The head and body materials use the same index, so zombiesWomanHead is paired entry
             // by entry with zombiesWoman and must be at least as long.
@@ -308,7 +308,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.isTransformToZombie = true;
-            int rand = Random.Range(0, zombiesFatMan.Count - 1);
+            int rand = Random.Range(0, zombiesFatMan.Count);
 
             zombieX.tempZombiesDisHead = new Material(zombiesFatMan[rand]);
             zombieX.tempZombiesDisHead.SetFloat("_Progress", 0);
@@ -353,7 +353,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.isTransformToZombie = true;
-            int rand = Random.Range(0, zombiesFatWoman.Count - 1);
+            int rand = Random.Range(0, zombiesFatWoman.Count);
 
             zombieX.tempZombiesDisHead = new Material(zombiesFatWoman[rand]);
             zombieX.tempZombiesDisHead.SetFloat("_Progress", 0);
@@ -401,7 +401,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.SetWalkAnimations();
-            int rand = Random.Range (0, zombiesMan.Count - 1);
+            int rand = Random.Range (0, zombiesMan.Count);
 
             for (int i = 0; i < zombieX.personParts.Count; ++i)
             {
@@ -436,7 +436,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.SetWalkAnimations();
-            int rand = Random.Range(0, zombiesWoman.Count - 1);
+            int rand = Random.Range(0, zombiesWoman.Count);
 
             for (int i = 0; i < zombieX.personParts.Count; ++i)
             {
@@ -481,7 +481,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.SetWalkAnimations();
-            int rand = Random.Range(0, zombiesFatMan.Count - 1);
+            int rand = Random.Range(0, zombiesFatMan.Count);
 
             for (int i = 0; i < zombieX.personParts.Count; ++i)
             {
@@ -516,7 +516,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.SetWalkAnimations();
-            int rand = Random.Range(0, zombiesFatWoman.Count - 1);
+            int rand = Random.Range(0, zombiesFatWoman.Count);
 
             for (int i = 0; i < zombieX.personParts.Count; ++i)
             {
@@ -540,7 +540,8 @@ public class LevelController : MonoBehaviour {
     {
         if (nameZombie == "Man")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieMan, pointsEnemyList[Random.Range(0, pointsEnemyList.Count - 1)].position, pointsEnemyList[Random.Range(0, pointsEnemyList.Count - 1)].rotation);
+            Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
+            GameObject Newperson = (GameObject)Instantiate(zombieMan, point.position, point.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -554,7 +555,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.SetWalkAnimations();
-            int rand = Random.Range(0, zombiesMan.Count - 1);
+            int rand = Random.Range(0, zombiesMan.Count);
 
             for (int i = 0; i < zombieX.personParts.Count; ++i)
             {
@@ -572,7 +573,8 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "Woman")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieWoman, pointsEnemyList[Random.Range(0, pointsEnemyList.Count - 1)].position, pointsEnemyList[Random.Range(0, pointsEnemyList.Count - 1)].rotation);
+            Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
+            GameObject Newperson = (GameObject)Instantiate(zombieWoman, point.position, point.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -589,7 +591,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.SetWalkAnimations();
-            int rand = Random.Range(0, zombiesWoman.Count - 1);
+            int rand = Random.Range(0, zombiesWoman.Count);
 
             for (int i = 0; i < zombieX.personParts.Count; ++i)
             {
@@ -617,7 +619,8 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatMan")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieFatMan, pointsEnemyList[Random.Range(0, pointsEnemyList.Count - 1)].position, pointsEnemyList[Random.Range(0, pointsEnemyList.Count - 1)].rotation);
+            Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
+            GameObject Newperson = (GameObject)Instantiate(zombieFatMan, point.position, point.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -634,7 +637,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.SetWalkAnimations();
-            int rand = Random.Range(0, zombiesFatMan.Count - 1);
+            int rand = Random.Range(0, zombiesFatMan.Count);
 
             for (int i = 0; i < zombieX.personParts.Count; ++i)
             {
@@ -652,7 +655,8 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatWoman")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieFatWoman, pointsEnemyList[Random.Range(0, pointsEnemyList.Count - 1)].position, pointsEnemyList[Random.Range(0, pointsEnemyList.Count - 1)].rotation);
+            Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
+            GameObject Newperson = (GameObject)Instantiate(zombieFatWoman, point.position, point.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -669,7 +673,7 @@ public class LevelController : MonoBehaviour {
             if (zombieX.walk == 3)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk_down;
             zombieX.SetWalkAnimations();
-            int rand = Random.Range(0, zombiesFatWoman.Count - 1);
+            int rand = Random.Range(0, zombiesFatWoman.Count);
 
             for (int i = 0; i < zombieX.personParts.Count; ++i)
             {
@@ -691,7 +695,7 @@ public class LevelController : MonoBehaviour {
 
         if (nameZombie == "Man")
         {
-            int rand = Random.Range(0, zombiesMan.Count - 1);
+            int rand = Random.Range(0, zombiesMan.Count);
             // The int overload of Random.Range excludes the maximum, so rand2 can pick any hole.
             int rand2 = Random.Range(0, spawnZombies.Count);
             GameObject Newperson = (GameObject)Instantiate(zombieMan, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
@@ -734,7 +738,7 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "Woman")
         {
-            int rand = Random.Range(0, zombiesWoman.Count - 1);
+            int rand = Random.Range(0, zombiesWoman.Count);
             int rand2 = Random.Range(0, spawnZombies.Count);
             GameObject Newperson = (GameObject)Instantiate(zombieWoman, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
             Newperson.transform.localScale = new Vector3(0, 0, 0);
@@ -784,7 +788,7 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatMan")
         {
-            int rand = Random.Range(0, zombiesFatMan.Count - 1);
+            int rand = Random.Range(0, zombiesFatMan.Count);
             int rand2 = Random.Range(0, spawnZombies.Count);
             GameObject Newperson = (GameObject)Instantiate(zombieFatMan, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
             Newperson.transform.localScale = new Vector3(0, 0, 0);
@@ -824,7 +828,7 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatWoman")
         {
-            int rand = Random.Range(0, zombiesFatWoman.Count - 1);
+            int rand = Random.Range(0, zombiesFatWoman.Count);
             int rand2 = Random.Range(0, spawnZombies.Count);
             GameObject Newperson = (GameObject)Instantiate(zombieFatWoman, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
             Newperson.transform.localScale = new Vector3(0, 0, 0);

@@ -38,9 +38,14 @@ public class LevelWorldTests
                 foreach (ForCartMass c in carts.FindAll(c => Vector3.Distance(c.transform.position, s.transform.position) < 5f))
                 {
                     Touch(s, "OnTriggerEnter", c);
-                    if (s.pointTrueCartNotImp) (shopper, cart) = (s, c);
+                    // Stop at the first taker: a roll for another cart near him could clear his flag.
+                    if (s.pointTrueCartNotImp)
+                    {
+                        (shopper, cart) = (s, c);
+                        return true;
+                    }
                 }
-            return shopper != null;
+            return false;
         }, 1500));
         Touch(cart, "OnTriggerStay", shopper);
         Assert.Same(cart.gameObject, shopper.target);
