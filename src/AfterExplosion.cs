@@ -7,7 +7,8 @@ public class AfterExplosion : MonoBehaviour {
     bool isReady = false;
     public bool isTNT;
 
-	void Start () {
+	// Runs on each spawn from the pool, so a reused mark takes its colour and waits again.
+	void OnEnable () {
         expColor = transform.GetComponent<SpriteRenderer>().color;
         StartCoroutine("GetIsReady");
 	}
@@ -31,8 +32,9 @@ public class AfterExplosion : MonoBehaviour {
 
         if (transform.GetComponent<SpriteRenderer>().color.a <= 0)
         {
-            // Reset to opaque white so a reused pooled mark starts visible.
+            // Reset to opaque white and not fading, so a reused pooled mark starts visible.
             transform.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);            
+            isReady = false;
             GameObjectPool.Unspawn(this.gameObject);
         }
     }

@@ -9,12 +9,13 @@ public class ForFireLight : MonoBehaviour {
 
     private bool isDeactive;
     private float lerpRange = 1f;
+    private float intensity;
 
-    void Start()
+    void OnEnable()
     {
-        // Starts dimming from the light's own intensity, so the default 1 is only used if Start
-        // has not yet run.
-        lerpRange = GetComponent<Light>().intensity;
+        // Runs on each spawn from the pool and starts dimming from the light's own intensity,
+        // which is given back when it returns to the pool.
+        intensity = lerpRange = GetComponent<Light>().intensity;
         StartCoroutine("DeactiveLight");
     }
 
@@ -32,6 +33,8 @@ public class ForFireLight : MonoBehaviour {
 
             if(lerpRange <= 0)
             {
+                isDeactive = false;
+                GetComponent<Light>().intensity = intensity;
                 GameObjectPool.Unspawn(gameObject);
             }
         }

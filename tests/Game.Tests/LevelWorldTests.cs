@@ -519,6 +519,12 @@ public class LevelWorldTests
         Assert.True(EngineHost.RunUntil(() => scorch.color.a < 1f, 200));
         Assert.True(EngineHost.RunUntil(() => !scorch.gameObject.activeSelf, 400));
         Assert.Equal(1f, scorch.color.a);
+        // Another tank blown up later gets the pooled fire and scorch back: they shine and show again, then fade again.
+        Object.Instantiate(LevelWorld.Controller.cartWithBallon, at, Quaternion.identity).GetComponent<ForCartMass>().ballon.GetComponent<Health>().health = 0;
+        EngineHost.Frames(30);
+        Assert.True(fire.gameObject.activeSelf && scorch.gameObject.activeSelf);
+        Assert.Equal((1f, 1f), (fire.intensity, scorch.color.a));
+        Assert.True(EngineHost.RunUntil(() => !fire.gameObject.activeSelf && !scorch.gameObject.activeSelf, 1000));
     }
 
     [Fact]
