@@ -18,6 +18,8 @@ public class ForOnOff : MonoBehaviour {
 	void Update () {
 		if (isOn)
 		{	
+			// One blink at a time: the next starts once this one has shown the image again.
+			isOn = false;
 			StartCoroutine("OnOff");
 		}
 	}

@@ -577,6 +577,8 @@ public class LevelWorldTests
         Transform badge = Level.All<ForPersent>().Single().transform;
         var lit = new HashSet<Image>();
         bool signWasOff = false, signBackOn = false;
+        var signOffFrames = new HashSet<int>();
+        int off = 0;
         for (int i = 0; i < 150; i++)
         {
             EngineHost.Frame();
@@ -584,8 +586,12 @@ public class LevelWorldTests
             lit.Add(lamps.lights.Find(l => l.enabled));
             signBackOn |= signWasOff && sign.enabled;
             signWasOff |= !sign.enabled;
+            if (sign.enabled && off > 0) signOffFrames.Add(off);
+            off = sign.enabled ? 0 : off + 1;
         }
         Assert.True(lit.Count > 1 && signBackOn);
+        // Each time the sign goes off, it stays off for its timer of half a second.
+        Assert.Equal(new[] { 15 }, signOffFrames);
         // The FPS counter shows the frames of the last second.
         Assert.Equal("30", Level.All<FPSDisplay>().Single().GetComponent<Text>().text);
         // The sale badge spins once a camera has seen it.
