@@ -25,9 +25,9 @@ public class ForDeadMan : MonoBehaviour
 
     void GenerateTexure()
     {
-        // The int upper bound is exclusive, so the last body material is never chosen; head must
-        // have at least as many entries as body.
-        int rand = Random.Range(0, body.Count - 1);
+        // The int upper bound is exclusive, so any body material can be chosen; head must have at
+        // least as many entries as body.
+        int rand = Random.Range(0, body.Count);
         for (int i = 0; i < bodyParts.Count; i++)
         {
             bodyParts[i].GetComponent<SkinnedMeshRenderer>().material = body[rand];

@@ -604,6 +604,10 @@ public class LevelWorldTests
         Rigidbody rack = Level.All<ForRack>().Single().GetComponent<Rigidbody>();
         Assert.True(rack.isKinematic && !rack.useGravity);
         Assert.All(Level.All<ForDeadMan>(), d => Assert.True(d.GetComponent<Animator>().GetBool("isDead1") ^ d.GetComponent<Animator>().GetBool("isDead2")));
+        // Of ten more corpses laid as the level lays them, some wear the last skin set.
+        for (int i = 0; i < 10; i++) Object.Instantiate(LevelWorld.Controller.deadManPrefabs[0], Vector3.zero, Quaternion.identity);
+        EngineHost.Frame();
+        Assert.Contains(Level.All<ForDeadMan>(), d => d.headPart.GetComponent<SkinnedMeshRenderer>().sharedMaterial.name.StartsWith(d.head[^1].name));
         Assert.All(Level.All<ForCashiers>(), c =>
         {
             Assert.True(c.transform.parent.GetComponent<Animator>().enabled);
