@@ -40,9 +40,9 @@ public class ForBloodTrack : MonoBehaviour
             transform.GetComponent<TrailRenderer>().materials[0].SetColor("_TintColor", myColor);
             if (myColor.a <= 0)
             {
-                // Alpha is reset in the cached copy only; the material keeps the faded color until
-                // the next coroutine re-reads it.
+                // Alpha is reset in the material too, so the next coroutine re-reads it opaque.
                 myColor.a = 1;
+                transform.GetComponent<TrailRenderer>().materials[0].SetColor("_TintColor", myColor);
                 transform.GetComponent<TrailRenderer>().Clear();
                 isReady = false;
                 GameObjectPool.Unspawn(transform.gameObject);

@@ -566,6 +566,22 @@ public class LevelWorldTests
         Assert.Equal("TargetPoint", fighter.target.tag);
         Touch(smoke, "OnTriggerExit", fighter.body);
         Assert.False(fighter.inSmoke);
+
+        // With green blood chosen, in the next shop a shopper who slips in a puddle again after his first body track faded
+        // draws it visible again.
+        GameObject green = Open(4, ("Blood", "green")).floorBloodGreen[0];
+        BasePersonController slipper = Shoppers()[0];
+        for (int pass = 0; pass < 2; pass++)
+        {
+            ForBlood greenPuddle = GameObjectPool.Spawn(green, slipper.transform.position, Quaternion.identity).GetComponent<ForBlood>();
+            for (int i = 0; i < 300 && slipper.forBloodTrack.transform.childCount == 0; i++)
+            {
+                Touch(greenPuddle, "OnTriggerEnter", slipper.body);
+                Touch(greenPuddle, "OnTriggerStay", slipper.body);
+            }
+            Assert.Equal(1f, slipper.forBloodTrack.transform.GetChild(0).GetComponent<TrailRenderer>().materials[0].GetColor("_TintColor").a);
+            Assert.True(EngineHost.RunUntil(() => Level.All<ForBloodTrack>().Count == 0, 800));
+        }
     }
 
     [Fact]
