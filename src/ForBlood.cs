@@ -45,9 +45,10 @@ public class ForBlood : MonoBehaviour {
 		isReady = true;
 		yield return new WaitForSeconds (10f);
 		isReady = false;
-		// A pooled puddle must come back opaque with its own tint, so red blood returns to dark
-		// red and the rest to white.
-		if (transform.GetComponent<SpriteRenderer> ().color.r != 0) {
+		// A pooled puddle must come back opaque with its own tint, so its cached colour is opaque
+		// again, red blood returns to dark red and the rest to white.
+		myColor.a = 1f;
+		if (myColor != Color.white) {
 			transform.GetComponent<SpriteRenderer> ().color = new Color (0.5f, 0f, 0f, 1f);
 		} else
 			transform.GetComponent<SpriteRenderer> ().color = Color.white;
@@ -79,7 +80,7 @@ public class ForBlood : MonoBehaviour {
 					if (cart.forWheel1.transform.childCount == 0 & move.isBloodTrack == true) {
 						GameObject wheel1 = null, wheel2 = null;
 						// With a "Blood" setting other than red or green, the wheels stay null and
-						// the parenting below throws.
+						// no trails are laid, as no blood is shown then.
 						if (PlayerPrefs.GetString ("Blood") == "red") {
 							wheel1 = GameObjectPool.Spawn (move.wheel, cart.forWheel1.transform.position, cart.forWheel1.transform.rotation);
 							wheel2 = GameObjectPool.Spawn (move.wheel, cart.forWheel2.transform.position, cart.forWheel2.transform.rotation);
@@ -96,11 +97,13 @@ public class ForBlood : MonoBehaviour {
 							wheel1 = GameObjectPool.Spawn (move.wheel_green, cart.forWheel1.transform.position, cart.forWheel1.transform.rotation);
 							wheel2 = GameObjectPool.Spawn (move.wheel_green, cart.forWheel2.transform.position, cart.forWheel2.transform.rotation);
 						}
-						wheel1.transform.parent = cart.forWheel1.transform;
-						wheel2.transform.parent = cart.forWheel2.transform;
-						wheel1.transform.GetComponent<TrailRenderer> ().Clear ();
-						wheel2.transform.GetComponent<TrailRenderer> ().Clear ();
-						cart.IsBloodTrack = true;
+						if (wheel1) {
+							wheel1.transform.parent = cart.forWheel1.transform;
+							wheel2.transform.parent = cart.forWheel2.transform;
+							wheel1.transform.GetComponent<TrailRenderer> ().Clear ();
+							wheel2.transform.GetComponent<TrailRenderer> ().Clear ();
+							cart.IsBloodTrack = true;
+						}
 					}
 				}
 				// Resets the footprint alpha, so steps leave fresh prints after walking through
@@ -140,11 +143,13 @@ public class ForBlood : MonoBehaviour {
 							wheel1 = GameObjectPool.Spawn (move.wheel_green, cart.forWheel1.transform.position, cart.forWheel1.transform.rotation);
 							wheel2 = GameObjectPool.Spawn (move.wheel_green, cart.forWheel2.transform.position, cart.forWheel2.transform.rotation);
 						}
-						wheel1.transform.parent = cart.forWheel1.transform;
-						wheel2.transform.parent = cart.forWheel2.transform;
-						wheel1.transform.GetComponent<TrailRenderer> ().Clear ();
-						wheel2.transform.GetComponent<TrailRenderer> ().Clear ();
-						cart.IsBloodTrack = true;
+						if (wheel1) {
+							wheel1.transform.parent = cart.forWheel1.transform;
+							wheel2.transform.parent = cart.forWheel2.transform;
+							wheel1.transform.GetComponent<TrailRenderer> ().Clear ();
+							wheel2.transform.GetComponent<TrailRenderer> ().Clear ();
+							cart.IsBloodTrack = true;
+						}
 					}
 				}
 				move.alphaStep = 1f;
@@ -219,7 +224,8 @@ public class ForBlood : MonoBehaviour {
 							bodyPart = GameObjectPool.Spawn (move.bloodTrackBody_green, move.forBloodTrack.transform.position, 
 								move.forBloodTrack.transform.rotation);
 						}
-						bodyPart.transform.parent = move.forBloodTrack.transform;
+						if (bodyPart)
+							bodyPart.transform.parent = move.forBloodTrack.transform;
 					}
 					GameObject sound = GameObjectPool.Spawn (audioForLevel, transform.position, transform.rotation);
 					sound.GetComponent<AudioSource> ().volume = PlayerPrefs.GetFloat ("Volume");
@@ -276,7 +282,8 @@ public class ForBlood : MonoBehaviour {
 							bodyPart = GameObjectPool.Spawn (move.bloodTrackBody_green, move.forBloodTrack.transform.position, 
 								move.forBloodTrack.transform.rotation);
 						}
-						bodyPart.transform.parent = move.forBloodTrack.transform;
+						if (bodyPart)
+							bodyPart.transform.parent = move.forBloodTrack.transform;
 					}
 					// Only 30% of bot falls play a sound: values 70 to 99 out of 0 to 99.
 					if (Random.Range (0, 100) >= 70) {
