@@ -134,11 +134,10 @@ public class ForCartMass : MonoBehaviour
     {
         if (transform.parent)
         {
-            // While held, the cart is pinned to the hand offset; this assigns the world position,
-            // so it lands at world (0, 2.7, 0) rather than the local offset.
+            // While held, the cart is pinned back to the hand offset, local to the carrier's aim.
             if (transform.localPosition != posInArms)
             {
-                transform.position = posInArms;
+                transform.localPosition = posInArms;
             }
         }
         if (transform.parent)
