@@ -60,6 +60,13 @@ public class ForFlashGrenade : MonoBehaviour
             time.transform.SetParent(canvas.transform);
             time.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             StartCoroutine("Explosion");
+            // A reused grenade is shown again and counts down anew: the fade in Update waits for
+            // this throw's explosion to clear isFirstTime.
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                transform.GetChild(i).GetComponent<MeshRenderer>().enabled = true;
+            }
+            isFirstTime = true;
         }
     }
 
@@ -86,7 +93,7 @@ public class ForFlashGrenade : MonoBehaviour
             time.gameObject.GetComponent<Text>().text = timer.ToString();
         }
 
-        // Nothing below runs until the first explosion has cleared isFirstTime.
+        // Nothing below runs until this throw's explosion has cleared isFirstTime.
         if (!isFirstTime && RenderSettings.ambientIntensity > 1f)
         {
             // Fades by 0.005 per frame, so from 2 it takes 200 frames to return to 1, which makes

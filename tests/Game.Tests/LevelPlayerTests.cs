@@ -155,7 +155,7 @@ public class LevelPlayerTests
     [Fact]
     public void KitsGrenadesFlashAndMine()
     {
-        PlayerController player = Open(3, ("Health_little", 2), ("Health_big", 1), ("GrenadeFire", 1), ("GrenadeFlash", 1), ("Mine", 1));
+        PlayerController player = Open(3, ("Health_little", 2), ("Health_big", 1), ("GrenadeFire", 1), ("GrenadeFlash", 2), ("Mine", 1));
         player.health = 50f;
         EngineHost.Press(player.health_little, player.UseHealthLittle);
         Assert.Equal((75f, 1, "x1"), (player.health, PlayerPrefs.GetInt("Health_little"), Label(player.health_little)));
@@ -192,6 +192,10 @@ public class LevelPlayerTests
         Assert.True(EngineHost.RunUntil(() => { flash.position = blinded.transform.position; return RenderSettings.ambientIntensity > 1f; }, 120));
         Assert.Equal((false, 0f), (blinded.enabled, blinded.GetComponent<UnityEngine.AI.NavMeshAgent>().speed));
         Assert.True(EngineHost.RunUntil(() => blinded.enabled, 300));
+        // The next flash is the same grenade back from the pool; it goes off in its turn too.
+        EngineHost.Press(player.grenadeFlash, player.UseGrenadeFlash);
+        Assert.Same(flash, Level.All<ForFlashGrenade>().Single().transform);
+        Assert.True(EngineHost.RunUntil(() => RenderSettings.ambientIntensity > 1f, 120));
 
         EngineHost.Press(player.mine, player.UseMine);
         ForMine mine = Level.All<ForMine>().Single();
