@@ -284,8 +284,8 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
     /// <summary>
     /// Moves at most one item from the rival cart (secondCart) into the player's cart, then makes
     /// the rival's owner chase the player. isFromCart latches true after the first item that fits
-    /// the mass budget. After that, no later item in the loop is considered, even if its slot
-    /// search fails.
+    /// the mass budget; an item that then finds no free slot of its size gives the mass back and
+    /// clears the latch, so the next item is tried.
     /// </summary>
     public void TakeItemsFromCart()
     {
@@ -303,7 +303,8 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
             
 
             // maxMass is the player's remaining capacity. An item is accepted only if its whole
-            // massBox fits, and the capacity is charged before a free slot is found.
+            // massBox fits, and the capacity is charged before a free slot is found (and given
+            // back below if none is).
             if (cart.GetComponent<ForCartMass>().maxMass >= item.GetComponent<ForBox>().massBox & !isFromCart)
             {
                 cart.GetComponent<ForCartMass>().maxMass -= item.GetComponent<ForBox>().massBox;
@@ -313,20 +314,20 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 
                 // The branches choose the slot list by massBox: 1 uses very small, 2 uses small, 2
                 // for the three named images uses medium, 6 uses big and 4 uses very big. Any
-                // other mass matches no branch, yet it has still been charged above.
+                // other mass matches no branch and is given back below.
                 if (item.GetComponent<ForBox>().massBox == 1)
                 {
                     for (int j = 0; j < cart.GetComponent<ForCartMass>().verySmallItemsInCart.Count; j++)
                     {
 
-                        if (j < secondCart.GetComponent<ForCartMass>().mediumItemsInCart.Count && !cart.GetComponent<ForCartMass>().verySmallItemsInCart[j].GetComponent<MeshRenderer>().enabled)
+                        if (j < secondCart.GetComponent<ForCartMass>().verySmallItemsInCart.Count && !cart.GetComponent<ForCartMass>().verySmallItemsInCart[j].GetComponent<MeshRenderer>().enabled)
                         {
                             
                             
 
                             // The slot's placeholder mesh is shown on the player cart and hidden
-                            // on the rival cart at the same index. The two carts must therefore
-                            // have slot lists of matching length.
+                            // on the rival cart at the same index, so only indices within the
+                            // rival's slot list of that size are used.
                             cart.GetComponent<ForCartMass>().verySmallItemsInCart[j].GetComponent<MeshRenderer>().enabled = true;
                             secondCart.GetComponent<ForCartMass>().verySmallItemsInCart[j].GetComponent<MeshRenderer>().enabled = false;
 
@@ -341,7 +342,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             cart.GetComponent<ForCartMass>().getUpedItems.Add(item);
                             
 
-                            if (cart.GetComponent<ForCartMass>().getUpedItems[j].GetComponent<ForBox>().saleOff == 70f)
+                            if (item.GetComponent<ForBox>().saleOff == 70f)
                             {
                                 cart.GetComponent<ForCartMass>().isImportant = false;
                             }
@@ -391,7 +392,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                     for (int j = 0; j < cart.GetComponent<ForCartMass>().smallItemsInCart.Count; j++)
                     {
 
-                        if (j < secondCart.GetComponent<ForCartMass>().mediumItemsInCart.Count && !cart.GetComponent<ForCartMass>().smallItemsInCart[j].GetComponent<MeshRenderer>().enabled)
+                        if (j < secondCart.GetComponent<ForCartMass>().smallItemsInCart.Count && !cart.GetComponent<ForCartMass>().smallItemsInCart[j].GetComponent<MeshRenderer>().enabled)
                         {
 
                             
@@ -407,7 +408,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             cart.GetComponent<ForCartMass>().getUpedItems.Add(item);
                             
 
-                            if (cart.GetComponent<ForCartMass>().getUpedItems[j].GetComponent<ForBox>().saleOff == 70f)
+                            if (item.GetComponent<ForBox>().saleOff == 70f)
                             {
                                 cart.GetComponent<ForCartMass>().isImportant = false;
                             }
@@ -466,7 +467,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             cart.GetComponent<ForCartMass>().getUpedItems.Add(item);
                             
 
-                            if (cart.GetComponent<ForCartMass>().getUpedItems[j].GetComponent<ForBox>().saleOff == 70f)
+                            if (item.GetComponent<ForBox>().saleOff == 70f)
                             {
                                 cart.GetComponent<ForCartMass>().isImportant = false;
                             }
@@ -504,7 +505,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                     for (int j = 0; j < cart.GetComponent<ForCartMass>().bigItemsInCart.Count; j++)
                     {
 
-                        if (j < secondCart.GetComponent<ForCartMass>().mediumItemsInCart.Count && !cart.GetComponent<ForCartMass>().bigItemsInCart[j].GetComponent<MeshRenderer>().enabled)
+                        if (j < secondCart.GetComponent<ForCartMass>().bigItemsInCart.Count && !cart.GetComponent<ForCartMass>().bigItemsInCart[j].GetComponent<MeshRenderer>().enabled)
                         {
 
                            
@@ -520,7 +521,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 
                             cart.GetComponent<ForCartMass>().getUpedItems.Add(item);
                             
-                            if (cart.GetComponent<ForCartMass>().getUpedItems[j].GetComponent<ForBox>().saleOff == 70f)
+                            if (item.GetComponent<ForBox>().saleOff == 70f)
                             {
                                 cart.GetComponent<ForCartMass>().isImportant = false;
                             }
@@ -571,7 +572,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                     for (int j = 0; j < cart.GetComponent<ForCartMass>().veryBigItemsInCart.Count; j++)
                     {
 
-                        if (j < secondCart.GetComponent<ForCartMass>().mediumItemsInCart.Count && !cart.GetComponent<ForCartMass>().veryBigItemsInCart[j].GetComponent<MeshRenderer>().enabled)
+                        if (j < secondCart.GetComponent<ForCartMass>().veryBigItemsInCart.Count && !cart.GetComponent<ForCartMass>().veryBigItemsInCart[j].GetComponent<MeshRenderer>().enabled)
                         {
 
                             
@@ -587,7 +588,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             cart.GetComponent<ForCartMass>().getUpedItems.Add(item);
                             
 
-                            if (cart.GetComponent<ForCartMass>().getUpedItems[j].GetComponent<ForBox>().saleOff == 70f)
+                            if (item.GetComponent<ForBox>().saleOff == 70f)
                             {
                                 cart.GetComponent<ForCartMass>().isImportant = false;
                             }
@@ -619,6 +620,12 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 
                         }
                     }
+                }
+
+                if (!itemList.Contains(item))
+                {
+                    cart.GetComponent<ForCartMass>().maxMass += item.GetComponent<ForBox>().massBox;
+                    isFromCart = false;
                 }
             }
         }

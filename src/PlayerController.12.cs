@@ -26,9 +26,9 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 				StartCoroutine ("DeactiveFire");
 			}
 		}
-		else if (other.tag == "Cart" && !isCart && !isZombie) {
-			// This branch is reached only with isCart false, because the outer test already
-			// requires !isCart. The second-cart branch below therefore never runs from here.
+		else if (other.tag == "Cart" && !isZombie) {
+			// Without a cart a free one may be taken; with one, another cart that holds items
+			// offers its goods.
 			if (!isCart) {
 				// Only a cart with no parent can be taken, so a cart already attached to someone
 				// is skipped.

@@ -303,15 +303,15 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 
 	/// <summary>
 	/// Capacity is spent before a free slot is looked for. If every slot of the matching size is
-	/// already shown, the mass is still taken off, but the item stays in the world.
+	/// already shown, the item stays in the world and its mass is given back.
 	/// </summary>
 	public void ItemTake()
 	{
         bool _true = true;
 
         // The checks rank items as 1 = very small, 2 = small, 2 with a tv, cooking hob or
-        // playstation image = medium, 4 = very big, 6 = big. Any other mass uses up capacity but
-        // is never placed.
+        // playstation image = medium, 4 = very big, 6 = big. Any other mass is never placed and
+        // its capacity is given back.
         if (isCart == _true && cart.GetComponent<ForCartMass>().maxMass >= item.GetComponent<ForBox>().massBox)
         {
             cart.GetComponent<ForCartMass>().maxMass -= item.GetComponent<ForBox>().massBox;
@@ -540,6 +540,10 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
                             break;
                         }
                     }
+                }
+                if (item != null)
+                {
+                    cart.GetComponent<ForCartMass>().maxMass += item.GetComponent<ForBox>().massBox;
                 }
                 ShowItems();
             }

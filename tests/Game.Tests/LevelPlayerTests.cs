@@ -236,7 +236,8 @@ public class LevelPlayerTests
     }
 
     // L7: a cart taken in hand; goods go into the slots of their size while the load allows; the list shows them;
-    // one taken out away from a desk lands on the floor; the dropped cart, tipped over, spills the rest.
+    // one taken out away from a desk lands on the floor; the dropped cart, tipped over, spills the rest;
+    // from a cart standing by he takes a good that finds a free slot.
     [Fact]
     public void CartTakesGoodsBySizeAndSpillsWhenItFalls()
     {
@@ -273,6 +274,30 @@ public class LevelPlayerTests
         Assert.True(EngineHost.RunUntil(() => cart.getUpedItems.Count == 0, 30));
         Assert.Equal(("Box", 6), (tv.tag, cart.maxMass));
         Assert.Null(tv.transform.parent);
+
+        // He puts down a cart with a hob and the kettle and takes the big one: two small goods, the TV at
+        // 70 % and the console; a second TV finds both medium slots taken, stays and costs no load.
+        ForCartMass put = TakeCart(player);
+        ForBox hob = Box("Cooc");
+        Load(player, hob);
+        Load(player, kettle);
+        EngineHost.Press(player.dropCart, player.DropCart);
+        ForCartMass big = Level.All<ForCartMass>().Find(c => c.name == "BigCart(Clone)");
+        Touch(player, "OnTriggerEnter", big);
+        EngineHost.Press(player.buttonTake, player.CartTake);
+        (tv.saleOff, kettle.saleOff) = (70f, 30f);
+        foreach (ForBox box in new[] { Box("Toster"), Box("Iron"), tv, Box("PS") }) Load(player, box);
+        ForBox tv2 = Box("TV");
+        Load(player, tv2);
+        Assert.Equal((3, null, true), (big.maxMass, tv2.transform.parent, big.isImportant));
+        // Still standing by the cart put down, he is offered its goods: the hob finds no slot and costs
+        // nothing, the kettle goes to the third very-small slot, and the TV keeps the cart important.
+        Touch(player, "OnTriggerStay", put);
+        Assert.True(player.buttonTakeItemsFromCart.activeSelf);
+        EngineHost.Press(player.buttonTakeItemsFromCart, player.TakeItemsFromCart);
+        Assert.Same(big.verySmallItemsInCart[2].transform, kettle.transform.parent);
+        Assert.Equal((2, true), (big.maxMass, big.isImportant));
+        Assert.Equal(new[] { hob.gameObject }, put.getUpedItems);
     }
 
     // L8: at a cash desk the good taken out of the cart is bought at its discount; the purchase is saved for
