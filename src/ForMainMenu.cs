@@ -386,9 +386,9 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 			//data for money module
 			item.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load(PlayerPrefs.GetString("Name" + i.ToString()), typeof(Sprite)) as Sprite;
 			item.transform.GetChild(2).GetComponent<Text>().text = PlayerPrefs.GetInt("Sell" + i.ToString()).ToString();
-			// Discounted price = Sell × (100 - SaleOff) / 100. For example, Sell 200 with SaleOff
-			// 25 gives 150.
-			item.transform.GetChild(1).GetComponent<Text>().text = (PlayerPrefs.GetInt("Sell" + i.ToString())/100f*(100f - PlayerPrefs.GetInt("SaleOff" + i.ToString()))).ToString();
+			// Discounted price = Sell × (100 - SaleOff) / 100, rounded to the whole money paid at the
+			// till. For example, Sell 200 with SaleOff 25 gives 150.
+			item.transform.GetChild(1).GetComponent<Text>().text = Mathf.RoundToInt(PlayerPrefs.GetInt("Sell" + i.ToString())/100f*(100f - PlayerPrefs.GetInt("SaleOff" + i.ToString()))).ToString();
 			item.transform.GetChild(3).GetComponent<Image>().sprite = Resources.Load(PlayerPrefs.GetString("SaleImage" + i.ToString()), typeof(Sprite)) as Sprite;
 			//data for sale
 			item.transform.GetChild(6).GetComponent<Text>().text = PlayerPrefs.GetString("Date" + i.ToString());

@@ -74,7 +74,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                         // so all three must change together.
                         if (Mathf.RoundToInt(cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().sell / 100 * (100 - cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().saleOff)) <= PlayerPrefs.GetInt("Money"))
                         {
-                            if (cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().point.gameObject != null)
+                            if (cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().point)
                             {
                                 setNewItemsOnLevel(cart.GetComponent<ForCartMass>().getUpedItems[i].gameObject, cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().pers30, cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().pers50, cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().pers70);
                             }

@@ -126,15 +126,13 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
         itemForSaleInScroll.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load(PlayerPrefs.GetString("Name" + number), typeof(Sprite)) as Sprite;
         itemForSaleInScroll.transform.GetChild(2).GetComponent<Text>().text = PlayerPrefs.GetInt("Sell" + number).ToString();
         // Discounted price = Sell / 100 * (100 - SaleOff). Sell 250 with SaleOff 30 gives 2.5 * 70
-        // = 175. A result with a fraction, such as Sell 99 with SaleOff 30 giving 69.3, turns into
-        // text like "69.3".
-        itemForSaleInScroll.transform.GetChild(1).GetComponent<Text>().text = ((PlayerPrefs.GetInt("Sell" + number) / 100f) * (100 - PlayerPrefs.GetInt("SaleOff" + number))).ToString();
+        // = 175. A result with a fraction, such as Sell 99 with SaleOff 30 giving 69.3, is rounded
+        // to 69, the whole money paid at the till.
+        itemForSaleInScroll.transform.GetChild(1).GetComponent<Text>().text = Mathf.RoundToInt((PlayerPrefs.GetInt("Sell" + number) / 100f) * (100 - PlayerPrefs.GetInt("SaleOff" + number))).ToString();
         itemForSaleInScroll.transform.GetChild(3).GetComponent<Image>().sprite = Resources.Load(PlayerPrefs.GetString("SaleImage" + number), typeof(Sprite)) as Sprite;
         itemForSaleInScroll.transform.GetChild(6).GetComponent<Text>().text = PlayerPrefs.GetString("Date" + number);
         itemForSaleInScroll.transform.GetChild(8).GetComponent<Text>().text = PlayerPrefs.GetInt("Sell" + number).ToString();
-        // The saving is parsed back out of the two texts set above, so both must hold whole
-        // numbers. A fractional price from the formula above makes int.Parse throw and leaves this
-        // row half filled.
+        // The saving is parsed back out of the two texts set above, which both hold whole numbers.
         itemForSaleInScroll.transform.GetChild(5).GetComponent<Text>().text = (int.Parse(itemForSaleInScroll.transform.GetChild(2).GetComponent<Text>().text) - int.Parse(itemForSaleInScroll.transform.GetChild(1).GetComponent<Text>().text)).ToString();
         // The content height grows by 230 per row while rows are spaced 225 apart, which leaves a
         // little slack at the bottom.

@@ -326,6 +326,15 @@ public class LevelPlayerTests
         Assert.True(EngineHost.RunUntil(() => tv.gameObject.activeSelf, 900));
         Assert.Equal((30f, "-30", "Box"), (tv.saleOff, tv.imageSaleOff.name, tv.tag));
         Assert.False(tv.point.GetComponent<ForSpawnItems>().isEmpty);
+
+        // A good set out with no shelf point, at 99 less 30 %, is bought for the whole 69 and listed so, saving 30.
+        ForBox kettle = Box("Teapot");
+        (kettle.point, kettle.sell, kettle.saleOff) = (null, 99f, 30f);
+        Load(player, kettle);
+        BuyFirst(player);
+        Assert.Equal((1000 - price - 69, 2), (PlayerPrefs.GetInt("Money"), PlayerPrefs.GetInt("CountItems")));
+        Transform row = player.scroll.transform.GetChild(1);
+        Assert.Equal(("69", "30"), (row.GetChild(1).GetComponent<Text>().text, row.GetChild(5).GetComponent<Text>().text));
     }
 
     // L9: the purchase that reaches a task's goal completes the mission: its reward a second later, the

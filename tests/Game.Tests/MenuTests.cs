@@ -509,6 +509,14 @@ public class MenuTests
         Assert.Equal("item_2", PlayerPrefs.GetString("Name0"));
         Assert.Equal("1400", Money);
         Assert.Equal("Total: $ 200", Get("Total").GetComponent<Text>().text);
+
+        // A good bought at 99 less 30 % is listed at the whole 69 paid at the till, saving 30.
+        SaleRow(1, 600, null);
+        PlayerPrefs.SetInt("Sell1", 99);
+        PlayerPrefs.SetInt("CountItems", 2);
+        Open();
+        ForSaleItems row = m.scroll.transform.GetChild(1).GetComponent<ForSaleItems>();
+        Assert.Equal(("69", "30"), (row.buy.text, row.difference.text));
     }
 
     [Fact] // M11
