@@ -184,16 +184,16 @@ public  partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                 if (i == 2)
                 {
                     if (PlayerPrefs.GetInt("GrenadeFlash") < 5)
-                    { emergencyGrenade_2[i - 1].transform.GetChild(emergencyHealth[i - 1].transform.childCount - 2).gameObject.SetActive(false); }
+                    { emergencyGrenade_2[i - 1].transform.GetChild(emergencyGrenade_2[i - 1].transform.childCount - 2).gameObject.SetActive(false); }
                     else
-                    { emergencyGrenade_2[i - 1].transform.GetChild(emergencyHealth[i - 1].transform.childCount - 2).gameObject.SetActive(true); }
+                    { emergencyGrenade_2[i - 1].transform.GetChild(emergencyGrenade_2[i - 1].transform.childCount - 2).gameObject.SetActive(true); }
                 }
                 if (i == 1)
                 {
                     if (PlayerPrefs.GetInt("GrenadeFire") < 5)
-                    { emergencyGrenade_2[i - 1].transform.GetChild(emergencyHealth[i - 1].transform.childCount - 2).gameObject.SetActive(false); }
+                    { emergencyGrenade_2[i - 1].transform.GetChild(emergencyGrenade_2[i - 1].transform.childCount - 2).gameObject.SetActive(false); }
                     else
-                    { emergencyGrenade_2[i - 1].transform.GetChild(emergencyHealth[i - 1].transform.childCount - 2).gameObject.SetActive(true); }
+                    { emergencyGrenade_2[i - 1].transform.GetChild(emergencyGrenade_2[i - 1].transform.childCount - 2).gameObject.SetActive(true); }
                 }
                 int currentPrice;
                 // Here the marker position is taken from the child count of the first grenade
