@@ -4,11 +4,11 @@ public class TouchToMouse : MonoBehaviour
 {
     void Update ()
     {
-        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-
-        // Only the Began phase forwards a click, so a held touch sends OnMouseDown once.
+        // Only the Began phase forwards a click, so a held touch sends OnMouseDown once; each
+        // touch casts its ray from its own screen position.
         foreach(Touch touch in Input.touches)
         {
+            Ray ray = Camera.main.ScreenPointToRay(touch.position);
             RaycastHit hit;
 
             if(Physics.Raycast(ray, out hit))
