@@ -20,12 +20,12 @@ public class ForDetect : MonoBehaviour
     public void OnTriggerStay(Collider other)
     {
         bool b = true;
-        // Name prefixes are read with Substring, so a collider whose name is shorter than four
-        // characters throws here before the later checks run.
+        // Colliders whose names start with these prefixes are skipped; a name shorter than a
+        // prefix simply does not match it.
         if(other.CompareTag("Untagged") && 
-            other.name.Substring(0, 4) != "Wild" && other.name.Substring(0,3) != "ATM" && 
-            other.name.Substring(0,3) != "Eme" && other.name.Substring(0,4) != "Bomb" &&
-            other.name.Substring(0,4) != "Boss" && other.name.Substring(0, 3) != "Sec" &&
+            !other.name.StartsWith("Wild") && !other.name.StartsWith("ATM") && 
+            !other.name.StartsWith("Eme") && !other.name.StartsWith("Bomb") &&
+            !other.name.StartsWith("Boss") && !other.name.StartsWith("Sec") &&
             (bool)other.GetComponent<BasePersonController>() && 
             !other.GetComponent<BasePersonController>().isFire)
         {
