@@ -312,9 +312,9 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 	}
 
 	IEnumerator SetVoice() {
-		// The int Range upper bound is exclusive, so subtracting one means the last clip in the
-		// list is never picked; the same holds in SetEating.
-		InstMusic(zombieVoice[Random.Range(0, zombieVoice.Count - 1)]);
+		// The int Range upper bound is exclusive, so every clip in the list can be picked; the
+		// same holds in SetEating.
+		InstMusic(zombieVoice[Random.Range(0, zombieVoice.Count)]);
 		// isVoice is set again only after a random 5 to 14 second pause, which spaces out zombie
 		// sounds.
 		yield return new WaitForSeconds(Random.Range(5, 15));
@@ -322,7 +322,7 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 	}
 
 	IEnumerator SetEating() {
-		InstMusic(zombieEating[Random.Range(0, zombieEating.Count - 1)]);
+		InstMusic(zombieEating[Random.Range(0, zombieEating.Count)]);
 		yield return new WaitForSeconds(Random.Range(5, 15));
 		isVoice = true;
 	}

@@ -467,8 +467,8 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 			isAttackAsZombieByTime = false;
 			if(Random.Range(0, 100) >= 50)
             {
-				// The upper bound is exclusive, so the last zombieAttack clip is never picked.
-				InstMusic(zombieAttack[Random.Range(0, zombieAttack.Count - 1)]);
+				// The upper bound is exclusive, so any zombieAttack clip can be picked.
+				InstMusic(zombieAttack[Random.Range(0, zombieAttack.Count)]);
             }
 			shootRayZombie.origin = flashlight.transform.position;
 			shootRayZombie.direction = flashlight.transform.forward;
@@ -648,9 +648,8 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 				}
 				else
 				{
-					// On a miss, the end point is the direction times 500, not an offset from the
-					// ray origin.
-					laser.SetPosition(1, shootRay.direction * 500f);
+					// On a miss, the end point is 500 units along the ray from its origin.
+					laser.SetPosition(1, shootRay.origin + shootRay.direction * 500f);
 				}
 			}
 			else
