@@ -80,11 +80,11 @@ public class ForFlashGrenade : MonoBehaviour
             x = rangeX;
             y = rangeY;
 
-            // The countdown label is clamped to the viewport edges, so an off-screen grenade still
-            // shows its timer at the border.
+            // The countdown label is clamped to the viewport edges (the top less its 0.1 lift), so
+            // an off-screen grenade still shows its timer at the border.
             if (rangeX > 1f) { x = 1; }
             if (rangeX < 0f) { x = 0; }
-            if (rangeY > 1f) { y = 1; }
+            if (rangeY > 0.9f) { y = 0.9f; }
             if (rangeY < 0f) { y = 0; }
 
             time.GetComponent<RectTransform>().position =

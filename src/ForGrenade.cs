@@ -51,16 +51,16 @@ public class ForGrenade : MonoBehaviour {
 		if(time){
 			x=rangeX;
 			y=rangeY;
-				// Clamps to the viewport so the label stays on screen when the grenade is off
-				// camera.
+				// Clamps to the viewport, the top less the label's lift below, so the label stays
+				// on screen when the grenade is off camera.
 				if(rangeX>1){
 					x=1;
 				}
 				if(rangeX<0){
 					x=0;
 				}
-				if(rangeY>1){
-					y=1;
+				if(rangeY>0.9f){
+					y=0.9f;
 				}
 				if(rangeY<0){
 					y=0;
