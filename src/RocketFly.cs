@@ -65,6 +65,7 @@ public class RocketFly : MonoBehaviour {
                 // returns 0 and the damage becomes 0.
                 go.GetComponent<Explosion>().damage = Mathf.RoundToInt(go.GetComponent<Explosion>().damage * PlayerPrefs.GetFloat("GrenadeDamage"));
                 GameObjectPool.Unspawn(gameObject);
+                return;
             }
         }
         // Every explosion is placed at the hit point offset by (+0.1, +0.1, -0.1), so it sits
