@@ -363,8 +363,8 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
             //инициализация заданий для 7 локации
             else if (scene == 7)
             {
-                if (PlayerPrefs.GetInt("wildunlock4") != 1) levelsTasks[3].SetActive(false);
-                if (PlayerPrefs.GetInt("unlock5") != 1) levelsTasks[9].SetActive(false);
+                if (PlayerPrefs.GetInt("wildunlock4") != 1) levelsTasks[3].SetActive(false); else levelsTasks[3].SetActive(true);
+                if (PlayerPrefs.GetInt("unlock5") != 1) levelsTasks[9].SetActive(false); else levelsTasks[9].SetActive(true);
                 // This task stores its counter in thousandths, so 12345 is shown as 12.3 of a goal
                 // of 100. It overwrites the text set by the loop above.
                 float task_counter = PlayerPrefs.GetInt("Tasks5_4");
