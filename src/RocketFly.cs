@@ -29,6 +29,18 @@ public class RocketFly : MonoBehaviour {
         rBody.AddForce(transform.forward * 4000);
         StartCoroutine("deleteRocket");
     }
+    /// <summary>
+    /// A rocket back from the pool (Start ran on its first spawn) is launched again from rest.
+    /// </summary>
+    void OnEnable()
+    {
+        if (rBody)
+        {
+            rBody.velocity = Vector3.zero;
+            rBody.AddForce(transform.forward * 4000);
+            StartCoroutine("deleteRocket");
+        }
+    }
     IEnumerator deleteRocket()
     {
         yield return new WaitForSeconds(10);

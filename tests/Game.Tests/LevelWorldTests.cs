@@ -489,6 +489,19 @@ public class LevelWorldTests
         Touch(blast, "OnTriggerEnter", shopper.body);
         Assert.True(shopper.life < shopper.allLife && shopper.isOnBack);
         EngineHost.Frames(40);
+        // Reloaded, he turns to a shopper on his right and fires: the rocket, back from the pool, flies the
+        // way it now faces, not the way the first one went.
+        player.ReloadWeapon();
+        EngineHost.Frames(60);
+        BasePersonController woman = Shoppers().Find(s => s.name == "Woman(Clone)");
+        woman.transform.position = player.transform.position + player.transform.right * 5f;
+        Touch(player.newAutoAim.GetComponent<AutoAim>(), "OnTriggerEnter", woman.body);
+        EngineHost.Frames(10);
+        player.StartShoot();
+        EngineHost.Frames(3);
+        player.EndShoot();
+        Assert.Same(rocket, Level.All<RocketFly>().Single());
+        Assert.True(Vector3.Angle(rocket.GetComponent<Rigidbody>().velocity, rocket.transform.forward) < 1f && Vector3.Angle(rocket.transform.forward, toShopper) > 45f);
 
         // The player pushes the balloon cart and a grenade goes off beside it: the tank takes its blast, not him.
         Health tank = Level.All<Health>().Single();
