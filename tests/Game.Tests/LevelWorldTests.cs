@@ -560,7 +560,14 @@ public class LevelWorldTests
         Assert.True(EngineHost.RunUntil(() => Level.All<ForBloodStep>().Count == 5, 300));
         Assert.Equal(new[] { 1f, 0.8f, 0.6f, 0.4f, 0.2f }, Level.All<ForBloodStep>().ConvertAll(b => (float)System.Math.Round(b.GetComponent<SpriteRenderer>().color.a, 1)).OrderByDescending(a => a));
         Assert.All(Level.All<ForBloodStep>(), b => Assert.Equal(0.55f, b.GetComponent<SpriteRenderer>().color.r));
-        // A cart pushed through it draws a track from each wheel.
+        // With no blood setting saved, a cart pushed through it draws no track and the pusher's prints are renewed.
+        PlayerPrefs.SetString("Blood", "");
+        pusher.alphaStep = 0f;
+        Touch(puddle, "OnTriggerEnter", pusher.body);
+        Assert.Equal(1f, pusher.alphaStep);
+        Assert.Empty(Level.All<ForBloodTrack>());
+        // With red blood, it draws a track from each wheel.
+        PlayerPrefs.SetString("Blood", "red");
         Touch(puddle, "OnTriggerEnter", pusher.body);
         Assert.Equal(2, Level.All<ForBloodTrack>().Count(t => t.transform.parent == cart.forWheel1.transform || t.transform.parent == cart.forWheel2.transform));
         Assert.True(EngineHost.RunUntil(() => Level.All<ForBloodStep>().Count == 0 && Level.All<ForBloodTrack>().Count == 0, 700));
