@@ -202,11 +202,11 @@ public class ForBlood : MonoBehaviour {
 			GameObject player = person.transform.parent.parent.gameObject;
 			PlayerController move = player.GetComponent<PlayerController> ();
 			// Squared distance, so 1f means within one unit of the puddle centre.
-			float movePlayer = Vector3.SqrMagnitude (transform.position - player.transform.position);
+			float sqrDistance = Vector3.SqrMagnitude (transform.position - player.transform.position);
 			
 			// The slip happens once per roll; setting slipOnBloodPlayer back to 1 stops it
 			// repeating while the character stays inside.
-			if (movePlayer <= 1f & slipOnBloodPlayer == 2) {
+			if (sqrDistance <= 1f & slipOnBloodPlayer == 2) {
 				// Skipped while the player is already slipping, dead or exploding.
 				if (move && !move.isWater & move.health > 0 & !move.isExploid) {
 					player.GetComponent<Animator> ().SetBool ("isSlip", true);
@@ -258,11 +258,11 @@ public class ForBlood : MonoBehaviour {
 			}
 		} else if (person.CompareTag("Enemy") && person.transform.parent.name.Substring(0, 4) != "Wild" &
 			person.transform.parent.name.Substring(0, 4) != "Boss") {
-			float moveBot = Vector3.SqrMagnitude (transform.position - person.transform.parent.transform.position);
+			float sqrDistance = Vector3.SqrMagnitude (transform.position - person.transform.parent.transform.position);
 			GameObject personPart = person.transform.parent.gameObject;
 			BasePersonController move = personPart.GetComponent<BasePersonController> ();
 			
-			if (move.life > 0 & (moveBot <= 1f & slipOnBloodBot == 2)) {
+			if (move.life > 0 & (sqrDistance <= 1f & slipOnBloodBot == 2)) {
 				if (move && !move.isWater && !move.isExploid && !move.onFloar) {
 					// The body collider is turned off while the bot lies on the floor.
 					move.personPartBody.GetComponent<CapsuleCollider> ().enabled = false;
