@@ -33,7 +33,7 @@ public class AfterExplosion : MonoBehaviour {
         if (transform.GetComponent<SpriteRenderer>().color.a <= 0)
         {
             // Reset to opaque white and not fading, so a reused pooled mark starts visible.
-            transform.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);            
+            transform.GetComponent<SpriteRenderer>().color = Color.white;            
             isReady = false;
             GameObjectPool.Unspawn(this.gameObject);
         }

@@ -52,7 +52,7 @@ public class ForBlood : MonoBehaviour {
 			transform.GetComponent<SpriteRenderer> ().color = new Color (0.5f, 0f, 0f, 1f);
 		} else
 			transform.GetComponent<SpriteRenderer> ().color = Color.white;
-		transform.localScale = new Vector3 (0f, 0f, 0f);
+		transform.localScale = Vector3.zero;
 		GameObjectPool.Unspawn(transform.gameObject);
 	}
 		
@@ -87,8 +87,8 @@ public class ForBlood : MonoBehaviour {
 							if (myColor == Color.white) {
 								// Trail tint matches the puddle: white for zombie blood, dark red
 								// otherwise; the green prefabs keep their own colour.
-								wheel1.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(1f, 1f, 1f, 1f));
-								wheel2.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(1f, 1f, 1f, 1f));
+								wheel1.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", Color.white);
+								wheel2.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", Color.white);
 							} else {
 								wheel1.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(0.55f, 0f, 0f, 1f));
 								wheel2.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(0.55f, 0f, 0f, 1f));
@@ -133,8 +133,8 @@ public class ForBlood : MonoBehaviour {
 							wheel2 = GameObjectPool.Spawn (move.wheel, cart.forWheel2.transform.position, cart.forWheel2.transform.rotation);
 							
 							if (myColor == Color.white) {
-								wheel1.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(1f, 1f, 1f, 1f));
-								wheel2.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(1f, 1f, 1f, 1f));
+								wheel1.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", Color.white);
+								wheel2.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", Color.white);
 							} else {
 								wheel1.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(0.55f, 0f, 0f, 1f));
 								wheel2.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(0.55f, 0f, 0f, 1f));
@@ -217,7 +217,7 @@ public class ForBlood : MonoBehaviour {
 							bodyPart = GameObjectPool.Spawn (move.bloodTrackBody, move.forBloodTrack.transform.position, 
 								move.forBloodTrack.transform.rotation);
 							if (myColor == Color.white) {
-								bodyPart.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(1f, 1f, 1f, 1f));
+								bodyPart.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", Color.white);
 							} else
 								bodyPart.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(0.55f, 0f, 0f, 1f));
 						} else if (PlayerPrefs.GetString ("Blood") == "green") {
@@ -275,7 +275,7 @@ public class ForBlood : MonoBehaviour {
 							bodyPart = GameObjectPool.Spawn (move.bloodTrackBody, move.forBloodTrack.transform.position, 
 								move.forBloodTrack.transform.rotation);
 							if (myColor == Color.white) {
-								bodyPart.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(1f, 1f, 1f, 1f));
+								bodyPart.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", Color.white);
 							} else
 								bodyPart.GetComponent<TrailRenderer> ().materials [0].SetColor ("_TintColor", new Color(0.55f, 0f, 0f, 1f));
 						} else if (PlayerPrefs.GetString ("Blood") == "green") {
