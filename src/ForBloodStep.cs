@@ -11,19 +11,19 @@ public class ForBloodStep : MonoBehaviour
     public bool isReady;
 	public Color myColor;
     public float speedColor = 0.03f;
-    private SpriteRenderer setColor;
+    private SpriteRenderer mainSprite;
 
     void Start()
     {
         myColor = transform.GetComponent<SpriteRenderer>().color;
-        setColor = transform.GetComponent<SpriteRenderer>();
+        mainSprite = transform.GetComponent<SpriteRenderer>();
     }
     void Update()
     {
         if (isReady)
         {
             myColor.a -= Time.deltaTime * speedColor;
-            setColor.color = myColor;
+            mainSprite.color = myColor;
             if (myColor.a <= 0)
             {
                 isReady = false;
