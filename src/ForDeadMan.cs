@@ -19,11 +19,11 @@ public class ForDeadMan : MonoBehaviour
 	void Start ()
     {
         GenerateDiePosition();
-        GenerateTexure();
+        GenerateTexture();
         GenerateKindOfDeath();
     }
 
-    void GenerateTexure()
+    void GenerateTexture()
     {
         // The int upper bound is exclusive, so any body material can be chosen; head must have at
         // least as many entries as body.
