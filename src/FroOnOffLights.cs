@@ -9,7 +9,7 @@ public class FroOnOffLights : MonoBehaviour
 
 	private float time;
 
-	private int oldCount;
+	private int oldIndex;
 
 	/// <summary>
 	/// Stays false while a switch is pending, so only one coroutine runs at a time.
@@ -26,20 +26,20 @@ public class FroOnOffLights : MonoBehaviour
 		{
 			// The lights list must not be empty. The same lamp may be drawn again, in which case
 			// it simply stays lit.
-			int count = UnityEngine.Random.Range(0, this.lights.Count);
+			int index = UnityEngine.Random.Range(0, this.lights.Count);
 			this.time = UnityEngine.Random.Range(0.5f, 1f);
 			this.isChange = false;
-			base.StartCoroutine("OnOffLights", count);
+			base.StartCoroutine("OnOffLights", index);
 		}
 	}
 
-	private IEnumerator OnOffLights(int count)
+	private IEnumerator OnOffLights(int index)
 	{
 		yield return new WaitForSeconds(this.time);
-		// oldCount starts at 0, so the first switch turns lamp 0 off.
-		this.lights[this.oldCount].enabled = false;
-		this.lights[count].enabled = true;
-		this.oldCount = count;
+		// oldIndex starts at 0, so the first switch turns lamp 0 off.
+		this.lights[this.oldIndex].enabled = false;
+		this.lights[index].enabled = true;
+		this.oldIndex = index;
 		this.isChange = true;
 		yield break;
 	}
