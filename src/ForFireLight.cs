@@ -8,14 +8,14 @@ using System.Collections;
 public class ForFireLight : MonoBehaviour {
 
     private bool isDeactive;
-    private float lerpRange = 1f;
+    private float currentIntensity = 1f;
     private float intensity;
 
     void OnEnable()
     {
         // Runs on each spawn from the pool and starts dimming from the light's own intensity,
         // which is given back when it returns to the pool.
-        intensity = lerpRange = GetComponent<Light>().intensity;
+        intensity = currentIntensity = GetComponent<Light>().intensity;
         StartCoroutine("DeactiveLight");
     }
 
@@ -28,10 +28,10 @@ public class ForFireLight : MonoBehaviour {
     {       
         if(isDeactive)
         {
-            lerpRange -= Time.deltaTime / 10;
-            GetComponent<Light>().intensity = lerpRange;
+            currentIntensity -= Time.deltaTime / 10;
+            GetComponent<Light>().intensity = currentIntensity;
 
-            if(lerpRange <= 0)
+            if(currentIntensity <= 0)
             {
                 isDeactive = false;
                 GetComponent<Light>().intensity = intensity;
