@@ -19,19 +19,19 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
 
 		PlayerPrefs.SetString ("skin0", "yes");
 
-		for (int i_3 = 0; i_3 < task_boss.Count; i_3++) 
+		for (int i = 0; i < task_boss.Count; i++) 
 		{
 			// Unlock keys are numbered from 1, so list entry i maps to "unlock<i+1>"; a missing
 			// key reads as 0 and leaves the task hidden.
-			if (PlayerPrefs.GetInt ("unlock" + (i_3 + 1).ToString ()) == 1) {
-				task_boss [i_3].SetActive (true);
+			if (PlayerPrefs.GetInt ("unlock" + (i + 1).ToString ()) == 1) {
+				task_boss [i].SetActive (true);
 			}
 		}
-		for (int i_4 = 0; i_4 < task_wild.Count; i_4++) 
+		for (int i = 0; i < task_wild.Count; i++) 
 		{
-			if (PlayerPrefs.GetInt ("wildunlock" + (i_4 + 1).ToString ()) == 1) 
+			if (PlayerPrefs.GetInt ("wildunlock" + (i + 1).ToString ()) == 1) 
 			{
-				task_wild [i_4].SetActive (true);
+				task_wild [i].SetActive (true);
 			}
 		}
 
@@ -41,13 +41,13 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
 			}
 
 			// Owned one-off gear shows its check, and selected guards their tick and count.
-			for (int i_7 = 0; i_7 < items.Count; i_7++) {
-				if (PlayerPrefs.GetString (items [i_7].name + "buy") == "yes") {
-					SetBuyingItems (i_7);
+			for (int i = 0; i < items.Count; i++) {
+				if (PlayerPrefs.GetString (items [i].name + "buy") == "yes") {
+					SetBuyingItems (i);
 				}
 			}
-			for (int i_8 = 0; i_8 < securitys.Count; i_8++) {
-				Transform check = securitys [i_8].transform.GetChild (4);
+			for (int i = 0; i < securitys.Count; i++) {
+				Transform check = securitys [i].transform.GetChild (4);
 				check.GetChild (0).gameObject.SetActive (PlayerPrefs.GetString (check.name) == "yes");
 			}
 			allSecurity.GetComponent<Text> ().text = PlayerPrefs.GetInt ("AllSecurity") + "/3";
@@ -55,18 +55,18 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
 			// The value 3 in AllSecurity selects this branch; otherwise guards are marked
 			// individually from their BackgroundBuyRecruit_N flags.
 			if (PlayerPrefs.GetInt ("AllSecurity") == 3) {
-				for (int i_06 = 0; i_06 < securitys.Count; i_06++) {
+				for (int i = 0; i < securitys.Count; i++) {
 					// Child 4 of a guard entry is hidden only when its own first child is
 					// inactive, so entries whose first child is active keep it shown.
-					if (!securitys [i_06].transform.GetChild (4).GetChild (0).gameObject.activeSelf) {
-						securitys [i_06].transform.GetChild (4).gameObject.SetActive (false);
+					if (!securitys [i].transform.GetChild (4).GetChild (0).gameObject.activeSelf) {
+						securitys [i].transform.GetChild (4).gameObject.SetActive (false);
 					}
 				}
 			} else 
 			{
-				for (int i_2 = 0; i_2 < securitys.Count; i_2++) {
-					if (PlayerPrefs.GetString ("BackgroundBuyRecruit_" + (i_2 + 1).ToString ()) == "yes") {
-						securitys [i_2].transform.GetChild (4).gameObject.SetActive (true);
+				for (int i = 0; i < securitys.Count; i++) {
+					if (PlayerPrefs.GetString ("BackgroundBuyRecruit_" + (i + 1).ToString ()) == "yes") {
+						securitys [i].transform.GetChild (4).gameObject.SetActive (true);
 					}
 				}
 			}
@@ -273,8 +273,8 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
 		backgroundExit.SetActive (false);
 
 		// выключаем визуально задания
-		for (int i2 = 0; i2 < allTasks.Count; i2++) {
-			allTasks [i2].SetActive (false);
+		for (int i = 0; i < allTasks.Count; i++) {
+			allTasks [i].SetActive (false);
 		}
 
 		// первый магаз всегда активен
@@ -457,17 +457,17 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
         // Each loop stops one short of childCount, so the last child of every guard slot is never
         // hidden here; child 5 is switched on or off separately below, and the loop only reaches
         // it when a slot has more than six children.
-        for (int i_11 = 0; i_11 < securityPosition_1.transform.childCount - 1; i_11++)
+        for (int i = 0; i < securityPosition_1.transform.childCount - 1; i++)
         {
-            securityPosition_1.transform.GetChild(i_11).gameObject.SetActive(false);
+            securityPosition_1.transform.GetChild(i).gameObject.SetActive(false);
         }
-        for (int i_12 = 0; i_12 < securityPosition_2.transform.childCount - 1; i_12++)
+        for (int i = 0; i < securityPosition_2.transform.childCount - 1; i++)
         {
-            securityPosition_2.transform.GetChild(i_12).gameObject.SetActive(false);
+            securityPosition_2.transform.GetChild(i).gameObject.SetActive(false);
         }
-        for (int i_13 = 0; i_13 < securityPosition_3.transform.childCount - 1; i_13++)
+        for (int i = 0; i < securityPosition_3.transform.childCount - 1; i++)
         {
-            securityPosition_3.transform.GetChild(i_13).gameObject.SetActive(false);
+            securityPosition_3.transform.GetChild(i).gameObject.SetActive(false);
         }
 
         if (first != -1)
@@ -478,42 +478,42 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
             securityPosition_1.transform.GetChild(5).gameObject.SetActive(true);
 
             // оружие
-            for (int i_5 = 0; i_5 < securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().weapons.Count; i_5++)
+            for (int k = 0; k < securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().weapons.Count; k++)
             {
                 // The saved weapon for guard N is stored under the key "<N>security" and is
                 // matched by GameObject name against the weapon list in the shop copy
                 // (securitys[first], child 5). The slot copy's list must therefore have the same
-                // order, since the index i_5 is reused on it.
-                if (PlayerPrefs.GetString((first + 1).ToString() + "security") == securitys[first].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().weapons[i_5].name)
+                // order, since the index k is reused on it.
+                if (PlayerPrefs.GetString((first + 1).ToString() + "security") == securitys[first].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().weapons[k].name)
                 {
                     // Every weapon is turned off and the matched one on inside the same loop, so
-                    // after the loop only weapon i_5 stays active. If no name matches, the weapons
+                    // after the loop only weapon k stays active. If no name matches, the weapons
                     // keep whatever state the prefab had.
-                    for (int i_6 = 0; i_6 < securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().weapons.Count; i_6++)
+                    for (int j = 0; j < securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().weapons.Count; j++)
                     {
-                        securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().weapons[i_6].SetActive(false);
-                        securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().weapons[i_5].SetActive(true);
+                        securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().weapons[j].SetActive(false);
+                        securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().weapons[k].SetActive(true);
                     }
                 }
             }
 
             // скин
             // голова – нулевая часть тела, все остальное – по порядку
-            for (int i_7 = 0; i_7 < securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().skin.Count; i_7++)
+            for (int q = 0; q < securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().skin.Count; q++)
             {
                 // The saved skin is matched by the main texture name of the material under the key
                 // "<N>securityMat". skin, skinHead and the slot's skin list are indexed in
-                // parallel, so skinHead[i_7] is the head material that belongs to skin[i_7].
-                if (PlayerPrefs.GetString((first + 1).ToString() + "securityMat") == securitys[first].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[i_7].mainTexture.name)
+                // parallel, so skinHead[q] is the head material that belongs to skin[q].
+                if (PlayerPrefs.GetString((first + 1).ToString() + "securityMat") == securitys[first].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[q].mainTexture.name)
                 {
-                    securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().bodyParts[0].GetComponent<SkinnedMeshRenderer>().material = securitys[first].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skinHead[i_7];
+                    securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().bodyParts[0].GetComponent<SkinnedMeshRenderer>().material = securitys[first].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skinHead[q];
 
                     // Starts at 1 because bodyParts[0] is the head, which uses the separate
                     // skinHead material set above.
-                    for (int i_8 = 1; i_8 < securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().bodyParts.Count; i_8++)
+                    for (int k = 1; k < securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().bodyParts.Count; k++)
                     {
-                        securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().bodyParts[i_8].SetActive(true);
-                        securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().bodyParts[i_8].GetComponent<SkinnedMeshRenderer>().material = securitys[first].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[i_7];
+                        securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().bodyParts[k].SetActive(true);
+                        securityPosition_1.transform.GetChild(first).GetComponent<SelectWeaponSecurity>().bodyParts[k].GetComponent<SkinnedMeshRenderer>().material = securitys[first].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[q];
                     }
 
                     // Stop at the first matching skin so a later material whose texture has the
@@ -536,30 +536,30 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
             securityPosition_2.transform.GetChild(5).gameObject.SetActive(true);
 
             // оружие
-            for (int i_5 = 0; i_5 < securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().weapons.Count; i_5++)
+            for (int k = 0; k < securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().weapons.Count; k++)
             {
-                if (PlayerPrefs.GetString((second + 1).ToString() + "security") == securitys[second].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().weapons[i_5].name)
+                if (PlayerPrefs.GetString((second + 1).ToString() + "security") == securitys[second].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().weapons[k].name)
                 {
-                    for (int i_6 = 0; i_6 < securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().weapons.Count; i_6++)
+                    for (int j = 0; j < securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().weapons.Count; j++)
                     {
-                        securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().weapons[i_6].SetActive(false);
-                        securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().weapons[i_5].SetActive(true);
+                        securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().weapons[j].SetActive(false);
+                        securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().weapons[k].SetActive(true);
                     }
                 }
             }
 
             // скин
             // голова – нулевая часть тела, все остальное – по порядку
-            for (int i_7 = 0; i_7 < securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().skin.Count; i_7++)
+            for (int q = 0; q < securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().skin.Count; q++)
             {
-                if (PlayerPrefs.GetString((second + 1).ToString() + "securityMat") == securitys[second].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[i_7].mainTexture.name)
+                if (PlayerPrefs.GetString((second + 1).ToString() + "securityMat") == securitys[second].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[q].mainTexture.name)
                 {
-                    securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().bodyParts[0].GetComponent<SkinnedMeshRenderer>().material = securitys[second].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skinHead[i_7];
+                    securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().bodyParts[0].GetComponent<SkinnedMeshRenderer>().material = securitys[second].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skinHead[q];
 
-                    for (int i_8 = 1; i_8 < securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().bodyParts.Count; i_8++)
+                    for (int k = 1; k < securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().bodyParts.Count; k++)
                     {
-                        securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().bodyParts[i_8].SetActive(true);
-                        securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().bodyParts[i_8].GetComponent<SkinnedMeshRenderer>().material = securitys[second].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[i_7];
+                        securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().bodyParts[k].SetActive(true);
+                        securityPosition_2.transform.GetChild(second).GetComponent<SelectWeaponSecurity>().bodyParts[k].GetComponent<SkinnedMeshRenderer>().material = securitys[second].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[q];
                     }
 
                     break;
@@ -578,30 +578,30 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
             securityPosition_3.transform.GetChild(5).gameObject.SetActive(true);
 
             // оружие
-            for (int i_5 = 0; i_5 < securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().weapons.Count; i_5++)
+            for (int k = 0; k < securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().weapons.Count; k++)
             {
-                if (PlayerPrefs.GetString((third + 1).ToString() + "security") == securitys[third].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().weapons[i_5].name)
+                if (PlayerPrefs.GetString((third + 1).ToString() + "security") == securitys[third].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().weapons[k].name)
                 {
-                    for (int i_6 = 0; i_6 < securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().weapons.Count; i_6++)
+                    for (int j = 0; j < securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().weapons.Count; j++)
                     {
-                        securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().weapons[i_6].SetActive(false);
-                        securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().weapons[i_5].SetActive(true);
+                        securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().weapons[j].SetActive(false);
+                        securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().weapons[k].SetActive(true);
                     }
                 }
             }
 
             // скин
             // голова – нулевая часть тела, все остальное – по порядку
-            for (int i_7 = 0; i_7 < securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().skin.Count; i_7++)
+            for (int q = 0; q < securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().skin.Count; q++)
             {
-                if (PlayerPrefs.GetString((third + 1).ToString() + "securityMat") == securitys[third].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[i_7].mainTexture.name)
+                if (PlayerPrefs.GetString((third + 1).ToString() + "securityMat") == securitys[third].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[q].mainTexture.name)
                 {
-                    securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().bodyParts[0].GetComponent<SkinnedMeshRenderer>().material = securitys[third].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skinHead[i_7];
+                    securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().bodyParts[0].GetComponent<SkinnedMeshRenderer>().material = securitys[third].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skinHead[q];
 
-                    for (int i_8 = 1; i_8 < securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().bodyParts.Count; i_8++)
+                    for (int k = 1; k < securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().bodyParts.Count; k++)
                     {
-                        securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().bodyParts[i_8].SetActive(true);
-                        securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().bodyParts[i_8].GetComponent<SkinnedMeshRenderer>().material = securitys[third].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[i_7];
+                        securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().bodyParts[k].SetActive(true);
+                        securityPosition_3.transform.GetChild(third).GetComponent<SelectWeaponSecurity>().bodyParts[k].GetComponent<SkinnedMeshRenderer>().material = securitys[third].transform.GetChild(5).GetComponent<SelectWeaponSecurity>().skin[q];
                     }
 
                     break;
