@@ -66,7 +66,7 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener {
 				if (moneyForShop != 5000 * PlayerPrefs.GetInt("CountShops")) {
 					moneyForShop = 5000 * PlayerPrefs.GetInt("CountShops");
 				}
-				moneyProgress.fillAmount = (float)PlayerPrefs.GetInt("Money") / (float)moneyForShop;
+				moneyProgress.fillAmount = (float)PlayerPrefs.GetInt("Money") / moneyForShop;
 			}
 			if (scene == 2) {
 			// The prize icon animates once at least 3 hours have passed since the time stored in

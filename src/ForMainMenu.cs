@@ -359,18 +359,17 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 	/// i", "SaleImage i", "Date i" and "Timer i".
 	/// </summary>
 	public void SetItems(){
-		int tempCount = scroll.transform.childCount;
 		// Children are removed from the last index down and detached first. Destroy only takes
 		// effect at the end of the frame, so this makes childCount drop at once for the rebuild
 		// below.
-		for(int i = tempCount-1; i>=0; i--){
-			GameObject temp = scroll.transform.GetChild(i).gameObject;
-			temp.transform.parent = null;
-			Destroy(temp);
+		for(int i = scroll.transform.childCount-1; i>=0; i--){
+			GameObject child = scroll.transform.GetChild(i).gameObject;
+			child.transform.parent = null;
+			Destroy(child);
 		}
 		scroll.GetComponent<RectTransform>().sizeDelta = new Vector2(0,240);
 		for (int i = 0; i < PlayerPrefs.GetInt("CountItems"); i++) {
-			GameObject item = Instantiate(itemForSale, transform.position, Quaternion.Euler(0, 0, 90)) as GameObject;
+			GameObject item = Instantiate(itemForSale, transform.position, Quaternion.Euler(0, 0, 90));
 			item.transform.parent = scroll.transform;
 			// y is 1-based after parenting. The first row sits at -120 and each later row 225
 			// lower, so the third row is at -120 - 450 = -570.
@@ -414,25 +413,24 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 	/// 100 hours shows as "100:00". S is computed but never shown.
 	/// </summary>
 	public void TimeInShop(int allSec,Text shopTime){
-		int newSec = allSec;
 		string H, M, S;
-		int TempHour = (int)Mathf.Floor (newSec / 3600f);
-		int TempMin = (int)Mathf.Floor ((newSec - TempHour * 3600) / 60f);
-		int TempSec = (int)newSec - (TempHour * 3600 + TempMin * 60);
-		if (TempHour <= 9) {
-			H = "0" + TempHour;
+		int hours = (int)Mathf.Floor (allSec / 3600f);
+		int minutes = (int)Mathf.Floor ((allSec - hours * 3600) / 60f);
+		int seconds = allSec - (hours * 3600 + minutes * 60);
+		if (hours <= 9) {
+			H = "0" + hours;
 		} else {
-			H = TempHour.ToString ();
+			H = hours.ToString ();
 		}
-		if (TempMin <= 9) {
-			M = "0" + TempMin;
+		if (minutes <= 9) {
+			M = "0" + minutes;
 		} else {
-			M = TempMin.ToString ();
+			M = minutes.ToString ();
 		}
-		if (TempSec <= 9) {
-			S = "0" + TempSec;
+		if (seconds <= 9) {
+			S = "0" + seconds;
 		} else {
-			S = TempSec.ToString ();
+			S = seconds.ToString ();
 		}
 		shopTime.text = H + ":" + M;
 	}
