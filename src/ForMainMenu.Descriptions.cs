@@ -81,12 +81,11 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 
     public void SetNewWeapon(int number, string security, GameObject background)
     {
-        bool hasWeapon = true;
         for (int i=0; i< background.transform.GetChild(0).GetChild(0).GetChild(2).GetChild(4).childCount; i++)
         {
             // The non-short-circuit & evaluates both sides. The first child whose own object and
             // its child 1 are both active wins, and its name is stored under the guard's key.
-            if (background.transform.GetChild(0).GetChild(0).GetChild(2).GetChild(4).GetChild(i).gameObject.activeSelf == hasWeapon & background.transform.GetChild(0).GetChild(0).GetChild(2).GetChild(4).GetChild(i).GetChild(1).gameObject.activeSelf == hasWeapon)
+            if (background.transform.GetChild(0).GetChild(0).GetChild(2).GetChild(4).GetChild(i).gameObject.activeSelf & background.transform.GetChild(0).GetChild(0).GetChild(2).GetChild(4).GetChild(i).GetChild(1).gameObject.activeSelf)
             {
                 PlayerPrefs.SetString(security, background.transform.GetChild(0).GetChild(0).GetChild(2).GetChild(4).GetChild(i).name);
                 break;
@@ -389,14 +388,14 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
         }
         // The numeric total is captured before the label prefix is added, because the prefixed
         // text could not be parsed again.
-        string valuta = total.GetComponent<Text>().text;
+        string sum = total.GetComponent<Text>().text;
         if (Application.systemLanguage.ToString() != "Russian")
         {
-            total.GetComponent<Text>().text = "Total: $ " + valuta;
+            total.GetComponent<Text>().text = "Total: $ " + sum;
         }
         else if (Application.systemLanguage.ToString() == "Russian")
         {
-            total.GetComponent<Text>().text = "Всего: $ " + valuta;
+            total.GetComponent<Text>().text = "Всего: $ " + sum;
         }
     }
 

@@ -15,7 +15,7 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 	/// </summary>
 	public void QuikStartShop()
 	{
-		int who = 0;
+		int count = 0;
 
 		// Both checks run because a missing key reads as empty, while "null" is a stored string
 		// meaning no weapon bought.
@@ -121,19 +121,19 @@ public partial class ForMainMenu : MonoBehaviour, IRewardedVideoAdListener
 			{
 				if(PlayerPrefs.GetString(weapons[i].name) == "yes")
 				{
-					who = who + 1;
+					count = count + 1;
 				}
 			}		
 			// With one owned weapon there is nothing to swap, so the plus and minus buttons are
 			// turned off; zero owned leaves them as they were.
-			if(who==1)
+			if(count==1)
 			{
 				plus1.GetComponent<Button>().interactable = false;
 				minus1.GetComponent<Button>().interactable = false;		
 				plus2.GetComponent<Button>().interactable = false;
 				minus2.GetComponent<Button>().interactable = false;		
 			}
-			if(who>=2)
+			if(count>=2)
 			{
 				plus1.GetComponent<Button>().interactable = true;
 				minus1.GetComponent<Button>().interactable = true;		
