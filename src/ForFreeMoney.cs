@@ -81,10 +81,10 @@ public class ForFreeMoney : MonoBehaviour {
             free_money_button.transform.parent.GetChild(8).GetComponent<Button>().interactable = true;
             free_money_button.transform.parent.GetChild(8).GetChild(0).GetComponent<Text>().color = new Color(1, 1, 1, 1);
 
-            // If the ad type 128 reports loaded, both child 5 and child 6 are hidden. This
+            // If a rewarded video reports loaded, both child 5 and child 6 are hidden. This
             // overrides the line above in the same frame, so child 6 stays visible only while
             // online with no ad loaded.
-            if (Appodeal.isLoaded(128))
+            if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
             {
                 free_money_button.transform.parent.GetChild(5).gameObject.SetActive(false);
                 free_money_button.transform.parent.GetChild(6).gameObject.SetActive(false);
