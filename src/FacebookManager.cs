@@ -8,7 +8,7 @@ using Analytics = UnityEngine.Analytics.Analytics;
 
 public class FacebookManager : MonoBehaviour {
     public Text userIdText;
-	private ForMainMenu cam;
+	private ForMainMenu menu;
 	public AudioClip share;
 	private string description;
 	public GameObject two_berettas;
@@ -52,7 +52,7 @@ public class FacebookManager : MonoBehaviour {
 			
 		// The main camera must carry ForMainMenu, because the share reward plays its sound through
 		// it.
-		cam = Camera.main.GetComponent<ForMainMenu>();
+		menu = Camera.main.GetComponent<ForMainMenu>();
 		// Init is called only on the first load; later loads log an app activation instead.
 		if (!FB.IsInitialized) {
 			// Initialize the Facebook SDK
@@ -69,8 +69,7 @@ public class FacebookManager : MonoBehaviour {
 
 	void OnLogIn(ILoginResult result) {
 		if (FB.IsLoggedIn) {
-			AccessToken aToken = AccessToken.CurrentAccessToken;
-            userIdText.text = aToken.UserId;
+            userIdText.text = AccessToken.CurrentAccessToken.UserId;
 		}
 	}
 
@@ -80,9 +79,8 @@ public class FacebookManager : MonoBehaviour {
 	/// </summary>
 	public void Share(){
 		Uri link = new Uri ("https://play.google.com/store/apps/details?id=com.zalvafen.BlackFridayZombieShops");
-		string text = description;
 
-		FB.ShareLink (link, string.Empty, text, null, OnShare);
+		FB.ShareLink (link, string.Empty, description, null, OnShare);
 	}
 
 	/// <summary>
@@ -102,7 +100,7 @@ public class FacebookManager : MonoBehaviour {
 			PlayerPrefs.SetString ("firstWeaponBullets", "ammo_Ico_2_1_uzi");
 			PlayerPrefs.SetString ("Berretas", "yes");
 			PlayerPrefs.Save();
-			cam.InstMusic (share);
+			menu.InstMusic (share);
 			// Dims the offer icons, hides their labels and moves the share button into its claimed
 			// layout.
 			berettas.color = new Color(1,1,1,0.5f);
