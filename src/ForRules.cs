@@ -29,9 +29,8 @@ public class ForRules : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		bool isCart = true;
 		// Shows rule 2 once, the first time the player gets into a cart.
-		if (player.isCart == isCart & !rules [1].activeSelf & !isRule2) {
+		if (player.isCart & !rules [1].activeSelf & !isRule2) {
 			rules [1].SetActive (true);
 			iTween.MoveTo (rules [1].gameObject, iTween.Hash ("y", Screen.height - Screen.height / 7f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 			StartCoroutine ("SetPause", 0.5f);
