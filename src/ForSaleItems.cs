@@ -102,7 +102,7 @@ public class ForSaleItems : MonoBehaviour
 	{
         if (transform.GetComponent<ForSaleItems>().enabled)
         {
-            float timer = timeToSale / 10;
+            float timeStep = timeToSale / 10;
             float price = float.Parse(transform.GetChild(8).GetComponent<Text>().text) / 10;
             // The limit is checked before the step, so one click can carry the price past maxSale
             // when the step does not divide the range evenly.
@@ -120,7 +120,7 @@ public class ForSaleItems : MonoBehaviour
                 // Each step moves the wait by a tenth of timeToSale and the price by a tenth of
                 // the child-8 price, e.g. timeToSale 600 and price 50 give 60 seconds and 5 money
                 // per click.
-                PlayerPrefs.SetFloat("TimeOffset" + childCount.ToString(), PlayerPrefs.GetFloat("TimeOffset" + childCount.ToString()) - timer);
+                PlayerPrefs.SetFloat("TimeOffset" + childCount.ToString(), PlayerPrefs.GetFloat("TimeOffset" + childCount.ToString()) - timeStep);
                 PlayerPrefs.SetFloat("MoneyOffset" + childCount.ToString(), PlayerPrefs.GetFloat("MoneyOffset" + childCount.ToString()) + price);
                 PlayerPrefs.Save();
                 cell.text = (PlayerPrefs.GetInt("Sell" + childCount.ToString()) + PlayerPrefs.GetFloat("MoneyOffset" + childCount.ToString())).ToString();
@@ -134,7 +134,7 @@ public class ForSaleItems : MonoBehaviour
     {
         if (transform.GetComponent<ForSaleItems>().enabled)
         {
-            float timer = timeToSale / 10;
+            float timeStep = timeToSale / 10;
             float price = float.Parse(transform.GetChild(8).GetComponent<Text>().text) / 10;
             if (int.Parse(cell.text) > minSale)
             {
@@ -145,7 +145,7 @@ public class ForSaleItems : MonoBehaviour
                         childCount = i;
                     }
                 }
-                PlayerPrefs.SetFloat("TimeOffset" + childCount.ToString(), PlayerPrefs.GetFloat("TimeOffset" + childCount.ToString()) + timer);
+                PlayerPrefs.SetFloat("TimeOffset" + childCount.ToString(), PlayerPrefs.GetFloat("TimeOffset" + childCount.ToString()) + timeStep);
                 PlayerPrefs.SetFloat("MoneyOffset" + childCount.ToString(), PlayerPrefs.GetFloat("MoneyOffset" + childCount.ToString()) - price);
                 PlayerPrefs.Save();
                 cell.text = (PlayerPrefs.GetInt("Sell" + childCount.ToString()) + PlayerPrefs.GetFloat("MoneyOffset" + childCount.ToString())).ToString();
