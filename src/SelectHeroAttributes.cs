@@ -94,21 +94,21 @@ public class SelectHeroAttributes : MonoBehaviour {
     {
         // Width of the gradient in screen pixels, assuming a 1920-wide reference layout. For
         // example, at 960 px a 400-wide rect becomes 200.
-        float gradientSclae = gradient.GetComponent<RectTransform>().rect.size.x / (1920f / Screen.width);
+        float gradientWidth = gradient.GetComponent<RectTransform>().rect.size.x / (1920f / Screen.width);
 
-        Texture2D rainbowTexture = (Texture2D)gradient.GetComponent<Image>().sprite.texture;
+        Texture2D rainbowTexture = gradient.GetComponent<Image>().sprite.texture;
 
         // Screen Y is measured from the top here, while Input.mousePosition is measured from the
         // bottom.
         Vector2 cornerPos = new Vector2(gradient.GetComponent<RectTransform>().position.x, Screen.height - gradient.GetComponent<RectTransform>().position.y);
-        Vector2 rayTransform = (Vector2)Input.mousePosition;
-        float coof = rainbowTexture.width / gradientSclae;
-        float coof2 = rainbowTexture.height / gradientSclae;
-        Vector2 rez = rayTransform - cornerPos;
+        Vector2 mousePos = Input.mousePosition;
+        float scaleX = rainbowTexture.width / gradientWidth;
+        float scaleY = rainbowTexture.height / gradientWidth;
+        Vector2 offset = mousePos - cornerPos;
         // The sampled row starts from the middle of the texture. GetPixel needs a readable
         // texture, and with the default wrap mode, out-of-range coordinates are wrapped or
         // clamped.
-        Color pixel = rainbowTexture.GetPixel((int)(coof * rez.x), (rainbowTexture.height / 2) + (int)(coof2 * rez.y));
+        Color pixel = rainbowTexture.GetPixel((int)(scaleX * offset.x), (rainbowTexture.height / 2) + (int)(scaleY * offset.y));
         glass.GetComponent<MeshRenderer>().material.color = pixel;
         glassColor.GetComponent<Image>().color = pixel;
         // Only RGB is saved, so alpha is not persisted.
@@ -118,17 +118,17 @@ public class SelectHeroAttributes : MonoBehaviour {
     }
     public void SelectColorCap()
     {
-        float gradientSclae = gradientCap.GetComponent<RectTransform>().rect.size.x / (1920f / Screen.width);
+        float gradientWidth = gradientCap.GetComponent<RectTransform>().rect.size.x / (1920f / Screen.width);
 
-        Texture2D rainbowTextureCap = (Texture2D)gradientCap.GetComponent<Image>().sprite.texture;
+        Texture2D rainbowTextureCap = gradientCap.GetComponent<Image>().sprite.texture;
 
         Vector2 cornerPosCap = new Vector2(gradientCap.GetComponent<RectTransform>().position.x, Screen.height - gradientCap.GetComponent<RectTransform>().position.y);
-        Vector2 rayTransformCap = (Vector2)Input.mousePosition;
-        float coofCap = rainbowTextureCap.width / gradientSclae;
-        float coofCap2 = rainbowTextureCap.height / gradientSclae;
-        Vector2 rezCap = rayTransformCap - cornerPosCap;
+        Vector2 mousePosCap = Input.mousePosition;
+        float scaleXCap = rainbowTextureCap.width / gradientWidth;
+        float scaleYCap = rainbowTextureCap.height / gradientWidth;
+        Vector2 offsetCap = mousePosCap - cornerPosCap;
         // The cap picker starts its row at 1.58 × the texture height instead of at half height.
-        Color pixelCap = rainbowTextureCap.GetPixel((int)(coofCap * rezCap.x), (int)(1.58f*rainbowTextureCap.height) + (int)(coofCap2 * rezCap.y));
+        Color pixelCap = rainbowTextureCap.GetPixel((int)(scaleXCap * offsetCap.x), (int)(1.58f*rainbowTextureCap.height) + (int)(scaleYCap * offsetCap.y));
 
         cap.GetComponent<MeshRenderer>().material.color = pixelCap;
         capColor.GetComponent<Image>().color = pixelCap;
