@@ -9,25 +9,25 @@ public class ForDescription : MonoBehaviour
 {
 
     /// <summary>
-    /// This field hides Component.transform and points at the window, not this object.
+    /// The window's RectTransform, the one the coroutines scale.
     /// </summary>
-    private RectTransform transform;
+    private RectTransform windowRect;
     public GameObject window;
     public float speed = 5f;
     private bool toMore = true;
 
     public void SetDescription()
     {
-        transform = window.GetComponent<RectTransform>();
+        windowRect = window.GetComponent<RectTransform>();
         if(toMore)
         {
             // Calling again before an animation finishes starts a second coroutine with the same
             // direction, because toMore flips only at the end.
-            StartCoroutine("ScaleDiscription", transform);
+            StartCoroutine("ScaleDiscription", windowRect);
         }
         else
         {
-            StartCoroutine("ScaleLessDiscription", transform);
+            StartCoroutine("ScaleLessDiscription", windowRect);
         }
     }
 
@@ -38,9 +38,9 @@ public class ForDescription : MonoBehaviour
             window.localScale = new Vector3(1f, window.localScale.y + Time.deltaTime * speed, 1);
             // Overshoot is clamped to exactly 1 (or 0 below) so the loop stops and the direction
             // flips.
-            if (transform.localScale.y >= 1)
+            if (windowRect.localScale.y >= 1)
             {
-                transform.localScale = new Vector3(1, 1, 1);
+                windowRect.localScale = new Vector3(1, 1, 1);
                 toMore = false;
             }
             yield return null;
@@ -52,9 +52,9 @@ public class ForDescription : MonoBehaviour
         while (window.localScale.y > 0)
         {
             window.localScale = new Vector3(1f, window.localScale.y - Time.deltaTime * speed, 1);
-            if (transform.localScale.y <= 0)
+            if (windowRect.localScale.y <= 0)
             {
-                transform.localScale = new Vector3(1, 0, 1);
+                windowRect.localScale = new Vector3(1, 0, 1);
                 toMore = true;
             }
             yield return null;
