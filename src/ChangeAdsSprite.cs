@@ -4,14 +4,14 @@ using UnityEngine;
 public class ChangeAdsSprite : MonoBehaviour {
 
 	public Sprite spr1, spr2, sprStart;
-	private SpriteRenderer spriting;
+	private SpriteRenderer spriteRenderer;
 	public float timer = 0.5f;
 	private float allTime = 60f;
 	private bool change;
 
 	void Start () {
-		spriting = transform.GetComponent<SpriteRenderer>();
-		spriting.sprite = spr1;
+		spriteRenderer = transform.GetComponent<SpriteRenderer>();
+		spriteRenderer.sprite = spr1;
     }
 	void Update () {
 		// Counts down only for returning players until the sign has been shown once.
@@ -21,7 +21,7 @@ public class ChangeAdsSprite : MonoBehaviour {
 		// After 60 seconds the start sprite is set, the script disables itself and "AdsShow" is
 		// saved so later sessions skip the blinking.
 		if(allTime <= 0){
-			spriting.sprite = sprStart;
+			spriteRenderer.sprite = sprStart;
 			this.enabled = false;
 			PlayerPrefs.SetString("AdsShow", "yes");
 			PlayerPrefs.Save();
@@ -32,13 +32,13 @@ public class ChangeAdsSprite : MonoBehaviour {
 		timer -=Time.deltaTime;
 		if(timer <= 0){
 			if(!change){
-				spriting.sprite = spr1;
+				spriteRenderer.sprite = spr1;
 				change = true;
 				timer = 0.5f;
 			}
 			else
 			{
-				spriting.sprite = spr2;
+				spriteRenderer.sprite = spr2;
 				change = false;
 				timer = 0.5f;
 			}
