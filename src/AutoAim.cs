@@ -17,8 +17,6 @@ public class AutoAim : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        bool isActive = true;
-
         // Nothing is locked while player.brain is set.
         if(player.brain == null)
         {
@@ -26,7 +24,7 @@ public class AutoAim : MonoBehaviour
             {
                 // Locks on only if the "AutoAim" pref is exactly "yes" and the right joystick is
                 // either idle or active with no current target.
-                if (PlayerPrefs.GetString("AutoAim") == "yes" && (!player.joystick_right.isAction || player.joystick_right.isAction == isActive && player.target == null))
+                if (PlayerPrefs.GetString("AutoAim") == "yes" && (!player.joystick_right.isAction || player.joystick_right.isAction && player.target == null))
                 {
                     player.autoAim = true;
                     // Joystick inputs at lock-on time are kept as start positions on the player.
@@ -40,7 +38,7 @@ public class AutoAim : MonoBehaviour
 
             else if (other.CompareTag("GasBallon"))
             {
-                if (PlayerPrefs.GetString("AutoAim") == "yes" && (!player.joystick_right.isAction || player.joystick_right.isAction == isActive && player.target == null))
+                if (PlayerPrefs.GetString("AutoAim") == "yes" && (!player.joystick_right.isAction || player.joystick_right.isAction && player.target == null))
                 {
                     player.autoAim = true;
                     player.startPositionRightJoystick = player.joystick_right.JoystickInput;
@@ -52,7 +50,7 @@ public class AutoAim : MonoBehaviour
 
             else if (other.CompareTag("Zombie") && !player.isZombie)
             {
-                if (PlayerPrefs.GetString("AutoAim") == "yes" && (!player.joystick_right.isAction || player.joystick_right.isAction == isActive && player.target == null))
+                if (PlayerPrefs.GetString("AutoAim") == "yes" && (!player.joystick_right.isAction || player.joystick_right.isAction && player.target == null))
                 {
                     player.autoAim = true;
                     player.startPositionRightJoystick = player.joystick_right.JoystickInput;

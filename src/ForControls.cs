@@ -26,10 +26,9 @@ public class ForControls : MonoBehaviour
 
     void Update()
     {
-        bool b = true;
         if (target)
         {
-            if (navMeshAgent.enabled == b)
+            if (navMeshAgent.enabled)
             {
                 var rotation = Quaternion.LookRotation(target.transform.position - transform.position);
                 transform.rotation = Quaternion.Slerp(transform.rotation, rotation, 7 * Time.deltaTime);
@@ -39,7 +38,7 @@ public class ForControls : MonoBehaviour
         // Target is dereferenced here even when null, unlike the guarded block above.
         if (Vector3.Distance(transform.position, target.transform.position) < 0.4f & !isNewPosition)
         {
-            if (navMeshAgent.enabled == b)
+            if (navMeshAgent.enabled)
             {
                 StartCoroutine("SetTarget", Random.Range(3f, 5f));
             }

@@ -179,8 +179,6 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 	/// </summary>
 	public void CartTake()
 	{
-        bool _true = true;
-
         if (isDie == false && cart.transform.parent == null)
         {
             forRainbow.GetComponent<Button>().interactable = true;
@@ -241,7 +239,7 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
           
             // Tutorial arrow: once the pointed-at cart is taken, it moves on to the box if the
             // cart is empty, or to the cash desk if the cart already holds items.
-            if (arrow.isCart == _true && aim.GetChild(0).gameObject == arrow.cart.gameObject)
+            if (arrow.isCart && aim.GetChild(0).gameObject == arrow.cart.gameObject)
             {
                 arrow.isCart = false;
                 if (aim.GetChild(0).GetComponent<ForCartMass>().getUpedItems.Count == 0)
@@ -305,12 +303,10 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 	/// </summary>
 	public void ItemTake()
 	{
-        bool _true = true;
-
         // The checks rank items as 1 = very small, 2 = small, 2 with a tv, cooking hob or
         // playstation image = medium, 4 = very big, 6 = big. Any other mass is never placed and
         // its capacity is given back.
-        if (isCart == _true && cart.GetComponent<ForCartMass>().maxMass >= item.GetComponent<ForBox>().massBox)
+        if (isCart && cart.GetComponent<ForCartMass>().maxMass >= item.GetComponent<ForBox>().massBox)
         {
             cart.GetComponent<ForCartMass>().maxMass -= item.GetComponent<ForBox>().massBox;
             if (item != null && item.GetComponent<ForBox>())
@@ -478,7 +474,7 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 
                             // First-game tutorial: putting the pointed-at big box into the cart
                             // hides its last child marker and moves the arrow on to the cash desk.
-                            if (PlayerPrefs.GetString("FirstGame") != "no" && arrow.isBox == _true && item.gameObject == arrow.box.gameObject)
+                            if (PlayerPrefs.GetString("FirstGame") != "no" && arrow.isBox && item.gameObject == arrow.box.gameObject)
                             {
                                 item.transform.GetChild(item.transform.childCount - 1).gameObject.SetActive(false);
                                 arrow.isBox = false;

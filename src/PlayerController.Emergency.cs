@@ -12,15 +12,13 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 	//FreeEmergency
 	public void FreeEmergency () {
 		#region FreeEmergency
-		bool isFree = true;
-
 		// This child chain being active picks the alternate panel layout. Its grants read from the
 		// *_2 option lists. Otherwise the plain lists are used.
 		if (backgroundShowEmergency.transform.GetChild (0).GetChild (0).GetChild (0).gameObject.activeSelf) {
-			// Each grenade option grants only when it is the visible one (isFree is always true)
-			// and its child 3 cap overlay is hidden. The `&` evaluates both sides. The else-if
-			// chain grants at most one grenade type per claim.
-			if (emergencyGrenade_2 [0].activeSelf == isFree & !emergencyGrenade_2 [0].transform.GetChild (3).gameObject.activeSelf) {
+			// Each grenade option grants only when it is the visible one and its child 3 cap
+			// overlay is hidden. The `&` evaluates both sides. The else-if chain grants at most
+			// one grenade type per claim.
+			if (emergencyGrenade_2 [0].activeSelf & !emergencyGrenade_2 [0].transform.GetChild (3).gameObject.activeSelf) {
 				// The last child holds a label such as "x5". Substring(1, Length - 1) drops the
 				// leading "x", so "x5" becomes 5 and is added to the saved count. A label without
 				// that one-character prefix makes int.Parse throw.
@@ -32,12 +30,12 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 				// The in-game counter is switched on here, so an item held at zero becomes visible
 				// once a pack is claimed.
 				grenadeFire.SetActive (true);
-			} else if (emergencyGrenade_2 [1].activeSelf == isFree & !emergencyGrenade_2 [1].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyGrenade_2 [1].activeSelf & !emergencyGrenade_2 [1].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("GrenadeFlash", PlayerPrefs.GetInt ("GrenadeFlash") + int.Parse (emergencyGrenade_2 [1].transform.GetChild (emergencyGrenade_2 [1].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade_2 [1].transform.GetChild (emergencyGrenade_2 [1].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				grenadeFlash.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("GrenadeFlash");
 				grenadeFlash.SetActive (true);
-			} else if (emergencyGrenade_2[2].activeSelf == isFree & !emergencyGrenade_2[2].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyGrenade_2[2].activeSelf & !emergencyGrenade_2[2].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Mine",PlayerPrefs.GetInt ("Mine") + int.Parse (emergencyGrenade_2[2].transform.GetChild (emergencyGrenade_2[2].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade_2[2].transform.GetChild (emergencyGrenade_2[2].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				mine.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Mine");
@@ -46,12 +44,12 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 
 			// Health packs read their amount label from child 4, not the last child as grenades
 			// do. At most one of little or big is granted per claim.
-			if (emergencyHealth_2 [0].activeSelf == isFree & !emergencyHealth_2 [0].transform.GetChild (3).gameObject.activeSelf) {
+			if (emergencyHealth_2 [0].activeSelf & !emergencyHealth_2 [0].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Health_little", PlayerPrefs.GetInt ("Health_little") + int.Parse (emergencyHealth_2[0].transform.GetChild (4).GetComponent <Text> ().text.Substring (1, emergencyHealth_2[0].transform.GetChild (4).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				health_little.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Health_little");
 				health_little.SetActive (true);
-			} else if (emergencyHealth_2 [1].activeSelf == isFree & !emergencyHealth_2 [1].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyHealth_2 [1].activeSelf & !emergencyHealth_2 [1].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Health_big", PlayerPrefs.GetInt ("Health_big") + int.Parse (emergencyHealth_2[1].transform.GetChild (4).GetComponent <Text> ().text.Substring (1, emergencyHealth_2[1].transform.GetChild (4).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				health_big.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Health_big");
@@ -71,29 +69,29 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 		} else {
 			// Same grant rules as the alternate layout, using the plain option lists. The plain
 			// branch grants no ammo.
-			if (emergencyGrenade [0].activeSelf == isFree & !emergencyGrenade [0].transform.GetChild (3).gameObject.activeSelf) {
+			if (emergencyGrenade [0].activeSelf & !emergencyGrenade [0].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("GrenadeFire", PlayerPrefs.GetInt ("GrenadeFire") + int.Parse (emergencyGrenade [0].transform.GetChild (emergencyGrenade [0].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade [0].transform.GetChild (emergencyGrenade [0].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				grenadeFire.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("GrenadeFire");
 				grenadeFire.SetActive (true);
-			} else if (emergencyGrenade [1].activeSelf == isFree & !emergencyGrenade [1].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyGrenade [1].activeSelf & !emergencyGrenade [1].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("GrenadeFlash", PlayerPrefs.GetInt ("GrenadeFlash") + int.Parse (emergencyGrenade [1].transform.GetChild (emergencyGrenade [1].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade [1].transform.GetChild (emergencyGrenade [1].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				grenadeFlash.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("GrenadeFlash");
 				grenadeFlash.SetActive (true);
-			} else if (emergencyGrenade[2].activeSelf == isFree & !emergencyGrenade[2].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyGrenade[2].activeSelf & !emergencyGrenade[2].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Mine",PlayerPrefs.GetInt ("Mine") + int.Parse (emergencyGrenade[2].transform.GetChild (emergencyGrenade[2].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade[2].transform.GetChild (emergencyGrenade[2].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				mine.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Mine");
 				mine.SetActive (true);
 			}
 
-			if (emergencyHealth [0].activeSelf == isFree & !emergencyHealth [0].transform.GetChild (3).gameObject.activeSelf) {
+			if (emergencyHealth [0].activeSelf & !emergencyHealth [0].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Health_little", PlayerPrefs.GetInt ("Health_little") + int.Parse (emergencyHealth[0].transform.GetChild (4).GetComponent <Text> ().text.Substring (1, emergencyHealth[0].transform.GetChild (4).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				health_little.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Health_little");
 				health_little.SetActive (true);
-			} else if (emergencyHealth [1].activeSelf == isFree & !emergencyHealth [1].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyHealth [1].activeSelf & !emergencyHealth [1].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Health_big", PlayerPrefs.GetInt ("Health_big") + int.Parse (emergencyHealth[1].transform.GetChild (4).GetComponent <Text> ().text.Substring (1, emergencyHealth[1].transform.GetChild (4).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				health_big.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Health_big");
@@ -110,32 +108,30 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 	public void BuyEmergency () {
 		#region BuyEmergency
 		// Same grant sequence as FreeEmergency. The coin charge follows once the items are added.
-		bool isFree = true;
-
 		if (backgroundShowEmergency.transform.GetChild (0).GetChild (0).GetChild (0).gameObject.activeSelf) {
-			if (emergencyGrenade_2 [0].activeSelf == isFree & !emergencyGrenade_2 [0].transform.GetChild (3).gameObject.activeSelf) {
+			if (emergencyGrenade_2 [0].activeSelf & !emergencyGrenade_2 [0].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("GrenadeFire", PlayerPrefs.GetInt ("GrenadeFire") + int.Parse (emergencyGrenade_2 [0].transform.GetChild (emergencyGrenade_2 [0].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade_2 [0].transform.GetChild (emergencyGrenade_2 [0].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				grenadeFire.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("GrenadeFire");
 				grenadeFire.SetActive (true);
-			} else if (emergencyGrenade_2 [1].activeSelf == isFree & !emergencyGrenade_2 [1].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyGrenade_2 [1].activeSelf & !emergencyGrenade_2 [1].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("GrenadeFlash", PlayerPrefs.GetInt ("GrenadeFlash") + int.Parse (emergencyGrenade_2 [1].transform.GetChild (emergencyGrenade_2 [1].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade_2 [1].transform.GetChild (emergencyGrenade_2 [1].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				grenadeFlash.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("GrenadeFlash");
 				grenadeFlash.SetActive (true);
-			} else if (emergencyGrenade_2[2].activeSelf == isFree & !emergencyGrenade_2[2].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyGrenade_2[2].activeSelf & !emergencyGrenade_2[2].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Mine",PlayerPrefs.GetInt ("Mine") + int.Parse (emergencyGrenade_2[2].transform.GetChild (emergencyGrenade_2[2].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade_2[2].transform.GetChild (emergencyGrenade_2[2].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				mine.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Mine");
 				mine.SetActive (true);
 			}
 
-			if (emergencyHealth_2 [0].activeSelf == isFree & !emergencyHealth_2 [0].transform.GetChild (3).gameObject.activeSelf) {
+			if (emergencyHealth_2 [0].activeSelf & !emergencyHealth_2 [0].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Health_little", PlayerPrefs.GetInt ("Health_little") + int.Parse (emergencyHealth_2[0].transform.GetChild (4).GetComponent <Text> ().text.Substring (1, emergencyHealth_2[0].transform.GetChild (4).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				health_little.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Health_little");
 				health_little.SetActive (true);
-			} else if (emergencyHealth_2 [1].activeSelf == isFree & !emergencyHealth_2 [1].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyHealth_2 [1].activeSelf & !emergencyHealth_2 [1].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Health_big", PlayerPrefs.GetInt ("Health_big") + int.Parse (emergencyHealth_2[1].transform.GetChild (4).GetComponent <Text> ().text.Substring (1, emergencyHealth_2[1].transform.GetChild (4).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				health_big.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Health_big");
@@ -148,29 +144,29 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 				transform.GetChild (2).GetComponent<Shooting> ().allAmmo += int.Parse (emergencyWeapon_2[1].transform.GetChild (5).GetComponent <Text> ().text.Substring (1, emergencyWeapon_2[1].transform.GetChild (5).GetComponent <Text> ().text.Length - 1));
 			}
 		} else {
-			if (emergencyGrenade [0].activeSelf == isFree & !emergencyGrenade [0].transform.GetChild (3).gameObject.activeSelf) {
+			if (emergencyGrenade [0].activeSelf & !emergencyGrenade [0].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("GrenadeFire", PlayerPrefs.GetInt ("GrenadeFire") + int.Parse (emergencyGrenade [0].transform.GetChild (emergencyGrenade [0].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade [0].transform.GetChild (emergencyGrenade [0].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				grenadeFire.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("GrenadeFire");
 				grenadeFire.SetActive (true);
-			} else if (emergencyGrenade [1].activeSelf == isFree & !emergencyGrenade [1].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyGrenade [1].activeSelf & !emergencyGrenade [1].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("GrenadeFlash", PlayerPrefs.GetInt ("GrenadeFlash") + int.Parse (emergencyGrenade [1].transform.GetChild (emergencyGrenade [1].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade [1].transform.GetChild (emergencyGrenade [1].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				grenadeFlash.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("GrenadeFlash");
 				grenadeFlash.SetActive (true);
-			} else if (emergencyGrenade[2].activeSelf == isFree & !emergencyGrenade[2].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyGrenade[2].activeSelf & !emergencyGrenade[2].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Mine",PlayerPrefs.GetInt ("Mine") + int.Parse (emergencyGrenade[2].transform.GetChild (emergencyGrenade[2].transform.childCount - 1).GetComponent <Text> ().text.Substring (1, emergencyGrenade[2].transform.GetChild (emergencyGrenade[2].transform.childCount - 1).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				mine.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Mine");
 				mine.SetActive (true);
 			}
 
-			if (emergencyHealth [0].activeSelf == isFree & !emergencyHealth [0].transform.GetChild (3).gameObject.activeSelf) {
+			if (emergencyHealth [0].activeSelf & !emergencyHealth [0].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Health_little", PlayerPrefs.GetInt ("Health_little") + int.Parse (emergencyHealth[0].transform.GetChild (4).GetComponent <Text> ().text.Substring (1, emergencyHealth[0].transform.GetChild (4).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				health_little.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Health_little");
 				health_little.SetActive (true);
-			} else if (emergencyHealth [1].activeSelf == isFree & !emergencyHealth [1].transform.GetChild (3).gameObject.activeSelf) {
+			} else if (emergencyHealth [1].activeSelf & !emergencyHealth [1].transform.GetChild (3).gameObject.activeSelf) {
 				PlayerPrefs.SetInt ("Health_big", PlayerPrefs.GetInt ("Health_big") + int.Parse (emergencyHealth[1].transform.GetChild (4).GetComponent <Text> ().text.Substring (1, emergencyHealth[1].transform.GetChild (4).GetComponent <Text> ().text.Length - 1)));
 				PlayerPrefs.Save ();
 				health_big.transform.GetChild (0).GetComponent <Text> ().text = "x" + PlayerPrefs.GetInt ("Health_big");

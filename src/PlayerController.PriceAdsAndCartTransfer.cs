@@ -289,9 +289,6 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
     /// </summary>
     public void TakeItemsFromCart()
     {
-        // The tutorial check below compares arrow.isBox against this true value.
-        bool on = true;
-
         isFromCart = false;
         // Moved items are collected here and removed from the rival list again after the loop.
         List<GameObject> itemList = new List<GameObject>();
@@ -533,7 +530,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             // Tutorial step: on a first game, taking the highlighted box hides its
                             // last child, the marker. It then moves the arrow from the box stage
                             // to the cass stage.
-                            if (PlayerPrefs.GetString("FirstGame") != "no" && arrow.isBox == on & item.gameObject == arrow.box.gameObject)
+                            if (PlayerPrefs.GetString("FirstGame") != "no" && arrow.isBox & item.gameObject == arrow.box.gameObject)
                             {
                                 
                                 item.transform.GetChild(item.transform.childCount - 1).gameObject.SetActive(false);

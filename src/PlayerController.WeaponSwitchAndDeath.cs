@@ -386,8 +386,6 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 	#region End Level
 	IEnumerator EndLevel() 
     {
-		bool add = true;
-
         // Random.Range with ints excludes the maximum, so the index is always in range. die and
         // dieWoman must still not be empty.
         if (genderMan)
@@ -399,10 +397,9 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
         yield return new WaitForSeconds (0f);
 		animator.SetTrigger ("Die1");
 			
-		// add is always true, so smoke needs isFire and a first body part whose material red
-		// channel is at most 0.4. The single & evaluates both sides, so personParts[0] is read
-		// even when isFire is false.
-		if (isFire == add & personParts [0].GetComponent<SkinnedMeshRenderer>().sharedMaterial.color.r <= 0.4f) {
+		// Smoke needs isFire and a first body part whose material red channel is at most 0.4.
+		// The single & evaluates both sides, so personParts[0] is read even when isFire is false.
+		if (isFire & personParts [0].GetComponent<SkinnedMeshRenderer>().sharedMaterial.color.r <= 0.4f) {
 			GameObject smok = Instantiate (smoke, transform.position, transform.rotation);
 			Destroy (smok, 30f);
 		}

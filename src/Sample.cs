@@ -120,8 +120,6 @@ public class Sample : MonoBehaviour
 
     void Update()
     {
-        bool qwe = true;
-
         // While the player is dead nothing here runs, not even the boundary check.
         if(player.isDie == false)
         {
@@ -139,10 +137,9 @@ public class Sample : MonoBehaviour
                         player.regenFromBrain = false;
                     }
 
-                    // QWE is always true, so this just tests isRotate. The left stick sets the
-                    // facing only while the right stick is idle, which gives the right stick
-                    // priority.
-                    if((_JoystickLeft.isRotate == qwe) & (_JoystickRight.isAction == false))
+                    // The left stick sets the facing only while the right stick is idle, which
+                    // gives the right stick priority.
+                    if((_JoystickLeft.isRotate == true) & (_JoystickRight.isAction == false))
                     {
                         float rotateX = _JoystickLeft.JoystickInput.x;
                         float rotateY = _JoystickLeft.JoystickInput.y;
@@ -172,7 +169,7 @@ public class Sample : MonoBehaviour
                         // A new print needs the character to be more than 0.5 units from the last
                         // print and some alpha left. Alpha starts at 1 and drops by 0.2 per print,
                         // so a trail lasts about five prints.
-                        if((player.isBloodStep == true || player.isBloodStepZombie == qwe) & (Vector3.Distance(transform.position, bloodStepPosition) > 0.5f & alphaStep >= 0f))
+                        if((player.isBloodStep == true || player.isBloodStepZombie == true) & (Vector3.Distance(transform.position, bloodStepPosition) > 0.5f & alphaStep >= 0f))
                         {
                             if(leftOrRight == "left")
                             {
@@ -352,7 +349,7 @@ public class Sample : MonoBehaviour
 
                 // The right stick turns the character only when its knob is off its parent's
                 // centre and the player has no target.
-                if((_JoystickRight.isAction == true) & (_JoystickRight.isRotate == qwe) & (_JoystickRight.transform.position != _JoystickRight.parent.transform.position) & (player.target == null))
+                if((_JoystickRight.isAction == true) & (_JoystickRight.isRotate == true) & (_JoystickRight.transform.position != _JoystickRight.parent.transform.position) & (player.target == null))
                 {
                     float rotateX = _JoystickRight.JoystickInput.x;
                     float rotateY = _JoystickRight.JoystickInput.y;
@@ -393,8 +390,6 @@ public class Sample : MonoBehaviour
     /// </summary>
     void SetMistake(Vector3 movement, bool rotating)
     {
-        bool ghj = true;
-
         //группа плавного поворота
         #region SmoothRotationJoyStik
         if(movement.x >= 0f & movement.z >= 0f)
@@ -453,7 +448,7 @@ public class Sample : MonoBehaviour
         // before the right stick turns the character.
         float distencePowRight = Mathf.Pow(_JoystickRight.tempTrans.anchoredPosition.x - _JoystickRight.tempStart.x, 2) + Mathf.Pow(_JoystickRight.tempTrans.anchoredPosition.y - _JoystickRight.tempStart.y, 2);
 
-        if((rotating == ghj) & (movement != Vector3.zero))
+        if((rotating == true) & (movement != Vector3.zero))
         {
             if(_JoystickRight.isRight == true)
             {
