@@ -28,7 +28,7 @@ public class ForMine : MonoBehaviour
 
 	public void Explosion()
 	{
-		GameObject newObj = (GameObject)GameObjectPool.Spawn(explosion,transform.position, transform.rotation);
+		GameObject newObj = GameObjectPool.Spawn(explosion,transform.position, transform.rotation);
 		float whatRotate = Random.Range(0f,360f);
 		newObj.GetComponent<Explosion>().power = 10;
 		// The pooled explosion's base damage is scaled by the grenade multiplier, e.g. 40 * 1.5 =

@@ -108,7 +108,7 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
     /// </summary>
     public void AddItems(string number)
     {
-        GameObject itemForSaleInScroll = Instantiate(itemForSale, transform.position, Quaternion.Euler(0, 0, 90)) as GameObject;
+        GameObject itemForSaleInScroll = Instantiate(itemForSale, transform.position, Quaternion.Euler(0, 0, 90));
         itemForSaleInScroll.transform.parent = scroll.transform;
         // The count includes the row just added, so the first row sees 1.
         int children = scroll.transform.childCount;
@@ -576,7 +576,7 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
         float _rangeX = cam.WorldToViewportPoint(transform.position).x;
         float _rangeY = cam.WorldToViewportPoint(transform.position).y;
 
-        GameObject plus = GameObjectPool.Spawn(missionCompleteMoney, transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject plus = GameObjectPool.Spawn(missionCompleteMoney, transform.position, Quaternion.Euler(0, 0, 0));
 
         plus.transform.SetParent(canvas.transform);
         plus.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);

@@ -129,7 +129,7 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 	/// </summary>
 	IEnumerator DeactiveFire() {
 		isFire = true;
-		GameObject fire = GameObjectPool.Spawn(fireOnPerson[Random.Range(0,fireOnPerson.Count)], this.transform.position, Quaternion.Euler(-90,0,0)) as GameObject;
+		GameObject fire = GameObjectPool.Spawn(fireOnPerson[Random.Range(0,fireOnPerson.Count)], this.transform.position, Quaternion.Euler(-90,0,0));
 		fire.transform.parent = this.transform;
 		fire.transform.localScale = new Vector3(1.5f,1.5f,1.5f);
 		fire.transform.localPosition = new Vector3(0,0.05f,0);

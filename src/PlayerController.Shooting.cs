@@ -9,8 +9,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 {
     public void WomanWithBomb()
     {
-        GameObject woman;
-        woman = Instantiate(womanWithBomb, levelController.startSpawnPoint.transform.position, levelController.startSpawnPoint.transform.rotation) as GameObject;
+        GameObject woman = Instantiate(womanWithBomb, levelController.startSpawnPoint.transform.position, levelController.startSpawnPoint.transform.rotation);
 
         // The bomb carrier's child and weapon are picked by scene number, so scene 3 uses index 1.
         // The prefab needs a child and a weapon at scene - 2, which means scene must be at least

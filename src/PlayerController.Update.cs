@@ -578,7 +578,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 			if (!isLaser)
 			{
 				// The laser dot is created once and reused afterwards.
-				pointLaser = Instantiate(laserPoint, transform.position, transform.rotation) as GameObject;
+				pointLaser = Instantiate(laserPoint, transform.position, transform.rotation);
 				isLaser = true;
 			}
 			// When no weapon is active, index 0 is used for the launcher check below.

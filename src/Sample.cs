@@ -51,12 +51,12 @@ public class Sample : MonoBehaviour
         {
             if(PlayerPrefs.GetString("Blood") == "red")
             {
-                GameObject newBloodStep = GameObjectPool.Spawn(bloodStep, transform.position, transform.rotation) as GameObject;
+                GameObject newBloodStep = GameObjectPool.Spawn(bloodStep, transform.position, transform.rotation);
                 newBloodStep.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
             }
             else if(PlayerPrefs.GetString("Blood") == "green")
             {
-                GameObject newBloodStep = GameObjectPool.Spawn(bloodStepGreen, transform.position, transform.rotation) as GameObject;
+                GameObject newBloodStep = GameObjectPool.Spawn(bloodStepGreen, transform.position, transform.rotation);
                 newBloodStep.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
             }
 
@@ -68,12 +68,12 @@ public class Sample : MonoBehaviour
         {
             if(PlayerPrefs.GetString("Blood") == "red")
             {
-                GameObject newBloodStep = GameObjectPool.Spawn(bloodStep, transform.position, transform.rotation) as GameObject;
+                GameObject newBloodStep = GameObjectPool.Spawn(bloodStep, transform.position, transform.rotation);
                 newBloodStep.GetComponent<SpriteRenderer>().color = new Color(0.55f, 0f, 0f, alphaStep);
             }
             else if(PlayerPrefs.GetString("Blood") == "green")
             {
-                GameObject newBloodStep = GameObjectPool.Spawn(bloodStepGreen, transform.position, transform.rotation) as GameObject;
+                GameObject newBloodStep = GameObjectPool.Spawn(bloodStepGreen, transform.position, transform.rotation);
                 newBloodStep.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
             }
 
@@ -91,7 +91,7 @@ public class Sample : MonoBehaviour
     {
         isStepSound = false;
 
-        GameObject newAudio = GameObjectPool.Spawn(audioForLevel, this.transform.position, this.transform.rotation) as GameObject;
+        GameObject newAudio = GameObjectPool.Spawn(audioForLevel, this.transform.position, this.transform.rotation);
         AudioSource newAudioSource = newAudio.GetComponent<AudioSource>();
 
         // PlayerPrefs.GetFloat returns 0 for a missing key, so this is silent until a "Volume"
@@ -183,22 +183,22 @@ public class Sample : MonoBehaviour
                                     //first
                                     if(transform.rotation.eulerAngles.y >= 0 & transform.rotation.eulerAngles.y < 90)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f*Mathf.Cos(transform.rotation.eulerAngles.y*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Sin(transform.rotation.eulerAngles.y*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f*Mathf.Cos(transform.rotation.eulerAngles.y*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Sin(transform.rotation.eulerAngles.y*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //third
                                     else if(transform.rotation.eulerAngles.y >= 180 & transform.rotation.eulerAngles.y < 270)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //second
                                     else if(transform.rotation.eulerAngles.y >= 90 & transform.rotation.eulerAngles.y < 180)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //fourth
                                     else if(transform.rotation.eulerAngles.y >= 270 & transform.rotation.eulerAngles.y < 360)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
 
 
@@ -219,22 +219,22 @@ public class Sample : MonoBehaviour
                                     //first
                                     if(transform.rotation.eulerAngles.y >= 0 & transform.rotation.eulerAngles.y < 90)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f*Mathf.Cos(transform.rotation.eulerAngles.y*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Sin(transform.rotation.eulerAngles.y*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f*Mathf.Cos(transform.rotation.eulerAngles.y*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Sin(transform.rotation.eulerAngles.y*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //third
                                     else if(transform.rotation.eulerAngles.y >= 180 & transform.rotation.eulerAngles.y < 270)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //second
                                     else if(transform.rotation.eulerAngles.y >= 90 & transform.rotation.eulerAngles.y < 180)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //fourth
                                     else if(transform.rotation.eulerAngles.y >= 270 & transform.rotation.eulerAngles.y < 360)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
 
                                     newBloodStep.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
@@ -267,22 +267,22 @@ public class Sample : MonoBehaviour
                                         // Every offset here is the exact negation of the matching
                                         // offset in the "left" branch. Consecutive prints
                                         // therefore sit about 0.2 units apart across the path.
-                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f*Mathf.Cos(transform.rotation.eulerAngles.y*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Sin(transform.rotation.eulerAngles.y*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f*Mathf.Cos(transform.rotation.eulerAngles.y*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Sin(transform.rotation.eulerAngles.y*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //third
                                     else if(transform.rotation.eulerAngles.y >= 180 & transform.rotation.eulerAngles.y < 270)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //second
                                     else if(transform.rotation.eulerAngles.y >= 90 & transform.rotation.eulerAngles.y < 180)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //fourth
                                     else if(transform.rotation.eulerAngles.y >= 270 & transform.rotation.eulerAngles.y < 360)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
 
                                     if(player.isBloodStep == true)
@@ -299,22 +299,22 @@ public class Sample : MonoBehaviour
                                     //first
                                     if(transform.rotation.eulerAngles.y >= 0 & transform.rotation.eulerAngles.y < 90)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f*Mathf.Cos(transform.rotation.eulerAngles.y*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Sin(transform.rotation.eulerAngles.y*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f*Mathf.Cos(transform.rotation.eulerAngles.y*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Sin(transform.rotation.eulerAngles.y*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //third
                                     else if(transform.rotation.eulerAngles.y >= 180 & transform.rotation.eulerAngles.y < 270)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-180f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //second
                                     else if(transform.rotation.eulerAngles.y >= 90 & transform.rotation.eulerAngles.y < 180)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f), 0.1f, transform.position.z + 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-90f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
                                     //fourth
                                     else if(transform.rotation.eulerAngles.y >= 270 & transform.rotation.eulerAngles.y < 360)
                                     {
-                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f)) as GameObject;
+                                        newBloodStep = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f*Mathf.Sin((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f), 0.1f, transform.position.z - 0.1f*Mathf.Cos((transform.rotation.eulerAngles.y-270f)*Mathf.PI/180f)), Quaternion.Euler(90f, transform.rotation.eulerAngles.y, 0f));
                                     }
 
                                     newBloodStep.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
