@@ -28,7 +28,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                         cart.GetComponent<ForCartMass>().getUpedItems[i].gameObject.transform.parent.GetComponent<MeshRenderer>().enabled = false;
                         // A random free drop point is chosen, then removed from dropedBoxes so two
                         // boxes are not placed at the same spot before the list is rebuilt.
-                        int ff = UnityEngine.Random.Range(0, dropedBoxes.Count);
+                        int pointIndex = UnityEngine.Random.Range(0, dropedBoxes.Count);
                         // Taking an item out returns its mass to the cart's remaining capacity.
                         // The fill bar drops by 0.111 per unit of mass, so a box of mass 3 lowers
                         // it by about 0.333.
@@ -36,7 +36,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                         rainbowFull.GetComponent<UnityEngine.UI.Image>().fillAmount = rainbowFull.GetComponent<UnityEngine.UI.Image>().fillAmount - 0.111f * cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().massBox;
                         // The box is put on the floor at the drop point's x and z, with height
                         // forced to 0.
-                        cart.GetComponent<ForCartMass>().getUpedItems[i].transform.position = new Vector3(dropedBoxes[ff].transform.position.x, 0, dropedBoxes[ff].transform.position.z);
+                        cart.GetComponent<ForCartMass>().getUpedItems[i].transform.position = new Vector3(dropedBoxes[pointIndex].transform.position.x, 0, dropedBoxes[pointIndex].transform.position.z);
                         cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<BoxCollider>().enabled = true;
                         cart.GetComponent<ForCartMass>().getUpedItems[i].transform.GetChild(0).gameObject.SetActive(true);
                         // The box is re-tagged, re-enabled for collision, detached from the cart
@@ -45,7 +45,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                         cart.GetComponent<ForCartMass>().getUpedItems[i].transform.parent = null;
                         cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<UnityEngine.AI.NavMeshObstacle>().enabled = true;
                         cart.GetComponent<ForCartMass>().getUpedItems[i].transform.rotation = cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().rot;
-                        dropedBoxes.Remove(dropedBoxes[ff].gameObject);
+                        dropedBoxes.Remove(dropedBoxes[pointIndex].gameObject);
                         // The loop breaks right after the removal, so shifting list indices never
                         // skip or repeat an item.
                         cart.GetComponent<ForCartMass>().getUpedItems.Remove(cart.GetComponent<ForCartMass>().getUpedItems[i].gameObject);
@@ -132,7 +132,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             rainbowFull.GetComponent<Image>().fillAmount = rainbowFull.GetComponent<Image>().fillAmount - 0.111f * cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().massBox;
                             // A reference to the item is kept before it leaves getUpedItems,
                             // because mission checks and unspawning still need it.
-                            GameObject cc = cart.GetComponent<ForCartMass>().getUpedItems[i].gameObject;
+                            GameObject boughtItem = cart.GetComponent<ForCartMass>().getUpedItems[i].gameObject;
                             if (cart.GetComponent<ForCartMass>().getUpedItems[i].GetComponent<ForBox>().point)
                             {
                                 // The shelf point is flagged empty so it can accept the restocked
@@ -142,7 +142,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             cart.GetComponent<ForCartMass>().getUpedItems.Remove(cart.GetComponent<ForCartMass>().getUpedItems[i].gameObject);
                             InstMusic(coin);
 
-                            cc.transform.parent = null;
+                            boughtItem.transform.parent = null;
 
 
                             PlayerPrefs.SetInt("AllCount", PlayerPrefs.GetInt("AllCount") + 1);
@@ -153,7 +153,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             // purchase that reaches the goal exactly.
                             if (scene == 3)
                             {
-                                if ((cc.GetComponent<ForBox>().boxImage).name == "fridge_m" & PlayerPrefs.GetInt("Tasks1_1") < 5)
+                                if ((boughtItem.GetComponent<ForBox>().boxImage).name == "fridge_m" & PlayerPrefs.GetInt("Tasks1_1") < 5)
                                 {
                                     PlayerPrefs.SetInt("Tasks1_1", PlayerPrefs.GetInt("Tasks1_1") + 1);
                                     PlayerPrefs.Save();
@@ -162,7 +162,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                                         MissionComplete(500, 4);
                                     }
                                 }
-                                if ((cc.GetComponent<ForBox>().boxImage).name == "tv_m" & PlayerPrefs.GetInt("Tasks1_2") < 10)
+                                if ((boughtItem.GetComponent<ForBox>().boxImage).name == "tv_m" & PlayerPrefs.GetInt("Tasks1_2") < 10)
                                 {
                                     PlayerPrefs.SetInt("Tasks1_2", PlayerPrefs.GetInt("Tasks1_2") + 1);
                                     PlayerPrefs.Save();
@@ -171,7 +171,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                                         MissionComplete(300, 1);
                                     }
                                 }
-                                if ((cc.GetComponent<ForBox>().boxImage).name == "tablet_m" & PlayerPrefs.GetInt("Tasks1_7") < 5)
+                                if ((boughtItem.GetComponent<ForBox>().boxImage).name == "tablet_m" & PlayerPrefs.GetInt("Tasks1_7") < 5)
                                 {
                                     PlayerPrefs.SetInt("Tasks1_7", PlayerPrefs.GetInt("Tasks1_7") + 1);
                                     PlayerPrefs.Save();
@@ -180,7 +180,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                                         MissionComplete(500, 2);
                                     }
                                 }
-                                if ((cc.GetComponent<ForBox>().boxImage).name == "kettle_m" & PlayerPrefs.GetInt("Tasks1_9") < 10)
+                                if ((boughtItem.GetComponent<ForBox>().boxImage).name == "kettle_m" & PlayerPrefs.GetInt("Tasks1_9") < 10)
                                 {
                                     PlayerPrefs.SetInt("Tasks1_9", PlayerPrefs.GetInt("Tasks1_9") + 1);
                                     PlayerPrefs.Save();
@@ -189,7 +189,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                                         MissionComplete(500, 5);
                                     }
                                 }
-                                if ((cc.GetComponent<ForBox>().boxImage).name == "speakers_m" & PlayerPrefs.GetInt("Tasks1_10") < 5)
+                                if ((boughtItem.GetComponent<ForBox>().boxImage).name == "speakers_m" & PlayerPrefs.GetInt("Tasks1_10") < 5)
                                 {
                                     PlayerPrefs.SetInt("Tasks1_10", PlayerPrefs.GetInt("Tasks1_10") + 1);
                                     PlayerPrefs.Save();
@@ -202,7 +202,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             else if (scene == 4)
                             {
                                 // This mission counts only TVs bought at the 70 percent discount.
-                                if ((cc.GetComponent<ForBox>().boxImage).name == "tv_m" & PlayerPrefs.GetInt("Tasks2_4") < 5 & cc.GetComponent<ForBox>().saleOff == 70)
+                                if ((boughtItem.GetComponent<ForBox>().boxImage).name == "tv_m" & PlayerPrefs.GetInt("Tasks2_4") < 5 & boughtItem.GetComponent<ForBox>().saleOff == 70)
                                 {
                                     PlayerPrefs.SetInt("Tasks2_4", PlayerPrefs.GetInt("Tasks2_4") + 1);
                                     PlayerPrefs.Save();
@@ -281,7 +281,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                             // The bought item goes back to the pool instead of being destroyed.
                             // This happens only after the mission checks have read its ForBox
                             // data.
-                            GameObjectPool.Unspawn(cc);
+                            GameObjectPool.Unspawn(boughtItem);
                         }
 
                         break;
@@ -370,24 +370,24 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
         // Kept in the name field of this class, not the object's name; the 70 percent branch
         // below compares against it.
         name = item.GetComponent<ForBox>().boxImage.name;
-        // Random.Range with int bounds excludes the upper bound, so a is 0 to 99.
-        int a = UnityEngine.Random.Range(0, 100);
+        // Random.Range with int bounds excludes the upper bound, so roll is 0 to 99.
+        int roll = UnityEngine.Random.Range(0, 100);
         // Restocking by discount roll happens only when scene minus CountShops equals 2. Every
         // other case always restocks at 30 percent.
         if (scene - PlayerPrefs.GetInt("CountShops") == 2)
         {
-            // The roll falls in the 30 band when a is at most pers30 (bounds included) and in the
+            // The roll falls in the 30 band when roll is at most pers30 (bounds included) and in the
             // 50 band when it is strictly between pers30 and pers30 + pers50. For example, with
             // pers30 = 50 and pers50 = 30, 0 to 50 gives 30 percent and 51 to 79 gives 50 percent.
-            if (a >= 0 & a <= pers30)
+            if (roll >= 0 & roll <= pers30)
             {
                 StartCoroutine("setNewItemsOnLevel30");
             }
-            else if (a > pers30 & a < pers30 + pers50)
+            else if (roll > pers30 & roll < pers30 + pers50)
             {
                 StartCoroutine("setNewItemsOnLevel50");
             }
-            else if ((int)(a * PlayerPrefs.GetFloat("HeroLucky")) >= pers30 + pers50)
+            else if ((int)(roll * PlayerPrefs.GetFloat("HeroLucky")) >= pers30 + pers50)
             {
                 if (name == "multicooker_m")
                 {

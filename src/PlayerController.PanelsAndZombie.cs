@@ -18,8 +18,7 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 		}
 		// Random.Range with int arguments excludes the upper bound, so this yields 0..3 and the
 		// scale-in branch below is never chosen.
-		int caseSwitch = Random.Range(0, 4);
-		switch (caseSwitch) {
+		switch (Random.Range(0, 4)) {
 		case 0:
 			// The child is parked one full screen resolution off-screen before iTween moves it to
 			// the screen centre, so it slides in from that side.
@@ -65,8 +64,7 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 		}
 		// As with SetiTween, only cases 0..3 can occur; the scale-out branch is unreachable with
 		// this range.
-		int caseSwitch = Random.Range(0, 4);
-		switch (caseSwitch) {
+		switch (Random.Range(0, 4)) {
 		case 0:
 			iTween.MoveTo(iTweenObject.transform.GetChild(i).gameObject, iTween.Hash("x", -Screen.width / 2f, "time", 0.5f));
 			break;
@@ -139,8 +137,8 @@ public partial class PlayerController : MonoBehaviour, AppodealAds.Unity.Common.
 	}
 	public void isExitGame() {
 		if (!backgroundExit.activeSelf) {
-			foreach (GameObject t in levelController.arrows) {
-				t.SetActive (false);
+			foreach (GameObject levelArrow in levelController.arrows) {
+				levelArrow.SetActive (false);
 			}
 			// Reparenting to the canvas before showing makes the exit panel draw within the main
 			// UI.

@@ -246,31 +246,31 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 
         // The watch button is usable only when an ad is already loaded. If none is loaded, it is
         // disabled and faded to half alpha, and the panel is still shown.
-        if (Appodeal.isLoaded(128))
+        if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
         {
             // Only alpha is changed; the current RGB of the text and icon is kept. This lets the
             // button's tint be set elsewhere without being overwritten here.
-            Color c = backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(0).GetComponent<Text>().color;
-            Color v = backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(1).GetComponent<Image>().color;
+            Color textColor = backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(0).GetComponent<Text>().color;
+            Color iconColor = backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(1).GetComponent<Image>().color;
 
             backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetComponent<Button>().interactable = true;
 
             backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(0).GetComponent<Text>().color =
-                                                                                        new Color(c.r, c.g, c.b, 1f);
+                                                                                        new Color(textColor.r, textColor.g, textColor.b, 1f);
             backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(1).GetComponent<Image>().color =
-                                                                                        new Color(v.r, v.g, v.b, 1f);
+                                                                                        new Color(iconColor.r, iconColor.g, iconColor.b, 1f);
         }
         else
         {
-            Color c = backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(0).GetComponent<Text>().color;
-            Color v = backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(1).GetComponent<Image>().color;
+            Color textColor = backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(0).GetComponent<Text>().color;
+            Color iconColor = backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(1).GetComponent<Image>().color;
 
             backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetComponent<Button>().interactable = false;
 
             backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(0).GetComponent<Text>().color =
-                                                                                        new Color(c.r, c.g, c.b, 0.5f);
+                                                                                        new Color(textColor.r, textColor.g, textColor.b, 0.5f);
             backgroundShowAds.transform.GetChild(0).GetChild(0).GetChild(1).GetChild(1).GetComponent<Image>().color =
-                                                                                        new Color(v.r, v.g, v.b, 0.5f);
+                                                                                        new Color(iconColor.r, iconColor.g, iconColor.b, 0.5f);
         }
 
         // Saves so the reward amount survives until the ad callback reads it.

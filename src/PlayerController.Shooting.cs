@@ -14,9 +14,9 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
         // The bomb carrier's child and weapon are picked by scene number, so scene 3 uses index 1.
         // The prefab needs a child and a weapon at scene - 2, which means scene must be at least
         // 2.
-        int scIn = scene - 2;
-        woman.transform.GetChild(scIn).gameObject.SetActive(true);
-        woman.GetComponent<BasePersonController>().weapons[scIn].gameObject.SetActive(true);
+        int shopNumber = scene - 2;
+        woman.transform.GetChild(shopNumber).gameObject.SetActive(true);
+        woman.GetComponent<BasePersonController>().weapons[shopNumber].gameObject.SetActive(true);
     }
 
     IEnumerator SetCountItems()
@@ -428,9 +428,9 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
         InstMusic(buttonClick);
 
         // The level arrows are shown again when the exit dialog closes.
-        foreach(GameObject a in levelController.arrows)
+        foreach(GameObject levelArrow in levelController.arrows)
         {
-            a.SetActive(true);
+            levelArrow.SetActive(true);
         }
 
         CloseiTween(backgroundExit.gameObject);

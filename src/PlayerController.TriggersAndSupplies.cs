@@ -236,19 +236,19 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 			mine.transform.GetChild(1).gameObject.GetComponent<Image> ().fillAmount = 1;
 			StartCoroutine ("SetFillAmountLess", mine.transform.GetChild(1).gameObject);
 			// установка одной мины
-			GameObject mineStart;
+			GameObject newMine;
 			// Scene 6 puts the mine at a fixed height of 15.6, while every other scene uses 0.1.
 			// Only x and z follow the player.
 			if (scene == 6) {
-				mineStart = GameObjectPool.Spawn (prefMine, new Vector3(transform.position.x, 15.6f, transform.position.z), transform.rotation);
+				newMine = GameObjectPool.Spawn (prefMine, new Vector3(transform.position.x, 15.6f, transform.position.z), transform.rotation);
 			} else {
-				mineStart = GameObjectPool.Spawn (prefMine, new Vector3(transform.position.x, 0.1f, transform.position.z), transform.rotation);
+				newMine = GameObjectPool.Spawn (prefMine, new Vector3(transform.position.x, 0.1f, transform.position.z), transform.rotation);
 			}
 			//звуки
 			InstMusic (minePlant);
 			// The mine is given its owner after InstMusic, but still on the same frame as the
 			// spawn.
-			mineStart.GetComponent<ForMine>().player = gameObject;
+			newMine.GetComponent<ForMine>().player = gameObject;
 
 			// убавление мин в кармане
 			PlayerPrefs.SetInt("Mine", PlayerPrefs.GetInt("Mine") - 1);
@@ -318,53 +318,53 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 
 	public void ShowItems() {
 		if (isCart) {
-			int sumOlds = 0;
+			int total = 0;
 			for (int i = 0; i < showItems.transform.childCount; i++) {
 				showItems.transform.GetChild (i).gameObject.SetActive (false);
 			}
-			ForCartMass newScript = cart.GetComponent<ForCartMass> ();
+			ForCartMass cartMass = cart.GetComponent<ForCartMass> ();
 			// The panel size steps with the item count: 0–1, 2 and 3 items grow it in height, then
 			// 4–6 and 7–9 add columns. For 10 or more items the previous size stays, and
 			// GetChild(i) reaches the total label at index 9 and beyond.
-			if (newScript.getUpedItems.Count == 0 || newScript.getUpedItems.Count == 1) {
+			if (cartMass.getUpedItems.Count == 0 || cartMass.getUpedItems.Count == 1) {
 				showItems.GetComponent<RectTransform> ().sizeDelta = new Vector2 (430, 240);
-			} else if (newScript.getUpedItems.Count == 2) {
+			} else if (cartMass.getUpedItems.Count == 2) {
 				showItems.GetComponent<RectTransform> ().sizeDelta = new Vector2 (430, 440);
-			} else if (newScript.getUpedItems.Count == 3) {
+			} else if (cartMass.getUpedItems.Count == 3) {
 				showItems.GetComponent<RectTransform> ().sizeDelta = new Vector2 (430, 640);
-			} else if (newScript.getUpedItems.Count == 4 || newScript.getUpedItems.Count == 5 || newScript.getUpedItems.Count == 6) {
+			} else if (cartMass.getUpedItems.Count == 4 || cartMass.getUpedItems.Count == 5 || cartMass.getUpedItems.Count == 6) {
 				showItems.GetComponent<RectTransform> ().sizeDelta = new Vector2 (830, 640);
-			} else if (newScript.getUpedItems.Count == 7 || newScript.getUpedItems.Count == 8 || newScript.getUpedItems.Count == 9) {
+			} else if (cartMass.getUpedItems.Count == 7 || cartMass.getUpedItems.Count == 8 || cartMass.getUpedItems.Count == 9) {
 				showItems.GetComponent<RectTransform> ().sizeDelta = new Vector2 (1225, 640);
 			}
-			for (int i = 0; i < newScript.getUpedItems.Count; i++) {
-				showItems.transform.GetChild (i).GetComponent<ForGetSetItems> ().item = newScript.getUpedItems [i].gameObject;
+			for (int i = 0; i < cartMass.getUpedItems.Count; i++) {
+				showItems.transform.GetChild (i).GetComponent<ForGetSetItems> ().item = cartMass.getUpedItems [i].gameObject;
 				showItems.transform.GetChild (i).gameObject.SetActive (true);
 				// заполняем элемент 1
-				showItems.transform.GetChild (i).GetChild (0).GetComponent<Image> ().sprite = newScript.getUpedItems [i].GetComponent<ForBox> ().boxImage;
+				showItems.transform.GetChild (i).GetChild (0).GetComponent<Image> ().sprite = cartMass.getUpedItems [i].GetComponent<ForBox> ().boxImage;
 				// заполняем элемент 3 - скидка
-				showItems.transform.GetChild (i).GetChild (2).GetComponent<Image> ().sprite = newScript.getUpedItems [i].GetComponent<ForBox> ().imageSaleOff;
-				showItems.transform.GetChild (i).GetChild (3).GetComponent<Text> ().text = "$" + newScript.getUpedItems [i].GetComponent<ForBox> ().sell.ToString ();
+				showItems.transform.GetChild (i).GetChild (2).GetComponent<Image> ().sprite = cartMass.getUpedItems [i].GetComponent<ForBox> ().imageSaleOff;
+				showItems.transform.GetChild (i).GetChild (3).GetComponent<Text> ().text = "$" + cartMass.getUpedItems [i].GetComponent<ForBox> ().sell.ToString ();
 				// Each line's discounted price is rounded to whole dollars before summing, so the
 				// total can differ from the sum of the unrounded prices shown per row. With sell
 				// 99 and saleOff 15 the row shows 84.15 but adds 84.
-				sumOlds += Mathf.RoundToInt(newScript.getUpedItems [i].GetComponent<ForBox> ().sell / 100f * (100f - newScript.getUpedItems [i].GetComponent<ForBox> ().saleOff));
-				showItems.transform.GetChild (i).GetChild (4).GetComponent<Text> ().text = "$" + (newScript.getUpedItems [i].GetComponent<ForBox> ().sell / 100f * (100f - newScript.getUpedItems [i].GetComponent<ForBox> ().saleOff)).ToString ();
+				total += Mathf.RoundToInt(cartMass.getUpedItems [i].GetComponent<ForBox> ().sell / 100f * (100f - cartMass.getUpedItems [i].GetComponent<ForBox> ().saleOff));
+				showItems.transform.GetChild (i).GetChild (4).GetComponent<Text> ().text = "$" + (cartMass.getUpedItems [i].GetComponent<ForBox> ().sell / 100f * (100f - cartMass.getUpedItems [i].GetComponent<ForBox> ().saleOff)).ToString ();
 				// заполняем элемент 6
-				showItems.transform.GetChild (i).GetChild (5).GetComponent<Image> ().fillAmount = newScript.getUpedItems [i].GetComponent<ForBox> ().massBox / 6f;
+				showItems.transform.GetChild (i).GetChild (5).GetComponent<Image> ().fillAmount = cartMass.getUpedItems [i].GetComponent<ForBox> ().massBox / 6f;
 			}
 			// Child 9 is the total label. The item slots are children 0–8, so at most nine items
 			// fit.
 			showItems.transform.GetChild (9).gameObject.SetActive (true);
 			if (Application.systemLanguage.ToString () != "Russian") {
-				showItems.transform.GetChild (9).GetComponent<Text> ().text = "Total: $ " + Mathf.RoundToInt((float)sumOlds);
+				showItems.transform.GetChild (9).GetComponent<Text> ().text = "Total: $ " + Mathf.RoundToInt(total);
 			}
 			else if (Application.systemLanguage.ToString () == "Russian") {
-				showItems.transform.GetChild (9).GetComponent<Text> ().text = "Всего: $ " + Mathf.RoundToInt((float)sumOlds);
+				showItems.transform.GetChild (9).GetComponent<Text> ().text = "Всего: $ " + Mathf.RoundToInt(total);
 			}
 			// The cart total is saved so it can be compared with Money. It is shown in red when
 			// the player can't afford it.
-			PlayerPrefs.SetInt ("MoneyInCart", Mathf.RoundToInt ((float)sumOlds));
+			PlayerPrefs.SetInt ("MoneyInCart", Mathf.RoundToInt (total));
 			PlayerPrefs.Save ();
 			if (PlayerPrefs.GetInt ("MoneyInCart") > PlayerPrefs.GetInt ("Money")) {
 				showItems.transform.GetChild (9).GetComponent<Text> ().color = Color.red;

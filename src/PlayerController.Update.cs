@@ -477,16 +477,16 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 			{
 				if (shootHitZombie.collider && shootHitZombie.transform.CompareTag("Enemy"))
 				{
-					BasePersonController getBPC = shootHitZombie.transform.parent.GetComponent<BasePersonController>();
+					BasePersonController victim = shootHitZombie.transform.parent.GetComponent<BasePersonController>();
 					if (shootHitZombie.transform.parent.name.Substring(0, 4) == "Bomb")
 					{
-						getBPC.setTarget(gameObject);
-						getBPC.isEnemyAttack = true;
+						victim.setTarget(gameObject);
+						victim.isEnemyAttack = true;
 					}
 					else if (shootHitZombie.transform.parent.name.Substring(0, 4) == "Boss")
 					{
-						getBPC.setTarget(gameObject);
-						getBPC.isEnemyAttack = true;
+						victim.setTarget(gameObject);
+						victim.isEnemyAttack = true;
 					}
 					else if (transform.name.Substring(0, 4) != "Boss")
 					{
@@ -494,17 +494,17 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 						// through mrPresident's list.
 						if (shootHitZombie.transform.parent.name.Substring(0, 3) == "Sec" && transform.name.Substring(0, 3) != "Sec" && transform.name.Substring(0, 3) != "Pla")
 						{
-							PlayerController getSecurityController = getBPC.mrPresident.GetComponent<PlayerController>();
-							for (int i = 0; i < getSecurityController.securitys.Count; i++)
+							PlayerController president = victim.mrPresident.GetComponent<PlayerController>();
+							for (int i = 0; i < president.securitys.Count; i++)
 							{
-								getSecurityController.securitys[i].GetComponent<BasePersonController>().setTarget(gameObject);
-								getSecurityController.securitys[i].GetComponent<BasePersonController>().isEnemyAttack = true;
+								president.securitys[i].GetComponent<BasePersonController>().setTarget(gameObject);
+								president.securitys[i].GetComponent<BasePersonController>().isEnemyAttack = true;
 							}
 						}
 						else
 						{
-							getBPC.setTarget(gameObject);
-							getBPC.isEnemyAttack = true;
+							victim.setTarget(gameObject);
+							victim.isEnemyAttack = true;
 						}
 					}
 					// In scene 6 the ground blood decal is placed at a height of 15.6 instead of
@@ -555,17 +555,17 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 					// Victims above half their life take damage. Ordinary victims at half life or
 					// less are marked as being eaten, while Boss, Bomb and Wild victims keep
 					// taking damage.
-					if (getBPC.life / getBPC.allLife > 0.5f)
+					if (victim.life / victim.allLife > 0.5f)
 					{
-						getBPC.life -= zombieDamage;
+						victim.life -= zombieDamage;
 					}
 					else if (shootHitZombie.transform.parent.name.Substring(0, 4) != "Boss" && shootHitZombie.transform.parent.name.Substring(0, 4) != "Bomb" && shootHitZombie.transform.parent.name.Substring(0, 4) != "Wild")
 					{
-						getBPC.isEatingByZombie = true;
+						victim.isEatingByZombie = true;
 					}
 					else
 					{
-						getBPC.life -= zombieDamage;
+						victim.life -= zombieDamage;
 					}
 				}
 			}
@@ -582,13 +582,13 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 				isLaser = true;
 			}
 			// When no weapon is active, index 0 is used for the launcher check below.
-			int tempCurWeapon = 0;
+			int activeWeapon = 0;
 			for (int i = 0; i < weapons.Count; i++)
 			{
 				if (weapons[i].activeSelf)
 				{
-					tempCurWeapon = i;
-					if(transform.GetChild(tempCurWeapon).name != "FlashPointLauncher" || handGunCopy.activeSelf == true)
+					activeWeapon = i;
+					if(transform.GetChild(activeWeapon).name != "FlashPointLauncher" || handGunCopy.activeSelf == true)
                     {
 						if (handGunCopy.activeSelf == false)
 						{
@@ -638,7 +638,7 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 			}
 			// The flash-point launcher, the copied handgun and the cart skip the raycast, and the
 			// dot is parked at the origin.
-			if (transform.GetChild(tempCurWeapon).name != "FlashPointLauncher" & handGunCopy.activeSelf == false & isCart == false)
+			if (transform.GetChild(activeWeapon).name != "FlashPointLauncher" & handGunCopy.activeSelf == false & isCart == false)
 			{
 				if (Physics.Raycast(shootRay, out shootHit, 500f))
 				{

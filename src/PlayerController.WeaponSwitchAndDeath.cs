@@ -400,8 +400,8 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 		// Smoke needs isFire and a first body part whose material red channel is at most 0.4.
 		// The single & evaluates both sides, so personParts[0] is read even when isFire is false.
 		if (isFire & personParts [0].GetComponent<SkinnedMeshRenderer>().sharedMaterial.color.r <= 0.4f) {
-			GameObject smok = Instantiate (smoke, transform.position, transform.rotation);
-			Destroy (smok, 30f);
+			GameObject newSmoke = Instantiate (smoke, transform.position, transform.rotation);
+			Destroy (newSmoke, 30f);
 		}
 
 		// Only the first weapons.Count children have Shooting turned off, but colliders are turned
@@ -448,11 +448,11 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 		}
 	}
 
-	IEnumerator DeleteBlood(GameObject obj)
+	IEnumerator DeleteBlood(GameObject blood)
 	{
 		// This wait is in scaled time, so it stalls while timeScale is 0 after death.
 		yield return new WaitForSeconds (120f);
-		GameObjectPool.Unspawn (obj);
+		GameObjectPool.Unspawn (blood);
 	}
 	#endregion
 
