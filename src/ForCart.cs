@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class ForCart : MonoBehaviour
 {
-    private Rigidbody vel;
+    private Rigidbody rb;
     public ForLearning arrow;
     public GameObject aura;
 
 	void Start ()
     {
-        vel = GetComponent<Rigidbody>();
+        rb = GetComponent<Rigidbody>();
         aura = transform.GetChild(transform.childCount - 1).gameObject;
 	}
 
@@ -118,7 +118,7 @@ public class ForCart : MonoBehaviour
     void Update ()
     {
         // Exact zero velocity is required; a slowly drifting cart keeps this script running.
-        if (vel.velocity == Vector3.zero)
+        if (rb.velocity == Vector3.zero)
         {
             this.enabled = false;
             transform.GetComponent<Rigidbody>().freezeRotation = false;

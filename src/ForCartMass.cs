@@ -13,7 +13,7 @@ public class ForCartMass : MonoBehaviour
     public int maxMass = 50;
     public PhysicMaterial mat;
     public PhysicMaterial matDrop;
-    private Rigidbody vel;
+    private Rigidbody rb;
     public GameObject forWheel1;
     public GameObject forWheel2;
     public bool IsBloodTrack;
@@ -35,7 +35,7 @@ public class ForCartMass : MonoBehaviour
 
     void Start()
     {
-        vel = GetComponent<Rigidbody>();
+        rb = GetComponent<Rigidbody>();
         boxCol = transform.GetComponent<BoxCollider>();
     }
 
@@ -45,7 +45,7 @@ public class ForCartMass : MonoBehaviour
     /// </summary>
     void DropBoxes()
     {
-        int dd = forGetOutBoxes.transform.childCount;
+        int pointCount = forGetOutBoxes.transform.childCount;
         for (int i = 0; i < getUpedItems.Count; i++)
         {
             // Needs at least as many drop points as carried items, or Random.Range returns 0 on an
@@ -69,7 +69,7 @@ public class ForCartMass : MonoBehaviour
         maxMass = startMass;
         getUpedItems.Clear();
         forDroppedItems.Clear();
-        for (int i = 0; i < dd; i++)
+        for (int i = 0; i < pointCount; i++)
         {
             forDroppedItems.Add(forGetOutBoxes.transform.GetChild(i).gameObject);
         }
@@ -153,7 +153,7 @@ public class ForCartMass : MonoBehaviour
             }
         }
         // A resting cart not lying on its side or upside down gets the normal material.
-        if (vel.velocity == Vector3.zero & (Mathf.RoundToInt(transform.eulerAngles.x) != 0 & Mathf.RoundToInt(transform.eulerAngles.x) != 180 & Mathf.RoundToInt(transform.eulerAngles.x) != 90 & Mathf.RoundToInt(transform.eulerAngles.z) != 90 & Mathf.RoundToInt(transform.eulerAngles.z) != 270))
+        if (rb.velocity == Vector3.zero & (Mathf.RoundToInt(transform.eulerAngles.x) != 0 & Mathf.RoundToInt(transform.eulerAngles.x) != 180 & Mathf.RoundToInt(transform.eulerAngles.x) != 90 & Mathf.RoundToInt(transform.eulerAngles.z) != 90 & Mathf.RoundToInt(transform.eulerAngles.z) != 270))
         {
             boxCol.sharedMaterial = mat;
         }

@@ -141,13 +141,13 @@ public class ForFlashGrenade : MonoBehaviour
         GameObjectPool.Spawn(explosion,
             new Vector3(transform.position.x, 0.1f, transform.position.z), Quaternion.Euler(90f, rnd, 0f));
 
-        GameObject newAudio1 = GameObjectPool.Spawn(audioForLevel,
+        GameObject newAudio = GameObjectPool.Spawn(audioForLevel,
             transform.position, transform.rotation);
-        newAudio1.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("Volume");
-        newAudio1.GetComponent<AudioSource>().clip = explosionSound;
-        newAudio1.GetComponent<AudioSource>().Play();
+        newAudio.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("Volume");
+        newAudio.GetComponent<AudioSource>().clip = explosionSound;
+        newAudio.GetComponent<AudioSource>().Play();
                
-        player.GetComponent<PlayerController>().StartCoroutine("DestroyMusic", newAudio1);
+        player.GetComponent<PlayerController>().StartCoroutine("DestroyMusic", newAudio);
 
         // Raising ambient to 2 both flashes the scene and starts the fade in Update that ends the
         // stun.

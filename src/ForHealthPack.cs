@@ -32,10 +32,10 @@ public class ForHealthPack : MonoBehaviour {
 		/// One heal tick: after timer seconds, moves speedHealth from the pool to the player. With
 		/// the defaults of 100, 1 and 1, a full pool lasts 100 seconds.
 		/// </summary>
-		IEnumerator PlusHealth(PlayerController obj){	
+		IEnumerator PlusHealth(PlayerController player){	
 			yield return new WaitForSeconds(timer);
-			if(obj.isFire){
-				obj.StartCoroutine("DeactiveFireInMoment");
+			if(player.isFire){
+				player.StartCoroutine("DeactiveFireInMoment");
 			}
 			maxHP-=speedHealth;
 			healthBar.fillAmount=maxHP/allHP;	
@@ -46,7 +46,7 @@ public class ForHealthPack : MonoBehaviour {
 			else{
 				healthBar2.text="0%";	
 			}
-			obj.health+=speedHealth; 
+			player.health+=speedHealth; 
 			isReady=true;
 		}
 			void OnTriggerEnter(Collider other){		

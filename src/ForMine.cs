@@ -28,13 +28,13 @@ public class ForMine : MonoBehaviour
 
 	public void Explosion()
 	{
-		GameObject newObj = GameObjectPool.Spawn(explosion,transform.position, transform.rotation);
+		GameObject newExplosion = GameObjectPool.Spawn(explosion,transform.position, transform.rotation);
 		float whatRotate = Random.Range(0f,360f);
-		newObj.GetComponent<Explosion>().power = 10;
+		newExplosion.GetComponent<Explosion>().power = 10;
 		// The pooled explosion's base damage is scaled by the grenade multiplier, e.g. 40 * 1.5 =
 		// 60. A missing key reads as 0 and gives no damage.
-		newObj.GetComponent<Explosion>().damage = Mathf.RoundToInt(newObj.GetComponent<Explosion>().damage * PlayerPrefs.GetFloat("GrenadeDamage"));
-		newObj.GetComponent<Explosion>().whoShoot = player.gameObject;
+		newExplosion.GetComponent<Explosion>().damage = Mathf.RoundToInt(newExplosion.GetComponent<Explosion>().damage * PlayerPrefs.GetFloat("GrenadeDamage"));
+		newExplosion.GetComponent<Explosion>().whoShoot = player.gameObject;
 		// Returning to the pool disables the object, which also ends this object's coroutines.
 		GameObjectPool.Unspawn (gameObject);
 		isExploid = false;

@@ -24,16 +24,16 @@ public class GetPoints : MonoBehaviour
     public void setNewItemsOnLevel(GameObject item, float pers30, float pers50, float pers70)
     {
         string kind = item.GetComponent<ForBox>().boxImage.name;
-        int a = Random.Range(0, 100);
-        if (SceneManager.GetActiveScene().buildIndex - PlayerPrefs.GetInt("CountShops") != 2 || (a >= 0 & a <= pers30))
+        int roll = Random.Range(0, 100);
+        if (SceneManager.GetActiveScene().buildIndex - PlayerPrefs.GetInt("CountShops") != 2 || (roll >= 0 & roll <= pers30))
         {
             StartCoroutine(Restock(kind, 30, Random.Range(0, 30)));
         }
-        else if (a > pers30 & a < pers30 + pers50)
+        else if (roll > pers30 & roll < pers30 + pers50)
         {
             StartCoroutine(Restock(kind, 50, Random.Range(15, 30)));
         }
-        else if ((int)(a * PlayerPrefs.GetFloat("HeroLucky")) >= pers30 + pers50)
+        else if ((int)(roll * PlayerPrefs.GetFloat("HeroLucky")) >= pers30 + pers50)
         {
             StartCoroutine(Restock(kind, 70, kind == "multicooker_m" ? Random.Range(45, 100) : kind == "tablet_m" ? Random.Range(90, 120) : Random.Range(30, 60)));
         }

@@ -20,11 +20,11 @@ public class Health : MonoBehaviour {
             GameObjectPool.Spawn(fire[Random.Range(0, fire.Count)], new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z),
     Quaternion.Euler(270, 0, 0));
 
-            GameObject kup = GameObjectPool.Spawn(explosion, new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z),
+            GameObject newExplosion = GameObjectPool.Spawn(explosion, new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z),
             this.transform.rotation);
             if (whoShoot)
             {
-                kup.GetComponent<Explosion>().whoShoot = whoShoot.gameObject;
+                newExplosion.GetComponent<Explosion>().whoShoot = whoShoot.gameObject;
             }
        
 
@@ -35,11 +35,11 @@ public class Health : MonoBehaviour {
             Destroy(this.gameObject);
             if (transform.parent != null && transform.parent.tag == "Cart" && transform.parent.GetComponent<ForCartMass>().isExploid)
             {
-                GameObject bo = transform.parent.gameObject;
-                GameObject ball = transform.parent.GetComponent<ForCartMass>().ballon;
+                GameObject cart = transform.parent.gameObject;
+                GameObject balloon = transform.parent.GetComponent<ForCartMass>().ballon;
                 // Unparent the balloon first, or destroying the cart destroys it too.
-                ball.transform.parent = null;
-                Destroy(bo);
+                balloon.transform.parent = null;
+                Destroy(cart);
             }
         }
 	}

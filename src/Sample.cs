@@ -147,7 +147,7 @@ public class Sample : MonoBehaviour
                         rotate.Set(rotateX, 0f, rotateY);
                         rotate = rotate.normalized;
 
-                        SetMistake(rotate, true);
+                        MoveOrRotate(rotate, true);
                     }
 
                     if(_JoystickLeft.isMove == true)
@@ -336,7 +336,7 @@ public class Sample : MonoBehaviour
                             bloodStepPosition = transform.position;
                         }
 
-                        SetMistake(movement, false);
+                        MoveOrRotate(movement, false);
                     }
                 }
                 else
@@ -357,7 +357,7 @@ public class Sample : MonoBehaviour
                     rotate.Set(rotateX, 0f, rotateY);
                     rotate = rotate.normalized;
 
-                    SetMistake(rotate, true);
+                    MoveOrRotate(rotate, true);
                 }
             }
             else
@@ -388,7 +388,7 @@ public class Sample : MonoBehaviour
     /// step the rigidbody. The movement parameter hides the field of the same name, so the field is
     /// never changed here.
     /// </summary>
-    void SetMistake(Vector3 movement, bool rotating)
+    void MoveOrRotate(Vector3 movement, bool rotating)
     {
         //группа плавного поворота
         #region SmoothRotationJoyStik
@@ -446,7 +446,7 @@ public class Sample : MonoBehaviour
         // This is the squared distance in UI anchored units from the right knob to its start
         // point. RotateZone 1024 is 32 squared, so the knob must be dragged at least 32 units
         // before the right stick turns the character.
-        float distencePowRight = Mathf.Pow(_JoystickRight.tempTrans.anchoredPosition.x - _JoystickRight.tempStart.x, 2) + Mathf.Pow(_JoystickRight.tempTrans.anchoredPosition.y - _JoystickRight.tempStart.y, 2);
+        float distancePowRight = Mathf.Pow(_JoystickRight.tempTrans.anchoredPosition.x - _JoystickRight.tempStart.x, 2) + Mathf.Pow(_JoystickRight.tempTrans.anchoredPosition.y - _JoystickRight.tempStart.y, 2);
 
         if((rotating == true) & (movement != Vector3.zero))
         {
@@ -454,14 +454,14 @@ public class Sample : MonoBehaviour
             {
                 // Both axes must be non-zero. A stick held exactly on an axis does not turn the
                 // character.
-                if(distencePowRight >= rotateZone  && (_JoystickRight.JoystickInput.x != 0 & _JoystickRight.JoystickInput.y != 0))
+                if(distancePowRight >= rotateZone  && (_JoystickRight.JoystickInput.x != 0 & _JoystickRight.JoystickInput.y != 0))
                 {
-                    float distence = Mathf.Pow(Mathf.Pow(_JoystickRight.JoystickInput.x, 2) + Mathf.Pow(_JoystickRight.JoystickInput.y, 2), 0.5f);
+                    float distance = Mathf.Pow(Mathf.Pow(_JoystickRight.JoystickInput.x, 2) + Mathf.Pow(_JoystickRight.JoystickInput.y, 2), 0.5f);
                                 
                     Quaternion newRotation = Quaternion.LookRotation(movement);
                     // The turn rate scales with how far the stick is pushed. At input magnitude 1
                     // and 60 fps that is 625 / 60, about 10.4 degrees per frame.
-                    playerRigidbody.MoveRotation(Quaternion.RotateTowards(transform.rotation, newRotation, 625f * distence * Time.deltaTime));
+                    playerRigidbody.MoveRotation(Quaternion.RotateTowards(transform.rotation, newRotation, 625f * distance * Time.deltaTime));
                 }
             }
             else if(_JoystickLeft.isLeft == true && (_JoystickLeft.JoystickInput.x != 0 & _JoystickLeft.JoystickInput.y != 0))
