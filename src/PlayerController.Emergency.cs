@@ -207,22 +207,22 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 					emergencyHealth [i + 1].transform.GetChild (emergencyHealth [i + 1].transform.childCount - 2).gameObject.SetActive (true);
 				}
 
-				int _OldCount;
+				int currentPrice;
 				// The overlay index comes from option 0's child count, so all health options must
 				// share one child layout.
 				if (emergencyHealth [i].transform.GetChild (emergencyHealth [0].transform.childCount - 2).gameObject.activeSelf) {
 					// A capped option counts as 0 items. Otherwise the number is parsed from child
 					// 0's text, which must be a plain integer without an "x".
-					_OldCount = 0;
+					currentPrice = 0;
 				} else {
-					_OldCount = int.Parse (emergencyHealth [i].transform.GetChild (0).GetComponent<Text> ().text);
+					currentPrice = int.Parse (emergencyHealth [i].transform.GetChild (0).GetComponent<Text> ().text);
 				}
 
-				int _NewCount;
+				int nextPrice;
 				if (emergencyHealth [i + 1].transform.GetChild (emergencyHealth [0].transform.childCount - 2).gameObject.activeSelf) {
-					_NewCount = 0;
+					nextPrice = 0;
 				} else {
-					_NewCount = int.Parse (emergencyHealth [i + 1].transform.GetChild (0).GetComponent<Text> ().text);
+					nextPrice = int.Parse (emergencyHealth [i + 1].transform.GetChild (0).GetComponent<Text> ().text);
 				}
 
 				// Runs after the swap so the price reflects the newly visible option.
@@ -250,19 +250,19 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 					emergencyHealth [i - 1].transform.GetChild (emergencyHealth [i - 1].transform.childCount - 2).gameObject.SetActive (true);
 				}
 
-				int _OldCount;
+				int currentPrice;
 
 				if (emergencyHealth [i].transform.GetChild (emergencyHealth [0].transform.childCount - 2).gameObject.activeSelf) {
-					_OldCount = 0;
+					currentPrice = 0;
 				} else {
-					_OldCount = int.Parse (emergencyHealth [i].transform.GetChild (0).GetComponent<Text> ().text);
+					currentPrice = int.Parse (emergencyHealth [i].transform.GetChild (0).GetComponent<Text> ().text);
 				}
 
-				int _NewCount;
+				int nextPrice;
 				if (emergencyHealth [i - 1].transform.GetChild (emergencyHealth [0].transform.childCount - 2).gameObject.activeSelf) {
-					_NewCount = 0;
+					nextPrice = 0;
 				} else {
-					_NewCount = int.Parse (emergencyHealth [i - 1].transform.GetChild (0).GetComponent<Text> ().text);
+					nextPrice = int.Parse (emergencyHealth [i - 1].transform.GetChild (0).GetComponent<Text> ().text);
 				}
 
 				ChangePrice ();
@@ -332,20 +332,20 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 					}
 				}
 
-				int _OldCount;
+				int currentPrice;
 				// A capped grenade option counts as 0. Otherwise child 0's text is parsed as an
 				// integer.
 				if (emergencyGrenade [i].transform.GetChild (3).gameObject.activeSelf) {
-					_OldCount = 0;
+					currentPrice = 0;
 				} else {
-					_OldCount = int.Parse (emergencyGrenade [i].transform.GetChild (0).GetComponent<Text> ().text);
+					currentPrice = int.Parse (emergencyGrenade [i].transform.GetChild (0).GetComponent<Text> ().text);
 				}
 
-				int _NewCount;
+				int nextPrice;
 				if (emergencyGrenade [i + 1].transform.GetChild (3).gameObject.activeSelf) {
-					_NewCount = 0;
+					nextPrice = 0;
 				} else {
-					_NewCount = int.Parse (emergencyGrenade [i + 1].transform.GetChild (0).GetComponent<Text> ().text);
+					nextPrice = int.Parse (emergencyGrenade [i + 1].transform.GetChild (0).GetComponent<Text> ().text);
 				}
 
 				ChangePrice ();
@@ -383,18 +383,18 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener 
 					}
 				}
 
-				int _OldCount;
+				int currentPrice;
 				if (emergencyGrenade [i].transform.GetChild (3).gameObject.activeSelf) {
-					_OldCount = 0;
+					currentPrice = 0;
 				} else {
-					_OldCount = int.Parse (emergencyGrenade [i].transform.GetChild (0).GetComponent<Text> ().text);
+					currentPrice = int.Parse (emergencyGrenade [i].transform.GetChild (0).GetComponent<Text> ().text);
 				}
 
-				int _NewCount;
+				int nextPrice;
 				if (emergencyGrenade [i - 1].transform.GetChild (3).gameObject.activeSelf) {
-					_NewCount = 0;
+					nextPrice = 0;
 				} else {
-					_NewCount = int.Parse (emergencyGrenade [i - 1].transform.GetChild (0).GetComponent<Text> ().text);
+					nextPrice = int.Parse (emergencyGrenade [i - 1].transform.GetChild (0).GetComponent<Text> ().text);
 				}
 
 				// Price is refreshed once the overlay for the newly shown option is set.

@@ -30,19 +30,19 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                 // a leading symbol is skipped. Example: "3" and "x40" give 3 * 40 = 120. int.Parse
                 // throws on a non-numeric label, and Substring throws on an empty one, so the
                 // labels must always hold digits.
-                int healthAppt = int.Parse(emergencyHealth_2[0].transform.GetChild(0).GetComponent<Text>().text) *
+                int healthLittlePrice = int.Parse(emergencyHealth_2[0].transform.GetChild(0).GetComponent<Text>().text) *
                                     int.Parse(emergencyHealth_2[0].transform.GetChild(emergencyHealth_2[0].transform.childCount - 1).GetComponent<Text>().text.Substring(1, 
                                     emergencyHealth_2[0].transform.GetChild(emergencyHealth_2[0].transform.childCount - 1).GetComponent<Text>().text.Length - 1));
 
-                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + healthAppt);
+                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + healthLittlePrice);
             }
             else if (emergencyHealth_2[1].activeSelf)
             {
-                int healthBlof = int.Parse(emergencyHealth_2[1].transform.GetChild(0).GetComponent<Text>().text) *
+                int healthBigPrice = int.Parse(emergencyHealth_2[1].transform.GetChild(0).GetComponent<Text>().text) *
                                     int.Parse(emergencyHealth_2[1].transform.GetChild(emergencyHealth_2[1].transform.childCount - 1).GetComponent<Text>().text.Substring(1,
                                     emergencyHealth_2[1].transform.GetChild(emergencyHealth_2[1].transform.childCount - 1).GetComponent<Text>().text.Length - 1));
 
-                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + healthBlof);
+                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + healthBigPrice);
             }
 
 
@@ -61,24 +61,24 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
                     // the number in child 4. The multiply happens before the divide, and int
                     // division truncates. Example: 3 * 50 / 2 = 75, and 3 * 25 / 2 = 37. A "0" in
                     // child 4 throws DivideByZeroException.
-                    int gun = int.Parse(emergencyWeapon_2[0].transform.GetChild(3).GetComponent<Text>().text) *
+                    int ammoPrice = int.Parse(emergencyWeapon_2[0].transform.GetChild(3).GetComponent<Text>().text) *
                                                         int.Parse(emergencyWeapon_2[0].transform.GetChild(5).GetComponent<Text>().text.Substring(1,
                                                         emergencyWeapon_2[0].transform.GetChild(5).GetComponent<Text>().text.Length - 1)) /
                                                         int.Parse(emergencyWeapon_2[0].transform.GetChild(4).GetComponent<Text>().text);
 
-                    PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + gun);
+                    PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + ammoPrice);
                 }
             }
             else if (emergencyWeapon_2[1].activeSelf)
             {
                 if (emergencyWeapon_2[1].transform.GetChild(3).GetComponent<Text>().text != "0")
                 {
-                    int gun = int.Parse(emergencyWeapon_2[1].transform.GetChild(3).GetComponent<Text>().text) *
+                    int ammoPrice = int.Parse(emergencyWeapon_2[1].transform.GetChild(3).GetComponent<Text>().text) *
                                                         int.Parse(emergencyWeapon_2[1].transform.GetChild(5).GetComponent<Text>().text.Substring(1,
                                                         emergencyWeapon_2[1].transform.GetChild(5).GetComponent<Text>().text.Length - 1)) /
                                                         int.Parse(emergencyWeapon_2[1].transform.GetChild(4).GetComponent<Text>().text);
 
-                    PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + gun);
+                    PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + ammoPrice);
                 }
             }
         
@@ -89,27 +89,27 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
             // Of the three grenade slots, only the first active one is counted.
             if (emergencyGrenade_2[0].activeSelf)
             {
-                int shop = int.Parse(emergencyGrenade_2[0].transform.GetChild(0).GetComponent<Text>().text) *
+                int grenadeFirePrice = int.Parse(emergencyGrenade_2[0].transform.GetChild(0).GetComponent<Text>().text) *
                                                         int.Parse(emergencyGrenade_2[0].transform.GetChild(emergencyGrenade_2[0].transform.childCount - 1).GetComponent<Text>().text.Substring(1,
                                                         emergencyGrenade_2[0].transform.GetChild(emergencyGrenade_2[0].transform.childCount - 1).GetComponent<Text>().text.Length - 1));
 
-                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + shop);
+                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + grenadeFirePrice);
             }
             else if (emergencyGrenade_2[1].activeSelf)
             {
-                int squat = int.Parse(emergencyGrenade_2[1].transform.GetChild(0).GetComponent<Text>().text) *
+                int grenadeFlashPrice = int.Parse(emergencyGrenade_2[1].transform.GetChild(0).GetComponent<Text>().text) *
                                                         int.Parse(emergencyGrenade_2[1].transform.GetChild(emergencyGrenade_2[1].transform.childCount - 1).GetComponent<Text>().text.Substring(1,
                                                         emergencyGrenade_2[1].transform.GetChild(emergencyGrenade_2[1].transform.childCount - 1).GetComponent<Text>().text.Length - 1));
 
-                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + squat);
+                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + grenadeFlashPrice);
             }
             else if (emergencyGrenade_2[2].activeSelf)
             {
-                int attack = int.Parse(emergencyGrenade_2[2].transform.GetChild(0).GetComponent<Text>().text) *
+                int minePrice = int.Parse(emergencyGrenade_2[2].transform.GetChild(0).GetComponent<Text>().text) *
                                                         int.Parse(emergencyGrenade_2[2].transform.GetChild(emergencyGrenade_2[2].transform.childCount - 1).GetComponent<Text>().text.Substring(1,
                                                         emergencyGrenade_2[2].transform.GetChild(emergencyGrenade_2[2].transform.childCount - 1).GetComponent<Text>().text.Length - 1));
 
-                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + attack);
+                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + minePrice);
             }
         }
 
@@ -119,19 +119,19 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
             // weapon cost is ever added here.
             if (emergencyHealth[0].activeSelf)
             {
-                int healthAppt = int.Parse(emergencyHealth[0].transform.GetChild(0).GetComponent<Text>().text) *
+                int healthLittlePrice = int.Parse(emergencyHealth[0].transform.GetChild(0).GetComponent<Text>().text) *
                                    int.Parse(emergencyHealth[0].transform.GetChild(emergencyHealth[0].transform.childCount - 1).GetComponent<Text>().text.Substring(1,
                                    emergencyHealth[0].transform.GetChild(emergencyHealth[0].transform.childCount - 1).GetComponent<Text>().text.Length - 1));
 
-                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + healthAppt);
+                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + healthLittlePrice);
             }
             else if (emergencyHealth[1].activeSelf)
             {
-                int healthBlof = int.Parse(emergencyHealth[1].transform.GetChild(0).GetComponent<Text>().text) *
+                int healthBigPrice = int.Parse(emergencyHealth[1].transform.GetChild(0).GetComponent<Text>().text) *
                                     int.Parse(emergencyHealth[1].transform.GetChild(emergencyHealth[1].transform.childCount - 1).GetComponent<Text>().text.Substring(1,
                                     emergencyHealth[1].transform.GetChild(emergencyHealth[1].transform.childCount - 1).GetComponent<Text>().text.Length - 1));
 
-                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + healthBlof);
+                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + healthBigPrice);
             }
 
 
@@ -143,27 +143,27 @@ public partial class PlayerController : MonoBehaviour, IRewardedVideoAdListener
 
             if (emergencyGrenade[0].activeSelf)
             {
-                int shop = int.Parse(emergencyGrenade[0].transform.GetChild(0).GetComponent<Text>().text) *
+                int grenadeFirePrice = int.Parse(emergencyGrenade[0].transform.GetChild(0).GetComponent<Text>().text) *
                                                         int.Parse(emergencyGrenade[0].transform.GetChild(emergencyGrenade[0].transform.childCount - 1).GetComponent<Text>().text.Substring(1,
                                                         emergencyGrenade[0].transform.GetChild(emergencyGrenade[0].transform.childCount - 1).GetComponent<Text>().text.Length - 1));
 
-                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + shop);
+                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + grenadeFirePrice);
             }
             else if (emergencyGrenade[1].activeSelf)
             {
-                int squat = int.Parse(emergencyGrenade[1].transform.GetChild(0).GetComponent<Text>().text) *
+                int grenadeFlashPrice = int.Parse(emergencyGrenade[1].transform.GetChild(0).GetComponent<Text>().text) *
                                                         int.Parse(emergencyGrenade[1].transform.GetChild(emergencyGrenade[1].transform.childCount - 1).GetComponent<Text>().text.Substring(1,
                                                         emergencyGrenade[1].transform.GetChild(emergencyGrenade[1].transform.childCount - 1).GetComponent<Text>().text.Length - 1));
 
-                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + squat);
+                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + grenadeFlashPrice);
             }
             else if (emergencyGrenade[2].activeSelf)
             {
-                int attack = int.Parse(emergencyGrenade[2].transform.GetChild(0).GetComponent<Text>().text) *
+                int minePrice = int.Parse(emergencyGrenade[2].transform.GetChild(0).GetComponent<Text>().text) *
                                                         int.Parse(emergencyGrenade[2].transform.GetChild(emergencyGrenade[2].transform.childCount - 1).GetComponent<Text>().text.Substring(1,
                                                         emergencyGrenade[2].transform.GetChild(emergencyGrenade[2].transform.childCount - 1).GetComponent<Text>().text.Length - 1));
 
-                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + attack);
+                PlayerPrefs.SetInt("EmergencyMoney", PlayerPrefs.GetInt("EmergencyMoney") + minePrice);
             }
         }
 
