@@ -184,7 +184,7 @@ public class LevelController : MonoBehaviour {
     {
         if (nameZombie == "Man")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieMan, position, rotation);
+            GameObject Newperson = Instantiate(zombieMan, position, rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             // A walk value outside 0 to 3 leaves the agent at the prefab's speed.
             if (zombieX.walk == 0)
@@ -233,7 +233,7 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "Woman")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieWoman, position, rotation);
+            GameObject Newperson = Instantiate(zombieWoman, position, rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -291,7 +291,7 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatMan")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieFatMan, position, rotation);
+            GameObject Newperson = Instantiate(zombieFatMan, position, rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -336,7 +336,7 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatWoman")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieFatWoman, position, rotation);
+            GameObject Newperson = Instantiate(zombieFatWoman, position, rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -387,7 +387,7 @@ public class LevelController : MonoBehaviour {
     {
         if (nameZombie == "Man")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieMan, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+            GameObject Newperson = Instantiate(zombieMan, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if(zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -419,7 +419,7 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "Woman")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieWoman, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+            GameObject Newperson = Instantiate(zombieWoman, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -464,7 +464,7 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatMan")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieFatMan, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+            GameObject Newperson = Instantiate(zombieFatMan, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -499,7 +499,7 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatWoman")
         {
-            GameObject Newperson = (GameObject)Instantiate(zombieFatWoman, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+            GameObject Newperson = Instantiate(zombieFatWoman, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -541,7 +541,7 @@ public class LevelController : MonoBehaviour {
         if (nameZombie == "Man")
         {
             Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
-            GameObject Newperson = (GameObject)Instantiate(zombieMan, point.position, point.rotation);
+            GameObject Newperson = Instantiate(zombieMan, point.position, point.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -574,7 +574,7 @@ public class LevelController : MonoBehaviour {
             if (nameZombie == "Woman")
         {
             Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
-            GameObject Newperson = (GameObject)Instantiate(zombieWoman, point.position, point.rotation);
+            GameObject Newperson = Instantiate(zombieWoman, point.position, point.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -620,7 +620,7 @@ public class LevelController : MonoBehaviour {
             if (nameZombie == "FatMan")
         {
             Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
-            GameObject Newperson = (GameObject)Instantiate(zombieFatMan, point.position, point.rotation);
+            GameObject Newperson = Instantiate(zombieFatMan, point.position, point.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -656,7 +656,7 @@ public class LevelController : MonoBehaviour {
             if (nameZombie == "FatWoman")
         {
             Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
-            GameObject Newperson = (GameObject)Instantiate(zombieFatWoman, point.position, point.rotation);
+            GameObject Newperson = Instantiate(zombieFatWoman, point.position, point.rotation);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -698,7 +698,7 @@ public class LevelController : MonoBehaviour {
             int rand = Random.Range(0, zombiesMan.Count);
             // The int overload of Random.Range excludes the maximum, so rand2 can pick any hole.
             int rand2 = Random.Range(0, spawnZombies.Count);
-            GameObject Newperson = (GameObject)Instantiate(zombieMan, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
+            GameObject Newperson = Instantiate(zombieMan, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
             // Hole zombies start hidden and inert: zero scale, body collider off, Zombie script
             // off and agent off. Another component has to restore all of these.
             Newperson.transform.localScale = new Vector3(0, 0, 0);
@@ -740,7 +740,7 @@ public class LevelController : MonoBehaviour {
         {
             int rand = Random.Range(0, zombiesWoman.Count);
             int rand2 = Random.Range(0, spawnZombies.Count);
-            GameObject Newperson = (GameObject)Instantiate(zombieWoman, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
+            GameObject Newperson = Instantiate(zombieWoman, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
             Newperson.transform.localScale = new Vector3(0, 0, 0);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             zombieX.body.GetComponent<CapsuleCollider>().enabled = false;
@@ -790,7 +790,7 @@ public class LevelController : MonoBehaviour {
         {
             int rand = Random.Range(0, zombiesFatMan.Count);
             int rand2 = Random.Range(0, spawnZombies.Count);
-            GameObject Newperson = (GameObject)Instantiate(zombieFatMan, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
+            GameObject Newperson = Instantiate(zombieFatMan, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
             Newperson.transform.localScale = new Vector3(0, 0, 0);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             zombieX.body.GetComponent<CapsuleCollider>().enabled = false;
@@ -830,7 +830,7 @@ public class LevelController : MonoBehaviour {
         {
             int rand = Random.Range(0, zombiesFatWoman.Count);
             int rand2 = Random.Range(0, spawnZombies.Count);
-            GameObject Newperson = (GameObject)Instantiate(zombieFatWoman, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
+            GameObject Newperson = Instantiate(zombieFatWoman, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
             Newperson.transform.localScale = new Vector3(0, 0, 0);
             Zombie zombieX = Newperson.GetComponent<Zombie>();
             zombieX.body.GetComponent<CapsuleCollider>().enabled = false;
@@ -940,7 +940,7 @@ public class LevelController : MonoBehaviour {
         {
             for (int i = 0; i < 2; ++i)
             {
-                GameObject deadMan = (GameObject)Instantiate(deadManPrefabs[Random.Range(0,deadManPrefabs.Count)], deadManPoints[Random.Range(0, deadManPoints.Count)].transform.position, deadManPoints[Random.Range(0, deadManPoints.Count)].transform.rotation);
+                GameObject deadMan = Instantiate(deadManPrefabs[Random.Range(0,deadManPrefabs.Count)], deadManPoints[Random.Range(0, deadManPoints.Count)].transform.position, deadManPoints[Random.Range(0, deadManPoints.Count)].transform.rotation);
                 // Keeps the point's pitch and roll and randomizes the yaw. The int overload gives
                 // 0 to 359.
                 deadMan.transform.eulerAngles = new Vector3(deadMan.transform.eulerAngles.x, Random.Range(0, 360), deadMan.transform.eulerAngles.z);
@@ -951,7 +951,7 @@ public class LevelController : MonoBehaviour {
         {
             for (int i = 0; i < 3; ++i)
             {
-                GameObject deadMan = (GameObject)Instantiate(deadManPrefabs[Random.Range(0, deadManPrefabs.Count)], deadManPoints[Random.Range(0, deadManPoints.Count)].transform.position, deadManPoints[Random.Range(0, deadManPoints.Count)].transform.rotation);
+                GameObject deadMan = Instantiate(deadManPrefabs[Random.Range(0, deadManPrefabs.Count)], deadManPoints[Random.Range(0, deadManPoints.Count)].transform.position, deadManPoints[Random.Range(0, deadManPoints.Count)].transform.rotation);
                 deadMan.transform.eulerAngles = new Vector3(deadMan.transform.eulerAngles.x, Random.Range(0, 360), deadMan.transform.eulerAngles.z);
             }
         }
@@ -960,7 +960,7 @@ public class LevelController : MonoBehaviour {
         {
             for (int i = 0; i < 4; ++i)
             {
-                GameObject deadMan = (GameObject)Instantiate(deadManPrefabs[Random.Range(0, deadManPrefabs.Count)], deadManPoints[Random.Range(0, deadManPoints.Count)].transform.position, deadManPoints[Random.Range(0, deadManPoints.Count)].transform.rotation);
+                GameObject deadMan = Instantiate(deadManPrefabs[Random.Range(0, deadManPrefabs.Count)], deadManPoints[Random.Range(0, deadManPoints.Count)].transform.position, deadManPoints[Random.Range(0, deadManPoints.Count)].transform.rotation);
                 deadMan.transform.eulerAngles = new Vector3(deadMan.transform.eulerAngles.x, Random.Range(0, 360), deadMan.transform.eulerAngles.z);
             }
         }
@@ -1026,7 +1026,7 @@ public class LevelController : MonoBehaviour {
         for (int i = 0; i < count; ++i)
         {
             Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
-            GameObject Newperson = (GameObject)Instantiate(prefab, point.position, point.rotation);
+            GameObject Newperson = Instantiate(prefab, point.position, point.rotation);
             int weapon = weaponIndices[Random.Range(0, weaponIndices.Count)];
             Newperson.transform.GetChild(weapon).gameObject.SetActive(true);
             Newperson.GetComponent<BasePersonController>().weapons[weapon].SetActive(true);
@@ -1152,7 +1152,7 @@ public class LevelController : MonoBehaviour {
         PlayerPrefs.Save();
 
         yield return new WaitForSeconds(Random.Range(1f, 9f));
-        GameObject Newperson = (GameObject)Instantiate(boss, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+        GameObject Newperson = Instantiate(boss, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
         // The boss prefab carries one variant child per scene index, and weapons is indexed the
         // same way. Scene 3 uses child 2 and weapons[2], so both must have at least scene entries.
         Newperson.transform.GetChild(scene - 1).gameObject.SetActive(true);
@@ -1164,12 +1164,12 @@ public class LevelController : MonoBehaviour {
         Newperson.GetComponent<BasePersonController>().allLife = health;
         // Health bar widgets are parented under canvas1 and pointed at the new boss. Their
         // rotations are fixed values set for that canvas.
-        GameObject Newperson1 = (GameObject)Instantiate(healthCircle, transform.position, Quaternion.Euler(0, 0, 0));
+        GameObject Newperson1 = Instantiate(healthCircle, transform.position, Quaternion.Euler(0, 0, 0));
         Newperson1.transform.parent = canvas1.transform;
         Newperson1.GetComponent<HealthBarBoss>().boss = Newperson.gameObject;
         Newperson1.GetComponent<RectTransform>().localRotation = Quaternion.Euler(90, 0, 0);
 
-        GameObject Newperson2 = (GameObject)Instantiate(healthLenght, transform.position, Quaternion.Euler(0, 0, 0));
+        GameObject Newperson2 = Instantiate(healthLenght, transform.position, Quaternion.Euler(0, 0, 0));
         Newperson2.transform.parent = canvas1.transform;
         Newperson2.GetComponent<HealthBarBoss>().boss = Newperson.gameObject;
         Newperson2.GetComponent<RectTransform>().localRotation = Quaternion.Euler(45, 316, 357);
@@ -1205,7 +1205,7 @@ public class LevelController : MonoBehaviour {
             // The int overload of Random.Range excludes the maximum, so rand is 3 or 4. Each wild
             // prefab needs at least 5 children and 5 weapons.
             int rand = Random.Range(3, 5);
-            Newperson = (GameObject)Instantiate(wildPersons[i], startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+            Newperson = Instantiate(wildPersons[i], startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
             Newperson.transform.GetChild(rand).gameObject.SetActive(true);
             Newperson.GetComponent<BasePersonController>().weapons[rand].gameObject.SetActive(true);
             // Health grows 50 per scene after scene 4: scene 4 gives 300, scene 5 gives 350, scene
@@ -1214,12 +1214,12 @@ public class LevelController : MonoBehaviour {
             Newperson.GetComponent<BasePersonController>().allLife = 300 + 50 * (scene - 4);
             wildPersonsOnLevel.Add(Newperson.gameObject);
 
-            GameObject Newperson1 = (GameObject)Instantiate(healthCircle, transform.position, Quaternion.Euler(0, 0, 0));
+            GameObject Newperson1 = Instantiate(healthCircle, transform.position, Quaternion.Euler(0, 0, 0));
             Newperson1.transform.parent = canvas1.transform;
             Newperson1.GetComponent<HealthBarBoss>().boss = Newperson.gameObject;
             Newperson1.GetComponent<RectTransform>().localRotation = Quaternion.Euler(90, 0, 0);
 
-            GameObject Newperson2 = (GameObject)Instantiate(healthLenght, transform.position, Quaternion.Euler(0, 0, 0));
+            GameObject Newperson2 = Instantiate(healthLenght, transform.position, Quaternion.Euler(0, 0, 0));
             Newperson2.transform.parent = canvas1.transform;
             Newperson2.GetComponent<HealthBarBoss>().boss = Newperson.gameObject;
             Newperson2.GetComponent<RectTransform>().localRotation = Quaternion.Euler(45, 316, 357);
