@@ -184,8 +184,8 @@ public class LevelController : MonoBehaviour {
     {
         if (nameZombie == "Man")
         {
-            GameObject Newperson = Instantiate(zombieMan, position, rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieMan, position, rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             // A walk value outside 0 to 3 leaves the agent at the prefab's speed.
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
@@ -233,8 +233,8 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "Woman")
         {
-            GameObject Newperson = Instantiate(zombieWoman, position, rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieWoman, position, rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -291,8 +291,8 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatMan")
         {
-            GameObject Newperson = Instantiate(zombieFatMan, position, rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieFatMan, position, rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -336,8 +336,8 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatWoman")
         {
-            GameObject Newperson = Instantiate(zombieFatWoman, position, rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieFatWoman, position, rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -387,8 +387,8 @@ public class LevelController : MonoBehaviour {
     {
         if (nameZombie == "Man")
         {
-            GameObject Newperson = Instantiate(zombieMan, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieMan, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if(zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -419,8 +419,8 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "Woman")
         {
-            GameObject Newperson = Instantiate(zombieWoman, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieWoman, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -464,8 +464,8 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatMan")
         {
-            GameObject Newperson = Instantiate(zombieFatMan, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieFatMan, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -499,8 +499,8 @@ public class LevelController : MonoBehaviour {
         else
             if (nameZombie == "FatWoman")
         {
-            GameObject Newperson = Instantiate(zombieFatWoman, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieFatWoman, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -541,8 +541,8 @@ public class LevelController : MonoBehaviour {
         if (nameZombie == "Man")
         {
             Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
-            GameObject Newperson = Instantiate(zombieMan, point.position, point.rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieMan, point.position, point.rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -574,8 +574,8 @@ public class LevelController : MonoBehaviour {
             if (nameZombie == "Woman")
         {
             Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
-            GameObject Newperson = Instantiate(zombieWoman, point.position, point.rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieWoman, point.position, point.rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -620,8 +620,8 @@ public class LevelController : MonoBehaviour {
             if (nameZombie == "FatMan")
         {
             Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
-            GameObject Newperson = Instantiate(zombieFatMan, point.position, point.rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieFatMan, point.position, point.rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -656,8 +656,8 @@ public class LevelController : MonoBehaviour {
             if (nameZombie == "FatWoman")
         {
             Transform point = pointsEnemyList[Random.Range(0, pointsEnemyList.Count)];
-            GameObject Newperson = Instantiate(zombieFatWoman, point.position, point.rotation);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            GameObject newZombie = Instantiate(zombieFatWoman, point.position, point.rotation);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -696,16 +696,16 @@ public class LevelController : MonoBehaviour {
         if (nameZombie == "Man")
         {
             int rand = Random.Range(0, zombiesMan.Count);
-            // The int overload of Random.Range excludes the maximum, so rand2 can pick any hole.
-            int rand2 = Random.Range(0, spawnZombies.Count);
-            GameObject Newperson = Instantiate(zombieMan, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
+            // The int overload of Random.Range excludes the maximum, so holeIndex can pick any hole.
+            int holeIndex = Random.Range(0, spawnZombies.Count);
+            GameObject newZombie = Instantiate(zombieMan, spawnZombies[holeIndex].transform.position, spawnZombies[holeIndex].transform.rotation);
             // Hole zombies start hidden and inert: zero scale, body collider off, Zombie script
             // off and agent off. Another component has to restore all of these.
-            Newperson.transform.localScale = new Vector3(0, 0, 0);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            newZombie.transform.localScale = new Vector3(0, 0, 0);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             zombieX.body.GetComponent<CapsuleCollider>().enabled = false;
             zombieX.enabled = false;
-            Newperson.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
+            newZombie.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
             // The speed is written while the agent is disabled, so it is already set when the
             // agent is switched back on.
             if (zombieX.walk == 0)
@@ -739,13 +739,13 @@ public class LevelController : MonoBehaviour {
             if (nameZombie == "Woman")
         {
             int rand = Random.Range(0, zombiesWoman.Count);
-            int rand2 = Random.Range(0, spawnZombies.Count);
-            GameObject Newperson = Instantiate(zombieWoman, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
-            Newperson.transform.localScale = new Vector3(0, 0, 0);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            int holeIndex = Random.Range(0, spawnZombies.Count);
+            GameObject newZombie = Instantiate(zombieWoman, spawnZombies[holeIndex].transform.position, spawnZombies[holeIndex].transform.rotation);
+            newZombie.transform.localScale = new Vector3(0, 0, 0);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             zombieX.body.GetComponent<CapsuleCollider>().enabled = false;
             zombieX.enabled = false;
-            Newperson.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
+            newZombie.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -789,13 +789,13 @@ public class LevelController : MonoBehaviour {
             if (nameZombie == "FatMan")
         {
             int rand = Random.Range(0, zombiesFatMan.Count);
-            int rand2 = Random.Range(0, spawnZombies.Count);
-            GameObject Newperson = Instantiate(zombieFatMan, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
-            Newperson.transform.localScale = new Vector3(0, 0, 0);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            int holeIndex = Random.Range(0, spawnZombies.Count);
+            GameObject newZombie = Instantiate(zombieFatMan, spawnZombies[holeIndex].transform.position, spawnZombies[holeIndex].transform.rotation);
+            newZombie.transform.localScale = new Vector3(0, 0, 0);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             zombieX.body.GetComponent<CapsuleCollider>().enabled = false;
             zombieX.enabled = false;
-            Newperson.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
+            newZombie.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -829,13 +829,13 @@ public class LevelController : MonoBehaviour {
             if (nameZombie == "FatWoman")
         {
             int rand = Random.Range(0, zombiesFatWoman.Count);
-            int rand2 = Random.Range(0, spawnZombies.Count);
-            GameObject Newperson = Instantiate(zombieFatWoman, spawnZombies[rand2].transform.position, spawnZombies[rand2].transform.rotation);
-            Newperson.transform.localScale = new Vector3(0, 0, 0);
-            Zombie zombieX = Newperson.GetComponent<Zombie>();
+            int holeIndex = Random.Range(0, spawnZombies.Count);
+            GameObject newZombie = Instantiate(zombieFatWoman, spawnZombies[holeIndex].transform.position, spawnZombies[holeIndex].transform.rotation);
+            newZombie.transform.localScale = new Vector3(0, 0, 0);
+            Zombie zombieX = newZombie.GetComponent<Zombie>();
             zombieX.body.GetComponent<CapsuleCollider>().enabled = false;
             zombieX.enabled = false;
-            Newperson.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
+            newZombie.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
             if (zombieX.walk == 0)
                 zombieX.navMeshAgent.speed = zombieX.speed_walk;
             else
@@ -989,8 +989,8 @@ public class LevelController : MonoBehaviour {
                 cartSpawn.Remove(cartSpawn[rand].gameObject);
             }
 
-            int rand2 = Random.Range(0, cartSpawn.Count);
-           GameObjectPool.Spawn(bigCart, cartSpawn[rand2].transform.position, Quaternion.Euler(270, Random.Range(0, 360), 0));
+            int bigCartIndex = Random.Range(0, cartSpawn.Count);
+           GameObjectPool.Spawn(bigCart, cartSpawn[bigCartIndex].transform.position, Quaternion.Euler(270, Random.Range(0, 360), 0));
 
             for (int i = 0; i < pointsCassList.Count; ++i)
             {
@@ -1152,27 +1152,27 @@ public class LevelController : MonoBehaviour {
         PlayerPrefs.Save();
 
         yield return new WaitForSeconds(Random.Range(1f, 9f));
-        GameObject Newperson = Instantiate(boss, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+        GameObject newBoss = Instantiate(boss, startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
         // The boss prefab carries one variant child per scene index, and weapons is indexed the
         // same way. Scene 3 uses child 2 and weapons[2], so both must have at least scene entries.
-        Newperson.transform.GetChild(scene - 1).gameObject.SetActive(true);
-        Newperson.GetComponent<BasePersonController>().weapons[scene-1].gameObject.SetActive(true);
+        newBoss.transform.GetChild(scene - 1).gameObject.SetActive(true);
+        newBoss.GetComponent<BasePersonController>().weapons[scene-1].gameObject.SetActive(true);
         // numberBoss and the unlock and prepareBoss keys all use scene - 2, so scene 3 maps to
         // boss 1.
-        Newperson.GetComponent<BasePersonController>().numberBoss = scene - 2;
-        Newperson.GetComponent<BasePersonController>().life = health;
-        Newperson.GetComponent<BasePersonController>().allLife = health;
+        newBoss.GetComponent<BasePersonController>().numberBoss = scene - 2;
+        newBoss.GetComponent<BasePersonController>().life = health;
+        newBoss.GetComponent<BasePersonController>().allLife = health;
         // Health bar widgets are parented under canvas1 and pointed at the new boss. Their
         // rotations are fixed values set for that canvas.
-        GameObject Newperson1 = Instantiate(healthCircle, transform.position, Quaternion.Euler(0, 0, 0));
-        Newperson1.transform.parent = canvas1.transform;
-        Newperson1.GetComponent<HealthBarBoss>().boss = Newperson.gameObject;
-        Newperson1.GetComponent<RectTransform>().localRotation = Quaternion.Euler(90, 0, 0);
+        GameObject healthCircleBar = Instantiate(healthCircle, transform.position, Quaternion.Euler(0, 0, 0));
+        healthCircleBar.transform.parent = canvas1.transform;
+        healthCircleBar.GetComponent<HealthBarBoss>().boss = newBoss.gameObject;
+        healthCircleBar.GetComponent<RectTransform>().localRotation = Quaternion.Euler(90, 0, 0);
 
-        GameObject Newperson2 = Instantiate(healthLenght, transform.position, Quaternion.Euler(0, 0, 0));
-        Newperson2.transform.parent = canvas1.transform;
-        Newperson2.GetComponent<HealthBarBoss>().boss = Newperson.gameObject;
-        Newperson2.GetComponent<RectTransform>().localRotation = Quaternion.Euler(45, 316, 357);
+        GameObject healthLineBar = Instantiate(healthLenght, transform.position, Quaternion.Euler(0, 0, 0));
+        healthLineBar.transform.parent = canvas1.transform;
+        healthLineBar.GetComponent<HealthBarBoss>().boss = newBoss.gameObject;
+        healthLineBar.GetComponent<RectTransform>().localRotation = Quaternion.Euler(45, 316, 357);
 
         PlayerPrefs.SetInt("unlock" + (scene - 2).ToString(), 1);
         PlayerPrefs.SetInt("prepareBoss" + (scene - 2).ToString(), 1);
@@ -1199,30 +1199,30 @@ public class LevelController : MonoBehaviour {
         turret.transform.localEulerAngles = new Vector3(-10, turret.transform.localEulerAngles.y, 0);
         turret.transform.GetChild(3).gameObject.SetActive(true);
 
-        GameObject Newperson = null;
+        GameObject wildPerson = null;
         for (int i = 0; i < wildPersons.Count; ++i)
         {
             // The int overload of Random.Range excludes the maximum, so rand is 3 or 4. Each wild
             // prefab needs at least 5 children and 5 weapons.
             int rand = Random.Range(3, 5);
-            Newperson = Instantiate(wildPersons[i], startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
-            Newperson.transform.GetChild(rand).gameObject.SetActive(true);
-            Newperson.GetComponent<BasePersonController>().weapons[rand].gameObject.SetActive(true);
+            wildPerson = Instantiate(wildPersons[i], startSpawnPoint.transform.position, startSpawnPoint.transform.rotation);
+            wildPerson.transform.GetChild(rand).gameObject.SetActive(true);
+            wildPerson.GetComponent<BasePersonController>().weapons[rand].gameObject.SetActive(true);
             // Health grows 50 per scene after scene 4: scene 4 gives 300, scene 5 gives 350, scene
             // 6 gives 400 and scene 7 gives 450. life and allLife start equal.
-            Newperson.GetComponent<BasePersonController>().life = 300 + 50 * (scene - 4);
-            Newperson.GetComponent<BasePersonController>().allLife = 300 + 50 * (scene - 4);
-            wildPersonsOnLevel.Add(Newperson.gameObject);
+            wildPerson.GetComponent<BasePersonController>().life = 300 + 50 * (scene - 4);
+            wildPerson.GetComponent<BasePersonController>().allLife = 300 + 50 * (scene - 4);
+            wildPersonsOnLevel.Add(wildPerson.gameObject);
 
-            GameObject Newperson1 = Instantiate(healthCircle, transform.position, Quaternion.Euler(0, 0, 0));
-            Newperson1.transform.parent = canvas1.transform;
-            Newperson1.GetComponent<HealthBarBoss>().boss = Newperson.gameObject;
-            Newperson1.GetComponent<RectTransform>().localRotation = Quaternion.Euler(90, 0, 0);
+            GameObject healthCircleBar = Instantiate(healthCircle, transform.position, Quaternion.Euler(0, 0, 0));
+            healthCircleBar.transform.parent = canvas1.transform;
+            healthCircleBar.GetComponent<HealthBarBoss>().boss = wildPerson.gameObject;
+            healthCircleBar.GetComponent<RectTransform>().localRotation = Quaternion.Euler(90, 0, 0);
 
-            GameObject Newperson2 = Instantiate(healthLenght, transform.position, Quaternion.Euler(0, 0, 0));
-            Newperson2.transform.parent = canvas1.transform;
-            Newperson2.GetComponent<HealthBarBoss>().boss = Newperson.gameObject;
-            Newperson2.GetComponent<RectTransform>().localRotation = Quaternion.Euler(45, 316, 357);
+            GameObject healthLineBar = Instantiate(healthLenght, transform.position, Quaternion.Euler(0, 0, 0));
+            healthLineBar.transform.parent = canvas1.transform;
+            healthLineBar.GetComponent<HealthBarBoss>().boss = wildPerson.gameObject;
+            healthLineBar.GetComponent<RectTransform>().localRotation = Quaternion.Euler(45, 316, 357);
         }
         // Every wild person's AudioSource plays. Only the first is set to full volume; the others
         // keep the volume set on their prefab.
