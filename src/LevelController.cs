@@ -985,7 +985,7 @@ public class LevelController : MonoBehaviour {
             for (int i = 0; i < 8; ++i)
             {
                 int rand = Random.Range(0, cartSpawn.Count);
-                GameObject cartX = GameObjectPool.Spawn(cart, cartSpawn[rand].transform.position, Quaternion.Euler(270, Random.Range(0, 360), 0));
+                GameObjectPool.Spawn(cart, cartSpawn[rand].transform.position, Quaternion.Euler(270, Random.Range(0, 360), 0));
                 cartSpawn.Remove(cartSpawn[rand].gameObject);
             }
 
@@ -1671,8 +1671,7 @@ public class LevelController : MonoBehaviour {
     public GameObject generateTargetPoint()
     {
         int rand = Random.Range(0, pointsEnemyList.Count);
-        GameObject point = pointsEnemyList[rand].gameObject;
-        return point;
+        return pointsEnemyList[rand].gameObject;
     }
 
     /// <summary>
@@ -1682,8 +1681,7 @@ public class LevelController : MonoBehaviour {
     public GameObject generateCassPoint()
     {
         int rand = Random.Range(0, pointsCassList.Count);
-        GameObject point = pointsCassList[rand].gameObject;
-        return point;
+        return pointsCassList[rand].gameObject;
     }
     /// <summary>
     /// No duplicate check is made.
