@@ -209,7 +209,7 @@ public class BasePersonController : MonoBehaviour
     /// <summary>
     /// Dissolve progress for the zombie transformation. It runs from 1 down to 0.01.
     /// </summary>
-    private float dis = 1;
+    private float dissolveProgress = 1;
     public GameObject antiZombie;
 
     private static Dictionary<string, int> fr;
@@ -670,11 +670,11 @@ public class BasePersonController : MonoBehaviour
             // Dissolve speed is deltaTime / 10, so going from 1 to 0.01 takes about 10 seconds
             // before the object is destroyed. The zombie replacement spawns on the first dissolve
             // frame only, guarded by isNewZombie.
-            if (dis > 0.01)
+            if (dissolveProgress > 0.01)
             {
-                dis -= Time.deltaTime / 10f;
-                tempZombiesDisHead.SetFloat("_Progress", dis);
-                tempZombiesDisOther.SetFloat("_Progress", dis);
+                dissolveProgress -= Time.deltaTime / 10f;
+                tempZombiesDisHead.SetFloat("_Progress", dissolveProgress);
+                tempZombiesDisOther.SetFloat("_Progress", dissolveProgress);
                 if (!isNewZombie)
                 {
                     if (person == Person.Man)
@@ -1705,8 +1705,8 @@ public class BasePersonController : MonoBehaviour
                         // facing and shooting.
                         if (target.GetComponent<Zombie>().health > 0)
                         {
-                            float distancez = Vector3.SqrMagnitude(transform.position - target.transform.position);
-                            if (distancez >= 9 & distancez < 100)
+                            float distanceToZombie = Vector3.SqrMagnitude(transform.position - target.transform.position);
+                            if (distanceToZombie >= 9 & distanceToZombie < 100)
                             {
                                 setWalk(false);
                                 animator.SetBool("isWalk", false);
@@ -1718,7 +1718,7 @@ public class BasePersonController : MonoBehaviour
                                 isWeaponShoot = true;
                                 cart = null;
                             }
-                            if (distancez < 9)
+                            if (distanceToZombie < 9)
                             {
                                 setWalk(true);
                                 if (navMeshAgent.destination != target.transform.position & navMeshAgent.enabled == true)
@@ -1770,7 +1770,7 @@ public class BasePersonController : MonoBehaviour
                             setWalk(true);
                             animator.SetBool("isWalk", true);
 
-                            float distancez2 = Vector3.SqrMagnitude(transform.position - target.transform.position);
+                            float distanceToCart = Vector3.SqrMagnitude(transform.position - target.transform.position);
 
 
                             if (target.transform.parent == null)
@@ -1785,7 +1785,7 @@ public class BasePersonController : MonoBehaviour
                                 // Pickup within 3 units, and only while standing normally: not
                                 // exploded, in water, on the floor or leaving a body trail. A
                                 // loose cart more than 9 units away is abandoned.
-                                if (distancez2 <= 9 & isExploid == false & isWater == false & onFloar == false & isBloodTrackBody == false)
+                                if (distanceToCart <= 9 & isExploid == false & isWater == false & onFloar == false & isBloodTrackBody == false)
                                 {
                                     takeCart();
                                     setWalk(true);
@@ -1793,7 +1793,7 @@ public class BasePersonController : MonoBehaviour
 
                                     generateRandTarget();
                                 }
-                                else if (distancez2 >= 81)
+                                else if (distanceToCart >= 81)
                                 {
                                     setWalk(true);
                                     animator.SetBool("isWalk", true);
@@ -1835,7 +1835,7 @@ public class BasePersonController : MonoBehaviour
                             isWeaponShoot = false;
                             setWalk(true);
                             animator.SetBool("isWalk", true);
-                            float distancez = Vector3.SqrMagnitude(transform.position - target.transform.position);
+                            float distanceToBox = Vector3.SqrMagnitude(transform.position - target.transform.position);
                             Vector3 targetBox = target.transform.position;
                             if (navMeshAgent.enabled)
                             {
@@ -1845,7 +1845,7 @@ public class BasePersonController : MonoBehaviour
                             // Loading happens within 2.5 units (squared 6.25) and only with a
                             // cart. If the box is heavier than the remaining capacity, the person
                             // heads to the checkout instead.
-                            if (distancez <= 6.25f && cart)
+                            if (distanceToBox <= 6.25f && cart)
                             {
                                 if (cart.GetComponent<ForCartMass>().maxMass >= target.GetComponent<ForBox>().massBox)
                                 {
@@ -1875,7 +1875,7 @@ public class BasePersonController : MonoBehaviour
                             intoCasses = false;
                             generateRandTarget();
                         }
-                        float distancezz = Vector3.SqrMagnitude(transform.position - target.transform.position);
+                        float distanceToCasses = Vector3.SqrMagnitude(transform.position - target.transform.position);
                         Vector3 targetCasses = target.transform.position;
                         if (navMeshAgent.enabled)
                         {
@@ -1884,7 +1884,7 @@ public class BasePersonController : MonoBehaviour
                         // Paying happens within 2 units. The items are reported to the checkout's
                         // GetPoints, their shelf points are marked empty, and the items go back to
                         // the pool.
-                        if (distancezz <= 4 && cart)
+                        if (distanceToCasses <= 4 && cart)
                         {
 
                             ForCartMass script = cart.GetComponent<ForCartMass>();
@@ -1910,10 +1910,10 @@ public class BasePersonController : MonoBehaviour
                                     script.getUpedItems[i].GetComponent<ForBox>().point.GetComponent<ForSpawnItems>().isEmpty = true;
                                 }
 
-                                GameObject boxes = cart.GetComponent<ForCartMass>().getUpedItems[i].gameObject;
+                                GameObject item = cart.GetComponent<ForCartMass>().getUpedItems[i].gameObject;
                                 // Items are detached from the cart before unspawning, so the pool
                                 // does not keep them as cart children.
-                                boxes.transform.parent = null;
+                                item.transform.parent = null;
                                 GameObjectPool.Unspawn(script.getUpedItems[i].gameObject);
                             }
                             // The items are cleared only after both loops have used the list.
@@ -2249,8 +2249,8 @@ public class BasePersonController : MonoBehaviour
         cart.transform.parent = aim;
         cart.GetComponent<Rigidbody>().useGravity = false;
         cart.GetComponent<Rigidbody>().isKinematic = true;
-        cart.transform.localPosition = new Vector3(0f, 2.7f, 0);
-        cart.transform.localEulerAngles = new Vector3(270, 270, 0);
+        cart.transform.localPosition = cartPosition;
+        cart.transform.localEulerAngles = cartRotation;
         // A full cart (maxMass 0) or an important one goes straight to the checkout.
         if (cart.GetComponent<ForCartMass>().maxMass == 0 || cart.GetComponent<ForCartMass>().isImportant)
         {
@@ -2687,17 +2687,17 @@ public class BasePersonController : MonoBehaviour
         yield return new WaitForSeconds(1);
         float rangeX = cam.WorldToViewportPoint(levelController.player.transform.position).x;
         float rangeY = cam.WorldToViewportPoint(levelController.player.transform.position).y;
-        GameObject plus = GameObjectPool.Spawn(levelController.security_die, levelController.player.transform.position, Quaternion.Euler(0, 0, 0));
-        plus.transform.SetParent(levelController.canvas.transform);
-        plus.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
-        plus.GetComponent<RectTransform>().position = cam.ViewportToScreenPoint(new Vector3(rangeX, rangeY + 0.2f, 0));
+        GameObject message = GameObjectPool.Spawn(levelController.security_die, levelController.player.transform.position, Quaternion.Euler(0, 0, 0));
+        message.transform.SetParent(levelController.canvas.transform);
+        message.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        message.GetComponent<RectTransform>().position = cam.ViewportToScreenPoint(new Vector3(rangeX, rangeY + 0.2f, 0));
         if (Application.systemLanguage.ToString() != "Russian")
         {
-            plus.GetComponent<Text>().text = "Your guard is dead";
+            message.GetComponent<Text>().text = "Your guard is dead";
         }
         else if (Application.systemLanguage.ToString() == "Russian")
         {
-            plus.GetComponent<Text>().text = "Ваш наемник погиб";
+            message.GetComponent<Text>().text = "Ваш наемник погиб";
         }
     }
 
@@ -2829,26 +2829,26 @@ public class BasePersonController : MonoBehaviour
                 // The loot height follows the scene floor: 15.6 in scene 6, 0.1 elsewhere.
                 if (scene == 6)
                 {
-                    GameObject shootExposion = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 15.6f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
-                    shootExposion.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(UnityEngine.Random.Range(300, 500) * PlayerPrefs.GetFloat("HeroLucky"));
+                    GameObject loot = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 15.6f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
+                    loot.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(UnityEngine.Random.Range(300, 500) * PlayerPrefs.GetFloat("HeroLucky"));
                 }
                 else
                 {
-                    GameObject shootExposion = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 0.1f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
-                    shootExposion.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(UnityEngine.Random.Range(300, 500) * PlayerPrefs.GetFloat("HeroLucky"));
+                    GameObject loot = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 0.1f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
+                    loot.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(UnityEngine.Random.Range(300, 500) * PlayerPrefs.GetFloat("HeroLucky"));
                 }
             }
             else if (transform.name.Substring(0, 4) == "Boss")
             {
                 if (scene == 6)
                 {
-                    GameObject shootExposion = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 15.6f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
-                    shootExposion.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(numberBoss * 500 * PlayerPrefs.GetFloat("HeroLucky"));
+                    GameObject loot = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 15.6f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
+                    loot.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(numberBoss * 500 * PlayerPrefs.GetFloat("HeroLucky"));
                 }
                 else
                 {
-                    GameObject shootExposion = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 0.1f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
-                    shootExposion.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(numberBoss * 500 * PlayerPrefs.GetFloat("HeroLucky"));
+                    GameObject loot = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 0.1f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
+                    loot.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(numberBoss * 500 * PlayerPrefs.GetFloat("HeroLucky"));
                 }
             }
             else if (PlayerPrefs.GetInt("Money") > 500)
@@ -2857,11 +2857,11 @@ public class BasePersonController : MonoBehaviour
                 {
                     if (scene == 6)
                     {
-                        GameObject shootExposion = GameObjectPool.Spawn(ammoFromBots[UnityEngine.Random.Range(0, ammoFromBots.Count)], new Vector3(transform.position.x, 15.6f, transform.position.z), ammoFromBots[UnityEngine.Random.Range(0, ammoFromBots.Count)].transform.rotation);
+                        GameObjectPool.Spawn(ammoFromBots[UnityEngine.Random.Range(0, ammoFromBots.Count)], new Vector3(transform.position.x, 15.6f, transform.position.z), ammoFromBots[UnityEngine.Random.Range(0, ammoFromBots.Count)].transform.rotation);
                     }
                     else
                     {
-                        GameObject shootExposion = GameObjectPool.Spawn(ammoFromBots[UnityEngine.Random.Range(0, ammoFromBots.Count)], new Vector3(transform.position.x, 0.1f, transform.position.z), ammoFromBots[UnityEngine.Random.Range(0, ammoFromBots.Count)].transform.rotation);
+                        GameObjectPool.Spawn(ammoFromBots[UnityEngine.Random.Range(0, ammoFromBots.Count)], new Vector3(transform.position.x, 0.1f, transform.position.z), ammoFromBots[UnityEngine.Random.Range(0, ammoFromBots.Count)].transform.rotation);
                     }
                 }
             }
@@ -2871,13 +2871,13 @@ public class BasePersonController : MonoBehaviour
                 {
                     if (scene == 6)
                     {
-                        GameObject shootExposion = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 15.6f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
-                        shootExposion.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(UnityEngine.Random.Range(33, 66) * PlayerPrefs.GetFloat("HeroLucky"));
+                        GameObject loot = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 15.6f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
+                        loot.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(UnityEngine.Random.Range(33, 66) * PlayerPrefs.GetFloat("HeroLucky"));
                     }
                     else
                     {
-                        GameObject shootExposion = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 0.1f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
-                        shootExposion.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(UnityEngine.Random.Range(33, 66) * PlayerPrefs.GetFloat("HeroLucky"));
+                        GameObject loot = GameObjectPool.Spawn(ammoFromBots[ammoFromBots.Count - 1], new Vector3(transform.position.x, 0.1f, transform.position.z), ammoFromBots[ammoFromBots.Count - 1].transform.rotation);
+                        loot.transform.GetChild(0).GetComponent<ForAmmoAndHealth>().money = (int)(UnityEngine.Random.Range(33, 66) * PlayerPrefs.GetFloat("HeroLucky"));
                     }
                 }
             }
@@ -2992,7 +2992,7 @@ public class BasePersonController : MonoBehaviour
     /// Woman, FatMan, FatWoman. The first free avoidance slot is claimed with the mapping used in
     /// Die.
     /// </summary>
-    private IEnumerator StartNewBot(int number)
+    private IEnumerator StartNewBot(int weaponIndex)
     {
 
         yield return new WaitForSeconds(UnityEngine.Random.Range(1f, 9f));
@@ -3017,8 +3017,8 @@ public class BasePersonController : MonoBehaviour
         }
         
         // The new person enables the weapon at the same child and list index as the dead one.
-        Newperson.transform.GetChild(number).gameObject.SetActive(true);
-        Newperson.GetComponent<BasePersonController>().weapons[number].gameObject.SetActive(true);
+        Newperson.transform.GetChild(weaponIndex).gameObject.SetActive(true);
+        Newperson.GetComponent<BasePersonController>().weapons[weaponIndex].gameObject.SetActive(true);
 
         if (Newperson.name == "FatMan(Clone)" || Newperson.name == "FatWoman(Clone)")
         {
