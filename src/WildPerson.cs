@@ -148,13 +148,13 @@ public class WildPerson : MonoBehaviour
         {
             if (PlayerPrefs.GetString("Blood") == "red")
             {
-                GameObject bs = GameObjectPool.Spawn(bloodStep, transform.position, transform.rotation);
-                bs.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
+                GameObject newStep = GameObjectPool.Spawn(bloodStep, transform.position, transform.rotation);
+                newStep.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
             }
             if (PlayerPrefs.GetString("Blood") == "green")
             {
-                GameObject bsg = GameObjectPool.Spawn(bloodStepGreen, transform.position, transform.rotation);
-                bsg.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
+                GameObject newStepGreen = GameObjectPool.Spawn(bloodStepGreen, transform.position, transform.rotation);
+                newStepGreen.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
             }
             alphaStep -= 0.1f;
             bloodStepPosition = transform.position;
@@ -163,13 +163,13 @@ public class WildPerson : MonoBehaviour
 
         // Finds the first active child among the first weapons.Count children, which assumes the
         // weapon objects are the leading children in the same order as the weapons list. If none
-        // is active, numW stays 0 and the first weapon's name decides the ammo drops.
-        int numW = 0;
+        // is active, weaponActive stays 0 and the first weapon's name decides the ammo drops.
+        int weaponActive = 0;
         for (int i = 0; i < weapons.Count; i++)
         {
             if (transform.GetChild(i).gameObject.activeSelf)
             {
-                numW = i;
+                weaponActive = i;
                 break;
             }
         }
@@ -177,18 +177,18 @@ public class WildPerson : MonoBehaviour
         // Strips from the drop list every ammo prefab except the one matching the carried weapon's
         // name. The names must match the weapon objects exactly, or that weapon's ammo is removed
         // too.
-        if (weapons[numW].name != "Revolver")
+        if (weapons[weaponActive].name != "Revolver")
             ammoFromBots.Remove(revolver);
 
-        if (weapons[numW].name != "Rifle")
+        if (weapons[weaponActive].name != "Rifle")
             ammoFromBots.Remove(riffle);
-        if (weapons[numW].name != "Thompson")
+        if (weapons[weaponActive].name != "Thompson")
             ammoFromBots.Remove(thompson);
-        if (weapons[numW].name != "Autogun")
+        if (weapons[weaponActive].name != "Autogun")
             ammoFromBots.Remove(autogun);
-        if (weapons[numW].name != "Machinegun")
+        if (weapons[weaponActive].name != "Machinegun")
             ammoFromBots.Remove(gattling);
-        if (weapons[numW].name != "Launcher")
+        if (weapons[weaponActive].name != "Launcher")
             ammoFromBots.Remove(launcher);
 
 
@@ -235,10 +235,9 @@ public class WildPerson : MonoBehaviour
     }
     protected void Update()
     {
-        bool A = true;
 
 
-        if (animator.GetBool("isWalk") == A & isStepSound == A)
+        if (animator.GetBool("isWalk") == true & isStepSound == true)
             StartCoroutine("SetStep");
 
         if (isFire)
@@ -388,70 +387,70 @@ public class WildPerson : MonoBehaviour
                 // A footprint is dropped after each 0.5 units walked (0.25 is that distance
                 // squared) while alpha stays at 0 or above. Starting from 1 and dropping 0.1 each
                 // time gives about 11 prints, which then stop.
-                if (isBloodStep == A & (bloodStepPosition - transform.position).sqrMagnitude > 0.25f & alphaStep >= 0)
+                if (isBloodStep == true & (bloodStepPosition - transform.position).sqrMagnitude > 0.25f & alphaStep >= 0)
                 {
                     if (leftOrRight == "left")
                     {
-                        GameObject bs = null;
+                        GameObject step = null;
                         if (PlayerPrefs.GetString("Blood") == "red")
                         {
                             // Each 90-degree yaw quadrant moves the print 0.1 to the side of the
                             // body, so left and right prints alternate. y is fixed at 0.1 so the
                             // print sits on the floor.
                             if (transform.rotation.eulerAngles.y >= 0 && transform.rotation.eulerAngles.y < 90)
-                                bs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Cos(transform.rotation.eulerAngles.y * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin(transform.rotation.eulerAngles.y * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Cos(transform.rotation.eulerAngles.y * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin(transform.rotation.eulerAngles.y * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 180 && transform.rotation.eulerAngles.y < 270)
-                                bs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 90 && transform.rotation.eulerAngles.y < 180)
-                                bs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 270 && transform.rotation.eulerAngles.y < 360)
-                                bs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
-                            // bs is null if the Blood setting is neither red nor green is not
+                                step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            // step is null if the Blood setting is neither red nor green is not
                             // reached here, but it is also null if the yaw quadrant fails to
                             // match.
-                            bs.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
+                            step.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
                         }
                         else if (PlayerPrefs.GetString("Blood") == "green")
                         {
                             if (transform.rotation.eulerAngles.y >= 0 && transform.rotation.eulerAngles.y < 90)
-                                bs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Cos(transform.rotation.eulerAngles.y * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin(transform.rotation.eulerAngles.y * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Cos(transform.rotation.eulerAngles.y * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin(transform.rotation.eulerAngles.y * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 180 && transform.rotation.eulerAngles.y < 270)
-                                bs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 90 && transform.rotation.eulerAngles.y < 180)
-                                bs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 270 && transform.rotation.eulerAngles.y < 360)
-                                bs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
-                            bs.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
+                                step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
                         }
                         alphaStep -= 0.1f;
                         leftOrRight = "right";
                     }
                     else if (leftOrRight == "right")
                     {
-                        GameObject bs = null;
+                        GameObject step = null;
                         if (PlayerPrefs.GetString("Blood") == "red")
                         {
                             if (transform.rotation.eulerAngles.y >= 0 && transform.rotation.eulerAngles.y < 90)
-                                bs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Cos(transform.rotation.eulerAngles.y * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin(transform.rotation.eulerAngles.y * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Cos(transform.rotation.eulerAngles.y * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin(transform.rotation.eulerAngles.y * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 180 && transform.rotation.eulerAngles.y < 270)
-                                bs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 180f) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 180f) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 90 && transform.rotation.eulerAngles.y < 180)
-                                bs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 270 && transform.rotation.eulerAngles.y < 360)
-                                bs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
-                            bs.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
+                                step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
                         }
                         else if (PlayerPrefs.GetString("Blood") == "green")
                         {
                             if (transform.rotation.eulerAngles.y >= 0 && transform.rotation.eulerAngles.y < 90)
-                                bs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Cos(transform.rotation.eulerAngles.y * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin(transform.rotation.eulerAngles.y * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Cos(transform.rotation.eulerAngles.y * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin(transform.rotation.eulerAngles.y * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 180 && transform.rotation.eulerAngles.y < 270)
-                                bs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 180f) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 180) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 180f) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 90 && transform.rotation.eulerAngles.y < 180)
-                                bs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                                step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 90) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                             else if (transform.rotation.eulerAngles.y >= 270 && transform.rotation.eulerAngles.y < 360)
-                                bs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
-                            bs.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
+                                step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y - 270) * Mathf.PI / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alphaStep);
                         }
                         alphaStep -= 0.1f;
                         leftOrRight = "left";
@@ -474,7 +473,7 @@ public class WildPerson : MonoBehaviour
                             }
                             // The destination is rewritten only when it differs, so the agent does
                             // not replan every frame.
-                            if (navMeshAgent.enabled == true && navMeshAgent.destination != target.transform.position && navMeshAgent.enabled == A && navMeshAgent.destination != target.transform.position)
+                            if (navMeshAgent.enabled == true && navMeshAgent.destination != target.transform.position && navMeshAgent.enabled == true && navMeshAgent.destination != target.transform.position)
                             {
                                 navMeshAgent.destination = target.transform.position;
 
@@ -500,20 +499,20 @@ public class WildPerson : MonoBehaviour
 
                         // The player is engaged only while in a cart or after this character was
                         // attacked, and never while it stands in smoke. Otherwise it wanders off.
-                        if ((target.GetComponent<PlayerController>().isCart || isEnemyAttack == A) & !inSmoke)
+                        if ((target.GetComponent<PlayerController>().isCart || isEnemyAttack == true) & !inSmoke)
                         {
-                            float m_sqrMagnitude = (transform.position - target.transform.position).sqrMagnitude;
+                            float distanceToPlayer = (transform.position - target.transform.position).sqrMagnitude;
                             // Squared distances: from 3 to 10 units it chases while shooting, from
                             // 10 units on it gives up, and within 3 units it stops and turns to
                             // face the target.
-                            if (m_sqrMagnitude > 9 && m_sqrMagnitude < 100)
+                            if (distanceToPlayer > 9 && distanceToPlayer < 100)
                             {
 
                                 setWalk(true);
                                 animator.SetBool("isWalk", true);
 
 
-                                if (navMeshAgent.destination != target.transform.position && navMeshAgent.enabled == A)
+                                if (navMeshAgent.destination != target.transform.position && navMeshAgent.enabled == true)
                                 {
                                     navMeshAgent.destination = target.transform.position;
                                     animator.SetBool("isWalk", true);
@@ -543,7 +542,7 @@ public class WildPerson : MonoBehaviour
                                 animator.SetBool("isWalk", true);
 
                             }
-                            else if (m_sqrMagnitude >= 100)
+                            else if (distanceToPlayer >= 100)
                             {
 
                                 isWeaponShoot = false;
@@ -552,7 +551,7 @@ public class WildPerson : MonoBehaviour
                                 generateRandTarget();
 
                             }
-                            else if (m_sqrMagnitude <= 9)
+                            else if (distanceToPlayer <= 9)
                             {
 
                                 setWalk(false);
@@ -585,13 +584,13 @@ public class WildPerson : MonoBehaviour
 
                         break;
                     case "Untagged":
-                        float m_sqrMagnitude_2 = (transform.position - target.transform.position).sqrMagnitude;
-                        if (m_sqrMagnitude_2 > 9 && m_sqrMagnitude_2 < 100)
+                        float distanceToPerson = (transform.position - target.transform.position).sqrMagnitude;
+                        if (distanceToPerson > 9 && distanceToPerson < 100)
                         {
                             setWalk(true);
                             animator.SetBool("isWalk", true);
 
-                            if (navMeshAgent.destination != target.transform.position && navMeshAgent.enabled == A)
+                            if (navMeshAgent.destination != target.transform.position && navMeshAgent.enabled == true)
                             {
                                 navMeshAgent.destination = target.transform.position;
 
@@ -606,7 +605,7 @@ public class WildPerson : MonoBehaviour
                             else
                                 isWeaponShoot = true;
                         }
-                        else if (m_sqrMagnitude_2 >= 100)
+                        else if (distanceToPerson >= 100)
                         {
                             isWeaponShoot = false;
                             setWalk(true);
@@ -739,13 +738,13 @@ public class WildPerson : MonoBehaviour
     /// </summary>
     public void InstMusic(AudioClip music)
     {
-        GameObject aud=GameObjectPool.Spawn(audioForLevel, transform.position, transform.rotation);
+        GameObject newAudio=GameObjectPool.Spawn(audioForLevel, transform.position, transform.rotation);
        
-        aud.transform.position = transform.position;
-        aud.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("Volume");
-        aud.GetComponent<AudioSource>().clip = music;
-        aud.GetComponent<AudioSource>().Play();
-        StartCoroutine("DestroyMusic", aud);
+        newAudio.transform.position = transform.position;
+        newAudio.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("Volume");
+        newAudio.GetComponent<AudioSource>().clip = music;
+        newAudio.GetComponent<AudioSource>().Play();
+        StartCoroutine("DestroyMusic", newAudio);
 
     }
 
@@ -758,8 +757,7 @@ public class WildPerson : MonoBehaviour
     }
     public void Die()
     {
-        bool TRUE = true;
-        int numW = 0;
+        int weaponActive = 0;
 
 
 
@@ -812,7 +810,7 @@ public class WildPerson : MonoBehaviour
 
         // Smoke rises only from a body that burned dark enough, with red at 0.4 or below, and is
         // destroyed after 30 seconds.
-        if (isFire == TRUE & personParts[0].GetComponent<SkinnedMeshRenderer>().material.color.r <= 0.4f)
+        if (isFire == true & personParts[0].GetComponent<SkinnedMeshRenderer>().material.color.r <= 0.4f)
         {
 
             Destroy(Instantiate(smoke, transform.position, transform.rotation), 30f);
@@ -823,7 +821,7 @@ public class WildPerson : MonoBehaviour
             if (weapons[i].activeSelf)
             {
                 weapons[i].transform.GetChild(0).gameObject.SetActive(false);
-                numW = i;
+                weaponActive = i;
             }
         }
 
