@@ -118,7 +118,7 @@ public class Zombie : MonoBehaviour {
 
     [HideInInspector] public bool isTransformToZombie;
 
-    float dis;
+    float dissolveProgress;
 
     [HideInInspector] public Material tempZombiesDisHead;
 
@@ -480,7 +480,6 @@ public class Zombie : MonoBehaviour {
 
     void Update()
     {
-        bool isBloodStatement = true;
         // While turning, colliders and navigation stay off and a dissolve runs to the end.
         // _Progress rises from 0 to 1 over 8 seconds (deltaTime / 8 per frame). Only then does the
         // zombie get up.
@@ -499,11 +498,11 @@ public class Zombie : MonoBehaviour {
                 anim.SetTrigger("Die");
                 setDisp = true;
             }
-            if (dis < 1.0f)
+            if (dissolveProgress < 1.0f)
             {
-                dis += Time.deltaTime / 8.0f;
-                tempZombiesDisHead.SetFloat("_Progress", dis);
-                tempZombiesDisOther.SetFloat("_Progress", dis);
+                dissolveProgress += Time.deltaTime / 8.0f;
+                tempZombiesDisHead.SetFloat("_Progress", dissolveProgress);
+                tempZombiesDisOther.SetFloat("_Progress", dissolveProgress);
                 navMeshAgent.enabled = false;
             }
             else if (!isReady)
@@ -533,11 +532,11 @@ public class Zombie : MonoBehaviour {
         // Because of operator precedence this reads isBloodStep || (isBloodStepZombie == true), so
         // either flag starts a step. Prints are spaced at least 0.5 units apart, since a squared
         // distance of 0.25 is 0.5 squared. They stop once alphaStep goes negative.
-        if ((isBloodStep || isBloodStepZombie == isBloodStatement) & Vector3.SqrMagnitude(this.transform.position - bloodStepPosition) > 0.25f & alphaStep >= 0)
+        if ((isBloodStep || isBloodStepZombie == true) & Vector3.SqrMagnitude(this.transform.position - bloodStepPosition) > 0.25f & alphaStep >= 0)
         {
             if (leftOrRight == "left")
             {
-                GameObject bloodPrefabs = null;
+                GameObject step = null;
                 // Hopping zombies leave no left print, but alpha still fades and the side still
                 // flips. Their trail therefore shows only every other step.
                 if (!anim.GetBool("isWalk_jump"))
@@ -545,38 +544,38 @@ public class Zombie : MonoBehaviour {
                     if (PlayerPrefs.GetString("Blood") == "red")
                     {
                         // eulerAngles.y is always in [0, 360), so the four quadrant branches cover
-                        // every heading and bloodPrefabs is set whenever a colour setting matched.
+                        // every heading and step is set whenever a colour setting matched.
                         // Each branch offsets the print 0.1 units sideways from the body centre.
                         if (transform.rotation.eulerAngles.y >= 0f & transform.rotation.eulerAngles.y < 90f)
                         {
                             // Example at y = 0: the left print lands at x - 0.1, z + 0. At y = 90
                             // the next branch gives x + 0, z - 0.1, which continues the same side
                             // offset through the turn.
-                            bloodPrefabs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                         }
                         else if (transform.rotation.eulerAngles.y >= 180f & transform.rotation.eulerAngles.y < 270f)
                         {
-                            bloodPrefabs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                         }
                         else if (transform.rotation.eulerAngles.y >= 90f & transform.rotation.eulerAngles.y < 180f)
                         {
-                            bloodPrefabs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                         }
                         else if (transform.rotation.eulerAngles.y >= 270f & transform.rotation.eulerAngles.y < 360f)
                         {
-                            bloodPrefabs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                         }
                         // A red trail tints prints white for a person's steps and dark red for a
                         // zombie's steps. The green prefab is always drawn untinted.
-                        if (bloodPrefabs.GetComponent<SpriteRenderer>())
+                        if (step.GetComponent<SpriteRenderer>())
                         {
                             if (isBloodStep)
                             {
-                                bloodPrefabs.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, this.alphaStep);
+                                step.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, this.alphaStep);
                             }
                             else if (isBloodStepZombie)
                             {
-                                bloodPrefabs.GetComponent<SpriteRenderer>().color = new Color(0.55f, 0, 0, this.alphaStep);
+                                step.GetComponent<SpriteRenderer>().color = new Color(0.55f, 0, 0, this.alphaStep);
                             }
                         } 
                     }
@@ -584,23 +583,23 @@ public class Zombie : MonoBehaviour {
                     {
                         if (transform.rotation.eulerAngles.y >= 0f & transform.rotation.eulerAngles.y < 90f)
                         {
-                            bloodPrefabs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                         }
                         else if (transform.rotation.eulerAngles.y >= 180f & transform.rotation.eulerAngles.y < 270f)
                         {
-                            bloodPrefabs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                         }
                         else if (transform.rotation.eulerAngles.y >= 90f & transform.rotation.eulerAngles.y < 180f)
                         {
-                            bloodPrefabs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                         }
                         else if (transform.rotation.eulerAngles.y >= 270f & transform.rotation.eulerAngles.y < 360f)
                         {
-                            bloodPrefabs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                            step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                         }
-                        if (bloodPrefabs.GetComponent<SpriteRenderer>())
+                        if (step.GetComponent<SpriteRenderer>())
                         {
-                            bloodPrefabs.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, this.alphaStep);
+                            step.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, this.alphaStep);
                         }
                     }
                 }
@@ -620,34 +619,34 @@ public class Zombie : MonoBehaviour {
             {
                 // The right-foot branch mirrors the left one with the offset signs flipped, so
                 // consecutive prints alternate sides of the walking line.
-                GameObject bloodPrefabs = null;
+                GameObject step = null;
                 if (PlayerPrefs.GetString("Blood") == "red")
                 {
                     if (transform.rotation.eulerAngles.y >= 0f & transform.rotation.eulerAngles.y < 90f)
                     {
-                        bloodPrefabs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                        step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                     }
                     else if (transform.rotation.eulerAngles.y >= 180f & transform.rotation.eulerAngles.y < 270f)
                     {
-                        bloodPrefabs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                        step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                     }
                     else if (transform.rotation.eulerAngles.y >= 90f & transform.rotation.eulerAngles.y < 180f)
                     {
-                        bloodPrefabs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                        step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                     }
                     else if (transform.rotation.eulerAngles.y >= 270f & transform.rotation.eulerAngles.y < 360f)
                     {
-                        bloodPrefabs = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                        step = GameObjectPool.Spawn(bloodStep, new Vector3(transform.position.x - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                     }
-                    if (bloodPrefabs.GetComponent<SpriteRenderer>())
+                    if (step.GetComponent<SpriteRenderer>())
                     {
                         if (isBloodStep)
                         {
-                            bloodPrefabs.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, this.alphaStep);
+                            step.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, this.alphaStep);
                         }
                         else if (isBloodStepZombie)
                         {
-                            bloodPrefabs.GetComponent<SpriteRenderer>().color = new Color(0.55f, 0, 0, this.alphaStep);
+                            step.GetComponent<SpriteRenderer>().color = new Color(0.55f, 0, 0, this.alphaStep);
                         }
                     }
                 }
@@ -655,23 +654,23 @@ public class Zombie : MonoBehaviour {
                 {
                     if (transform.rotation.eulerAngles.y >= 0f & transform.rotation.eulerAngles.y < 90f)
                     {
-                        bloodPrefabs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                        step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Cos((transform.rotation.eulerAngles.y * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Sin((transform.rotation.eulerAngles.y * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                     }
                     else if (transform.rotation.eulerAngles.y >= 180f & transform.rotation.eulerAngles.y < 270f)
                     {
-                        bloodPrefabs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                        step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 180) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                     }
                     else if (transform.rotation.eulerAngles.y >= 90f & transform.rotation.eulerAngles.y < 180f)
                     {
-                        bloodPrefabs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                        step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x + 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180), 0.1f, transform.position.z + 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 90) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                     }
                     else if (transform.rotation.eulerAngles.y >= 270f & transform.rotation.eulerAngles.y < 360f)
                     {
-                        bloodPrefabs = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
+                        step = GameObjectPool.Spawn(bloodStepGreen, new Vector3(transform.position.x - 0.1f * Mathf.Sin(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180), 0.1f, transform.position.z - 0.1f * Mathf.Cos(((transform.rotation.eulerAngles.y - 270) * Mathf.PI) / 180)), Quaternion.Euler(90, transform.rotation.eulerAngles.y, 0));
                     }
-                    if (bloodPrefabs.GetComponent<SpriteRenderer>())
+                    if (step.GetComponent<SpriteRenderer>())
                     {
-                        bloodPrefabs.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, this.alphaStep);
+                        step.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, this.alphaStep);
                     }
                 }
                 alphaStep -= 0.2f;
@@ -1207,7 +1206,6 @@ public class Zombie : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-        bool isBloodStatement = true;
         // New prey is only noticed after the first target point is reached (count starts at 0).
         if (count >= 1)
         {
@@ -1283,7 +1281,7 @@ public class Zombie : MonoBehaviour {
         }
         // Only the wild woman is drawn to bait on contact, and only when she is wandering or has
         // no target.
-        if(other.CompareTag("ForBrain") && isWildWoman == isBloodStatement)
+        if(other.CompareTag("ForBrain") && isWildWoman == true)
         {
             isFeed = true;
             if (target)
