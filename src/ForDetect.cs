@@ -19,14 +19,13 @@ public class ForDetect : MonoBehaviour
     /// </summary>
     public void OnTriggerStay(Collider other)
     {
-        bool b = true;
         // Colliders whose names start with these prefixes are skipped; a name shorter than a
         // prefix simply does not match it.
         if(other.CompareTag("Untagged") && 
             !other.name.StartsWith("Wild") && !other.name.StartsWith("ATM") && 
             !other.name.StartsWith("Eme") && !other.name.StartsWith("Bomb") &&
             !other.name.StartsWith("Boss") && !other.name.StartsWith("Sec") &&
-            (bool)other.GetComponent<BasePersonController>() && 
+            other.GetComponent<BasePersonController>() && 
             !other.GetComponent<BasePersonController>().isFire)
         {
             BasePersonController personController = other.GetComponent<BasePersonController>();
@@ -52,7 +51,7 @@ public class ForDetect : MonoBehaviour
                             {
                                 // An empty cart is only taken when the shopper's own flag allows
                                 // it; a filled cart is always taken.
-                                if (cartMass.getUpedItems.Count == 0 && personController.pointTrueCartNotImp == b)
+                                if (cartMass.getUpedItems.Count == 0 && personController.pointTrueCartNotImp == true)
                                 {
                                     personController.detectCart(gameObject);
                                 }
@@ -75,7 +74,7 @@ public class ForDetect : MonoBehaviour
                                         personController.setTarget(transform.parent.parent.gameObject);
                                     }
                                 }
-                                else if (cartMass.getUpedItems.Count == 0 && personController.pointsTrueCartNotImpGG == b)
+                                else if (cartMass.getUpedItems.Count == 0 && personController.pointsTrueCartNotImpGG == true)
                                 {
                                     personController.count = 100;
                                     personController.setTarget(transform.parent.parent.gameObject);
@@ -88,7 +87,7 @@ public class ForDetect : MonoBehaviour
                             }
                             else if (transform.parent != null && transform.parent.parent.CompareTag("Untagged"))
                             {
-                                if (cartMass.getUpedItems.Count == 0 && personController.pointTrueCartNotImp == b)
+                                if (cartMass.getUpedItems.Count == 0 && personController.pointTrueCartNotImp == true)
                                 {
                                     personController.setTarget(transform.parent.parent.gameObject);
                                 }
@@ -108,14 +107,14 @@ public class ForDetect : MonoBehaviour
                             // each is gated by its own per-shopper point flag.
                             if (!cartMass.isImportant && cartMass.getUpedItems.Count == 0)
                             {
-                                if (transform.parent == null && personController.pointFalseCartNotImp == b)
+                                if (transform.parent == null && personController.pointFalseCartNotImp == true)
                                 {
                                     personController.count = 100;
                                     personController.setTarget(gameObject);
                                 }
                                 else if (transform.parent != null)
                                 {
-                                    if (transform.parent.parent.CompareTag("Untagged") && personController.pointFalseCartNotImp == b)
+                                    if (transform.parent.parent.CompareTag("Untagged") && personController.pointFalseCartNotImp == true)
                                     {
                                         personController.count = 100;
                                         // Cleared whenever the shopper is sent after someone who
@@ -123,7 +122,7 @@ public class ForDetect : MonoBehaviour
                                         personController.intoCasses = false;
                                         personController.setTarget(transform.parent.parent.gameObject);
                                     }
-                                    else if (transform.parent.parent.CompareTag("Player") && personController.pointFalseCartNotImpGG == b)
+                                    else if (transform.parent.parent.CompareTag("Player") && personController.pointFalseCartNotImpGG == true)
                                     {
                                         if (PlayerPrefs.GetString("Difficulty_str") == "easy")
                                         {
@@ -145,20 +144,20 @@ public class ForDetect : MonoBehaviour
                             }
                             else if (!cartMass.isImportant && cartMass.getUpedItems.Count > 0)
                             {
-                                if (transform.parent == null && personController.pointFalseCartImp05 == b)
+                                if (transform.parent == null && personController.pointFalseCartImp05 == true)
                                 {
                                     personController.count = 100;
                                     personController.setTarget(gameObject);
                                 }
                                 else if (transform.parent != null)
                                 {
-                                    if (transform.parent.parent.CompareTag("Untagged") && personController.pointFalseCartImp05 == b)
+                                    if (transform.parent.parent.CompareTag("Untagged") && personController.pointFalseCartImp05 == true)
                                     {
                                         personController.count = 100;
                                         personController.intoCasses = false;
                                         personController.setTarget(transform.parent.parent.gameObject);
                                     }
-                                    else if (transform.parent.parent.CompareTag("Player") && personController.pointFalseCartNotImpGG05 == b)
+                                    else if (transform.parent.parent.CompareTag("Player") && personController.pointFalseCartNotImpGG05 == true)
                                     {
                                         if (PlayerPrefs.GetString("Difficulty_str") == "easy")
                                         {
@@ -180,18 +179,18 @@ public class ForDetect : MonoBehaviour
                             }
                             else if (cartMass.isImportant)
                             {
-                                if (transform.parent == null && personController.pointFalseCartImp == b)
+                                if (transform.parent == null && personController.pointFalseCartImp == true)
                                 {
                                     personController.setTarget(gameObject);
                                 }
                                 else if (transform.parent != null)
                                 {
-                                    if (transform.parent.parent.CompareTag("Untagged") && personController.pointFalseCartImp == b)
+                                    if (transform.parent.parent.CompareTag("Untagged") && personController.pointFalseCartImp == true)
                                     {
                                         personController.intoCasses = false;
                                         personController.setTarget(transform.parent.parent.gameObject);
                                     }
-                                    else if (transform.parent.parent.CompareTag("Player") && personController.pointFalseCartImpGG == b)
+                                    else if (transform.parent.parent.CompareTag("Player") && personController.pointFalseCartImpGG == true)
                                     {
                                         if(PlayerPrefs.GetString("Difficulty_str") == "easy")
                                         {

@@ -9,8 +9,6 @@ public class ForDetectTarget : MonoBehaviour
 
     void OnTriggerStay(Collider other)
     {
-        bool b = true;
-
         // Enemy colliders sit on a child, so the controller is read from the parent; the player's
         // is on the collider itself.
         if(other.tag == "Enemy")
@@ -18,7 +16,7 @@ public class ForDetectTarget : MonoBehaviour
             other.transform.parent.GetComponent<BasePersonController>().inTargetList = true;
             // A target is only taken when none is held, so a turret never switches between
             // shooters while one stays in range.
-            if (other.transform.parent.GetComponent<BasePersonController>().isWeaponShoot == b && turret.target == null)
+            if (other.transform.parent.GetComponent<BasePersonController>().isWeaponShoot == true && turret.target == null)
             {
                 turret.target = other.transform.parent.gameObject;
             }            
@@ -26,7 +24,7 @@ public class ForDetectTarget : MonoBehaviour
         else if(other.name == "Player")
         {
             other.transform.GetComponent<PlayerController>().inTargetList = true;
-            if (other.transform.GetComponent<PlayerController>().isWeaponShoot == b && turret.target == null)
+            if (other.transform.GetComponent<PlayerController>().isWeaponShoot == true && turret.target == null)
             {
                 turret.target = other.transform.gameObject;
             }
