@@ -225,9 +225,9 @@ public class ForTurret : MonoBehaviour
 						this.rndZ = UnityEngine.Random.Range(-0.1f, 0.1f);
 						// Forward plus up to ±0.1 on each axis. For example, (0,0,1) with offsets
 						// (0.05,-0.02,0.1) ends (25,-10,550) past the muzzle after scaling by 500.
-						Vector3 end = new Vector3(this.traccer.transform.forward.x + this.rangeBullets * this.rndX, this.traccer.transform.forward.y + this.rangeBullets * this.rndY, this.traccer.transform.forward.z + this.rangeBullets * this.rndZ);
+						Vector3 spread = new Vector3(this.traccer.transform.forward.x + this.rangeBullets * this.rndX, this.traccer.transform.forward.y + this.rangeBullets * this.rndY, this.traccer.transform.forward.z + this.rangeBullets * this.rndZ);
 						this.traccer.SetPosition(0, this.traccer.transform.GetChild(0).transform.position);
-						this.traccer.SetPosition(1, this.traccer.transform.GetChild(0).transform.position + end * 500f);
+						this.traccer.SetPosition(1, this.traccer.transform.GetChild(0).transform.position + spread * 500f);
 						this.traccer.transform.GetChild(1).gameObject.SetActive(true);
 						this.isFlash = false;
 						base.StartCoroutine("StopShoot");

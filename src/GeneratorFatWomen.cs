@@ -48,11 +48,11 @@ public class GeneratorFatWomen : MonoBehaviour {
 
 		// Range(0, 100) yields 0 to 99 and the test is "greater than", so a chance of 30 wears the
 		// cap on rolls 0 to 30, i.e. 31 in 100; 99 or more always wears it and below 0 never does.
-		int probability = Random.Range (0, 100);
+		int roll = Random.Range (0, 100);
 
 		// Without a cap the centre tail is hidden; with a cap the left and right tails are hidden
 		// instead.
-		if (probability > levelController.pFatWomanCap) {
+		if (roll > levelController.pFatWomanCap) {
 
 			transform.Find("FatWoman_Tail Center").gameObject.SetActive(false);
 			cap.SetActive(false);
@@ -71,9 +71,9 @@ public class GeneratorFatWomen : MonoBehaviour {
 
 		glasses = transform.Find ("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Spine2/Bip001 Neck/Bip001 Head/Bip001 HeadNub/Glasses").gameObject;
 
-		int probability = Random.Range (0, 100);
+		int roll = Random.Range (0, 100);
 
-		if (probability > levelController.pFatWomanGlasses)
+		if (roll > levelController.pFatWomanGlasses)
 			glasses.SetActive (false);
 		else
 			generateGlassesColor ();
@@ -82,20 +82,20 @@ public class GeneratorFatWomen : MonoBehaviour {
 	private void generateCapColor(){
 		// The int overload of Random.Range excludes the maximum, so every colour index stays in
 		// bounds.
-		int num = Random.Range (0, capColors.Length);
-		cap.GetComponent<Renderer> ().material.color = capColors [num];
+		int colorIndex = Random.Range (0, capColors.Length);
+		cap.GetComponent<Renderer> ().material.color = capColors [colorIndex];
 	}
 
 	private void generateGlassesColor(){
-		int num = Random.Range (0, glassesColors.Length);
-		glasses.GetComponent<Renderer> ().material.color = glassesColors [num];
+		int colorIndex = Random.Range (0, glassesColors.Length);
+		glasses.GetComponent<Renderer> ().material.color = glassesColors [colorIndex];
 	}
 
 	private void textureGenerator(){
 
 		// textures must hold at least one entry, otherwise indexing it throws.
-		int num = Random.Range (0, textures.Length);
-		Texture2D texture = textures [num];
+		int textureIndex = Random.Range (0, textures.Length);
+		Texture2D texture = textures [textureIndex];
 
 		// textureGenerator runs before capGenerator, so tail pieces that capGenerator later hides
 		// still get the chosen skin first. Accessing .material gives each character its own

@@ -9,7 +9,7 @@ public class HealthBarBoss : MonoBehaviour {
     public GameObject boss;
     private Camera cam;
 
-    private string name;
+    private string barKind;
 
     private Image persentLife;
     private BasePersonController bossLife;
@@ -23,7 +23,7 @@ public class HealthBarBoss : MonoBehaviour {
         persentLife = this.transform.GetComponent<Image>();
         // Own name needs seven or more characters; "C" at index 6 pins the bar on the boss, not
         // 1.84 above.
-        name = this.transform.name.Substring(6,1);
+        barKind = this.transform.name.Substring(6,1);
         cam = Camera.main;
     }
 
@@ -35,7 +35,7 @@ public class HealthBarBoss : MonoBehaviour {
                 rangeX = boss.transform.position.x;
                 rangeY = boss.transform.position.y;
                 rangeZ = boss.transform.position.z;
-                if (name=="C")
+                if (barKind=="C")
                 {
                     this.transform.position = new Vector3(rangeX, rangeY, rangeZ);
                 } else {

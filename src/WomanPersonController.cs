@@ -21,12 +21,12 @@ public class WomanPersonController : BasePersonController
 		int personType = Random.Range(1,4);
 		// The integer Range excludes its max, so the index covers every head material. An empty
 		// array yields 0 and the lookup throws.
-		int genderType = Random.Range(0, levelController.womanHeadTextures1.Length );
+		int textureIndex = Random.Range(0, levelController.womanHeadTextures1.Length );
 
 		{
 			personPartHead = personPartHead1;
-			personPartHead1.GetComponent<Renderer>().material = levelController.womanHeadTextures1[genderType];
-			texture = levelController.womanTextures1[genderType];
+			personPartHead1.GetComponent<Renderer>().material = levelController.womanHeadTextures1[textureIndex];
+			texture = levelController.womanTextures1[textureIndex];
 			personPartHead.gameObject.SetActive (true);
 			personPartHead.GetComponent<SkinnedMeshRenderer>().enabled = true;
 			return;

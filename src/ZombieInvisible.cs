@@ -6,7 +6,7 @@ public class ZombieInvisible : MonoBehaviour
     public Zombie zombieScript;
     public SkinnedMeshRenderer skin;
 
-    int count = 0;
+    int hiddenFrames = 0;
 
     // Use this for initialization
     void Start ()
@@ -22,10 +22,10 @@ public class ZombieInvisible : MonoBehaviour
         {
             // Never reset when the zombie is seen again, so any two hidden frames, not only
             // consecutive ones, trigger the restore.
-            count++;
+            hiddenFrames++;
         }
 
-        if (count >= 2)
+        if (hiddenFrames >= 2)
         {
             OnBecameInvisible();
         }
