@@ -165,45 +165,45 @@ public class ForWater : MonoBehaviour
 		}
 	}
 
-	private IEnumerator WakeUping(GameObject obj)
+	private IEnumerator WakeUping(GameObject player)
 	{
 		yield return new WaitForSeconds(0.8f);
-		obj.GetComponent<Sample>().enabled = false;
-		base.StartCoroutine("WakeUping2", obj);
+		player.GetComponent<Sample>().enabled = false;
+		base.StartCoroutine("WakeUping2", player);
 		yield break;
 	}
 
-	private IEnumerator WakeUping2(GameObject obj)
+	private IEnumerator WakeUping2(GameObject player)
 	{
 		yield return new WaitForSeconds(0.6f);
-		obj.GetComponent<Animator>().SetBool("GetUpFromBack", true);
-		obj.GetComponent<Animator>().SetBool("isSlip", false);
-		base.StartCoroutine("WakeUping3", obj);
+		player.GetComponent<Animator>().SetBool("GetUpFromBack", true);
+		player.GetComponent<Animator>().SetBool("isSlip", false);
+		base.StartCoroutine("WakeUping3", player);
 		yield break;
 	}
 
-	private IEnumerator WakeUping3(GameObject obj)
+	private IEnumerator WakeUping3(GameObject player)
 	{
 		yield return new WaitForSeconds(0.6f);
-		obj.GetComponent<Sample>().enabled = true;
+		player.GetComponent<Sample>().enabled = true;
 		yield return new WaitForSeconds(1f);
-		obj.GetComponent<Animator>().SetBool("GetUpFromBack", false);
-		obj.GetComponent<Animator>().SetBool("isWalk", true);
-		obj.GetComponent<PlayerController>().joystick.raycastTarget = true;
+		player.GetComponent<Animator>().SetBool("GetUpFromBack", false);
+		player.GetComponent<Animator>().SetBool("isWalk", true);
+		player.GetComponent<PlayerController>().joystick.raycastTarget = true;
 		yield break;
 	}
 
-	private IEnumerator WakeUpingBot(GameObject obj)
+	private IEnumerator WakeUpingBot(GameObject bot)
 	{
 		yield return new WaitForSeconds(1f);
-		obj.GetComponent<NavMeshAgent>().enabled = false;
-		base.StartCoroutine("WakeUpingBot2", obj);
+		bot.GetComponent<NavMeshAgent>().enabled = false;
+		base.StartCoroutine("WakeUpingBot2", bot);
 		yield break;
 	}
 
-	private IEnumerator WakeUpingBot2(GameObject obj)
+	private IEnumerator WakeUpingBot2(GameObject bot)
 	{
-		if (obj.name.Substring(0, 4) != "Wild")
+		if (bot.name.Substring(0, 4) != "Wild")
 		{
 			this.randomSlip = UnityEngine.Random.Range(1.2f, 2.4f);
 		}
@@ -214,40 +214,40 @@ public class ForWater : MonoBehaviour
 		yield return new WaitForSeconds(this.randomSlip);
 		// Keeps the get-up animation playing off screen. Culling is set back to CullCompletely
 		// once the character is up.
-		obj.GetComponent<Animator>().cullingMode = AnimatorCullingMode.AlwaysAnimate;
-		obj.GetComponent<Animator>().SetBool("GetUpFromBack", true);
-		obj.GetComponent<Animator>().SetBool("isSlip", false);
-		base.StartCoroutine("WakeUpingBot3", obj);
+		bot.GetComponent<Animator>().cullingMode = AnimatorCullingMode.AlwaysAnimate;
+		bot.GetComponent<Animator>().SetBool("GetUpFromBack", true);
+		bot.GetComponent<Animator>().SetBool("isSlip", false);
+		base.StartCoroutine("WakeUpingBot3", bot);
 		yield break;
 	}
 
-	private IEnumerator WakeUpingBot3(GameObject obj)
+	private IEnumerator WakeUpingBot3(GameObject bot)
 	{
 		yield return new WaitForSeconds(1f);
-		obj.GetComponent<BasePersonController>().enabled = true;
-		if (obj.name.Substring(0, 4) == "Wild" && obj.GetComponent<BasePersonController>().life > 0f)
+		bot.GetComponent<BasePersonController>().enabled = true;
+		if (bot.name.Substring(0, 4) == "Wild" && bot.GetComponent<BasePersonController>().life > 0f)
 		{
-			for (int i = 0; i < obj.GetComponent<BasePersonController>().levelController.wildPersonsOnLevel.Count; i++)
+			for (int i = 0; i < bot.GetComponent<BasePersonController>().levelController.wildPersonsOnLevel.Count; i++)
 			{
-				if (!obj.GetComponent<BasePersonController>().levelController.wildPersonsOnLevel[i].GetComponent<BasePersonController>().isWater)
+				if (!bot.GetComponent<BasePersonController>().levelController.wildPersonsOnLevel[i].GetComponent<BasePersonController>().isWater)
 				{
-					obj.GetComponent<BasePersonController>().levelController.wildPersonsOnLevel[i].GetComponent<NavMeshAgent>().enabled = true;
-					obj.GetComponent<BasePersonController>().levelController.wildPersonsOnLevel[i].GetComponent<BasePersonController>().enabled = true;
+					bot.GetComponent<BasePersonController>().levelController.wildPersonsOnLevel[i].GetComponent<NavMeshAgent>().enabled = true;
+					bot.GetComponent<BasePersonController>().levelController.wildPersonsOnLevel[i].GetComponent<BasePersonController>().enabled = true;
 				}
 			}
 		}
-		obj.GetComponent<NavMeshAgent>().enabled = true;
-		obj.GetComponent<BasePersonController>().generateRandTarget();
-		obj.GetComponent<BasePersonController>().personPartBody.GetComponent<CapsuleCollider>().enabled = true;
-		obj.GetComponent<Animator>().SetBool("GetUpFromBack", false);
-		obj.GetComponent<Animator>().cullingMode = AnimatorCullingMode.CullCompletely;
-		obj.GetComponent<Animator>().SetBool("isWalk", true);
-		for (int j = 0; j < obj.GetComponent<BasePersonController>().weapons.Count; j++)
+		bot.GetComponent<NavMeshAgent>().enabled = true;
+		bot.GetComponent<BasePersonController>().generateRandTarget();
+		bot.GetComponent<BasePersonController>().personPartBody.GetComponent<CapsuleCollider>().enabled = true;
+		bot.GetComponent<Animator>().SetBool("GetUpFromBack", false);
+		bot.GetComponent<Animator>().cullingMode = AnimatorCullingMode.CullCompletely;
+		bot.GetComponent<Animator>().SetBool("isWalk", true);
+		for (int j = 0; j < bot.GetComponent<BasePersonController>().weapons.Count; j++)
 		{
-			if (obj.GetComponent<BasePersonController>().weapons[j].activeSelf)
+			if (bot.GetComponent<BasePersonController>().weapons[j].activeSelf)
 			{
-				obj.transform.GetChild(j).gameObject.SetActive(true);
-				obj.GetComponent<BasePersonController>().weapons[j].transform.GetChild(0).gameObject.SetActive(true);
+				bot.transform.GetChild(j).gameObject.SetActive(true);
+				bot.GetComponent<BasePersonController>().weapons[j].transform.GetChild(0).gameObject.SetActive(true);
 			}
 		}
 		yield break;
