@@ -797,16 +797,16 @@ public class BasePersonController : MonoBehaviour
                 {
                     for (int i = 0; i < levelController.wildPersonsOnLevel.Count; i++)
                     {
-                        var script = levelController.wildPersonsOnLevel[i].GetComponent<BasePersonController>();
-                        if (script.target && script.target.tag == "TargetPoint" & Vector3.Distance(script.transform.position, target.transform.position) <= 10f)
+                        var raider = levelController.wildPersonsOnLevel[i].GetComponent<BasePersonController>();
+                        if (raider.target && raider.target.tag == "TargetPoint" & Vector3.Distance(raider.transform.position, target.transform.position) <= 10f)
                         {
-                            script.target = target;
-                            if (script.navMeshAgent.destination != target.transform.position)
+                            raider.target = target;
+                            if (raider.navMeshAgent.destination != target.transform.position)
                             {
-                                script.navMeshAgent.destination = target.transform.position;
+                                raider.navMeshAgent.destination = target.transform.position;
                             }
-                            script.isWeaponShoot = true;
-                            script.isEnemyAttack = true;
+                            raider.isWeaponShoot = true;
+                            raider.isEnemyAttack = true;
                         }
                     }
 
@@ -818,16 +818,16 @@ public class BasePersonController : MonoBehaviour
                 {
                     for (int i = 0; i < levelController.wildPersonsOnLevel.Count; i++)
                     {
-                        var script = levelController.wildPersonsOnLevel[i].GetComponent<BasePersonController>();
-                        if (script.target && script.target.tag == "TargetPoint")
+                        var raider = levelController.wildPersonsOnLevel[i].GetComponent<BasePersonController>();
+                        if (raider.target && raider.target.tag == "TargetPoint")
                         {
-                            script.target = target;
-                            if (script.navMeshAgent.destination != target.transform.position)
+                            raider.target = target;
+                            if (raider.navMeshAgent.destination != target.transform.position)
                             {
-                                script.navMeshAgent.destination = target.transform.position;
+                                raider.navMeshAgent.destination = target.transform.position;
                             }
-                            script.isWeaponShoot = true;
-                            script.isEnemyAttack = true;
+                            raider.isWeaponShoot = true;
+                            raider.isEnemyAttack = true;
                         }
                     }
 
@@ -1887,72 +1887,72 @@ public class BasePersonController : MonoBehaviour
                         if (distanceToCasses <= 4 && cart)
                         {
 
-                            ForCartMass script = cart.GetComponent<ForCartMass>();
+                            ForCartMass cartMass = cart.GetComponent<ForCartMass>();
 
                             for (int i = 0; i < cart.GetComponent<ForCartMass>().getUpedItems.Count; i++)
                             {
-                               if (script.getUpedItems[i].GetComponent<ForBox>().point)
+                               if (cartMass.getUpedItems[i].GetComponent<ForBox>().point)
                                {
-                                   target.GetComponent<GetPoints>().setNewItemsOnLevel(script.getUpedItems[i].gameObject, script.getUpedItems[i].GetComponent<ForBox>().pers30, script.getUpedItems[i].GetComponent<ForBox>().pers50, script.getUpedItems[i].GetComponent<ForBox>().pers70);
+                                   target.GetComponent<GetPoints>().setNewItemsOnLevel(cartMass.getUpedItems[i].gameObject, cartMass.getUpedItems[i].GetComponent<ForBox>().pers30, cartMass.getUpedItems[i].GetComponent<ForBox>().pers50, cartMass.getUpedItems[i].GetComponent<ForBox>().pers70);
                                }
                             }
 
-                            for (int i = 0; i < script.getUpedItems.Count; i++)
+                            for (int i = 0; i < cartMass.getUpedItems.Count; i++)
                             {
                                 // An item with saleOff 70 is what made the cart important, so
                                 // selling it clears the flag.
-                                if (script.getUpedItems[i].GetComponent<ForBox>().saleOff == 70)
+                                if (cartMass.getUpedItems[i].GetComponent<ForBox>().saleOff == 70)
                                 {
-                                    script.isImportant = false;
+                                    cartMass.isImportant = false;
                                 }
-                                if (script.getUpedItems[i].GetComponent<ForBox>().point)
+                                if (cartMass.getUpedItems[i].GetComponent<ForBox>().point)
                                 {
-                                    script.getUpedItems[i].GetComponent<ForBox>().point.GetComponent<ForSpawnItems>().isEmpty = true;
+                                    cartMass.getUpedItems[i].GetComponent<ForBox>().point.GetComponent<ForSpawnItems>().isEmpty = true;
                                 }
 
                                 GameObject item = cart.GetComponent<ForCartMass>().getUpedItems[i].gameObject;
                                 // Items are detached from the cart before unspawning, so the pool
                                 // does not keep them as cart children.
                                 item.transform.parent = null;
-                                GameObjectPool.Unspawn(script.getUpedItems[i].gameObject);
+                                GameObjectPool.Unspawn(cartMass.getUpedItems[i].gameObject);
                             }
                             // The items are cleared only after both loops have used the list.
                             cart.GetComponent<ForCartMass>().getUpedItems.Clear();
                             // Hides every slot placeholder in every size class, so all slots are
                             // free again for TakeBox.
-                            for (int i = 0; i < script.verySmallItemsInCart.Count; i++)
+                            for (int i = 0; i < cartMass.verySmallItemsInCart.Count; i++)
                             {
-                                if (script.verySmallItemsInCart[i].GetComponent<MeshRenderer>().enabled)
+                                if (cartMass.verySmallItemsInCart[i].GetComponent<MeshRenderer>().enabled)
                                 {
-                                    script.verySmallItemsInCart[i].GetComponent<MeshRenderer>().enabled = false;
+                                    cartMass.verySmallItemsInCart[i].GetComponent<MeshRenderer>().enabled = false;
                                 }
                             }
-                            for (int i = 0; i < script.smallItemsInCart.Count; i++)
+                            for (int i = 0; i < cartMass.smallItemsInCart.Count; i++)
                             {
-                                if (script.smallItemsInCart[i].GetComponent<MeshRenderer>().enabled)
+                                if (cartMass.smallItemsInCart[i].GetComponent<MeshRenderer>().enabled)
                                 {
-                                    script.smallItemsInCart[i].GetComponent<MeshRenderer>().enabled = false;
+                                    cartMass.smallItemsInCart[i].GetComponent<MeshRenderer>().enabled = false;
                                 }
                             }
-                            for (int i = 0; i < script.mediumItemsInCart.Count; i++)
+                            for (int i = 0; i < cartMass.mediumItemsInCart.Count; i++)
                             {
-                                if (script.mediumItemsInCart[i].GetComponent<MeshRenderer>().enabled)
+                                if (cartMass.mediumItemsInCart[i].GetComponent<MeshRenderer>().enabled)
                                 {
-                                    script.mediumItemsInCart[i].GetComponent<MeshRenderer>().enabled = false;
+                                    cartMass.mediumItemsInCart[i].GetComponent<MeshRenderer>().enabled = false;
                                 }
                             }
-                            for (int i = 0; i < script.bigItemsInCart.Count; i++)
+                            for (int i = 0; i < cartMass.bigItemsInCart.Count; i++)
                             {
-                                if (script.bigItemsInCart[i].GetComponent<MeshRenderer>().enabled)
+                                if (cartMass.bigItemsInCart[i].GetComponent<MeshRenderer>().enabled)
                                 {
-                                    script.bigItemsInCart[i].GetComponent<MeshRenderer>().enabled = false;
+                                    cartMass.bigItemsInCart[i].GetComponent<MeshRenderer>().enabled = false;
                                 }
                             }
-                            for (int i = 0; i < script.veryBigItemsInCart.Count; i++)
+                            for (int i = 0; i < cartMass.veryBigItemsInCart.Count; i++)
                             {
-                                if (script.veryBigItemsInCart[i].GetComponent<MeshRenderer>().enabled)
+                                if (cartMass.veryBigItemsInCart[i].GetComponent<MeshRenderer>().enabled)
                                 {
-                                    script.veryBigItemsInCart[i].GetComponent<MeshRenderer>().enabled = false;
+                                    cartMass.veryBigItemsInCart[i].GetComponent<MeshRenderer>().enabled = false;
                                 }
                             }
                             intoCasses = false;
@@ -1961,7 +1961,7 @@ public class BasePersonController : MonoBehaviour
                             target.GetComponent<GetPoints>().StartCoroutine("DestroyCoin", GameObjectPool.Spawn(coin, new Vector3(transform.position.x, transform.position.y + 5, transform.position.z), Quaternion.Euler(43.6f, 321.4f, 360)));
                             InstMusic(sellItems);
                             // The cart's capacity is restored to its start value.
-                            script.maxMass = cart.GetComponent<ForCartMass>().startMass;
+                            cartMass.maxMass = cart.GetComponent<ForCartMass>().startMass;
                             setWalk(true);
                             animator.SetBool("isWalk", true);
 
@@ -2821,7 +2821,7 @@ public class BasePersonController : MonoBehaviour
         // Loot. Raiders drop 300..499 money and bosses numberBoss * 500, both times HeroLucky. For
         // example, boss 3 at luck 1 drops 1500. Shoppers drop random ammo with a 10% * luck chance
         // once the player has over 500 money, otherwise money 33..65 with a 50% chance.
-        float rnd2 = UnityEngine.Random.Range(0f, 100f);
+        float lootRoll = UnityEngine.Random.Range(0f, 100f);
         if (isEatingByZombie == false)
         {
             if (transform.name.Substring(0, 4) == "Wild")
@@ -2853,7 +2853,7 @@ public class BasePersonController : MonoBehaviour
             }
             else if (PlayerPrefs.GetInt("Money") > 500)
             {
-                if (rnd2 < 10 * PlayerPrefs.GetFloat("HeroLucky"))
+                if (lootRoll < 10 * PlayerPrefs.GetFloat("HeroLucky"))
                 {
                     if (scene == 6)
                     {
@@ -2867,7 +2867,7 @@ public class BasePersonController : MonoBehaviour
             }
             else
             {
-                if (rnd2 < 50)
+                if (lootRoll < 50)
                 {
                     if (scene == 6)
                     {

@@ -837,10 +837,10 @@ public class WildPerson : MonoBehaviour
         // With more than 500 money, a random ammo type drops on a roll of 7 (1 in 10), though
         // position and rotation come from two separate random picks. Otherwise the last ammo
         // prefab drops on rolls 0..4 (1 in 2).
-        int rnd2 = UnityEngine.Random.Range(0, 10);
+        int lootRoll = UnityEngine.Random.Range(0, 10);
         if (PlayerPrefs.GetInt("Money") > 500)
         {
-            if (rnd2 == 7)
+            if (lootRoll == 7)
             {
                 if (SceneManager.GetActiveScene().buildIndex == 6)
                 {
@@ -852,7 +852,7 @@ public class WildPerson : MonoBehaviour
                 }
             }
         }
-        else if (rnd2 < 5)
+        else if (lootRoll < 5)
         {
             if (SceneManager.GetActiveScene().buildIndex == 6)
             {
