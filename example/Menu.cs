@@ -24,7 +24,7 @@ public static partial class Menu
         EngineHost.Press(Get("StartButton"), Main.StartShop);
     }
 
-    // The weapon order of ForMainMenu.6.cs: shop entries (their ownership keys), slot sprites, ammo keys, prices.
+    // The weapon order of ForMainMenu.WeaponSlots.cs: shop entries (their ownership keys), slot sprites, ammo keys, prices.
     static readonly string[] weaponKeys = { "Handgun", "Revolver", "Desert", "Double", "Riffle", "Uzi", "Thompson", "M16", "Autogun", "Machinegun", "Launcher", "Gold_AK" };
     static readonly string[] weaponSprites = { "Two", "weapons_Ico_1_2_revolver", "Desert", "Double", "weapons_Ico_3_1_shotgun", "Uzi", "weapons_Ico_2_2_tompson", "M16", "weapons_Ico_2_3_ak47", "weapons_Ico_4_1_machingun", "weapons_Ico_5_2_bazooka", "Gold_Ak-47_1" };
     static readonly string[] ammoKeys = { "ammo_Ico_2_1_uzi", "ammo_Ico_1_1_glock", "ammo_Desert", "ammo_Ico_3_1_shotgun", "ammo_Ico_3_1_shotgun", "ammo_Uzi", "ammo_Ico_2_2_tompson", "ammo_M16", "ammo_Ico_2_3_ak47", "ammo_Ico_4_1_machingun", "ammo_Ico_5_2_bazooka", "ammo_Ico_gold_2_3_ak47" };
